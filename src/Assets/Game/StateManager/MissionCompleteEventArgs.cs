@@ -1,0 +1,6 @@
+using System;
+
+public class MissionCompleteEventArgs : EventArgs
+{
+    public GameMission Mission { set; get; }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LevelUpGridItem : MonoBehaviour
+{	
+
+	public UISprite ItemSprite;
+	public UILabel ItemName;
+	
+}

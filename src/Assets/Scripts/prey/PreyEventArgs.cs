@@ -1,0 +1,9 @@
+public class PreyEventArgs : System.EventArgs {
+	private LevelObjectType _preyType;
+
+	public LevelObjectType PreyType
+	{
+		get { return _preyType; }
+		set { _preyType = value; }
+	}
+}
