@@ -218,6 +218,231 @@ public enum MissilePackType
     MissilePack4
 }
 
+public enum JetFuelPackType
+{
+    JetFuelPack1,
+    JetFuelPack2,
+    JetFuelPack3,
+    JetFuelPack4
+}
+
+public enum CoinPackType
+{
+    CoinPack1,
+    CoinPack2,
+    CoinPack3,
+    CoinPack4,
+    CoinPack5
+}
+
+public enum CoinMagnetBoosterType
+{
+    CoinMagnetBoosterLevel1,
+    CoinMagnetBoosterLevel2,
+    CoinMagnetBoosterLevel3,
+    CoinMagnetBoosterLevel4
+}
+
+public enum EagleShopCategory
+{
+    Helmets,
+    Armors,
+    Jetpacks,
+    MissileLaunchers,
+    ExoWings,
+    CoinPacks,
+    Items
+}
+
+public enum EagleShopScreenDismissedContext
+{
+    Back,
+    Close
+}
+
+public enum EagleType
+{
+    BaldEagle = 1,
+    HarpyEagle,
+    EuropeWhiteTailedEagle,
+    CrownedEagle,
+    AsianStellersEagle
+}
+
+public enum EagleLevel
+{
+    Level1 = 1,
+    Level2,
+    Level3,
+    Level4
+}
+
+public enum DifficultyLevel
+{
+    Level01 = 1,
+    Level02,
+    Level03,
+    Level04,
+    Level05,
+    Level06,
+    Level07,
+    Level08,
+    Level09,
+    Level10,
+    Level11,
+    Level12,
+    Level13,
+    Level14,
+    Level15,
+    Level16,
+    Level17,
+    Level18,
+    Level19,
+    Level20
+}
+
+// The names of the prey sound tables (PreyAudioHelper) are other names of the same environments;
+// they are declared after the primary names so that ToString() returns the primary name.
+public enum GameEnvironment
+{
+    DownTown = 1,
+    Beach,
+    Park,
+    TrainStation,
+    City = DownTown,
+    Tropical = Beach,
+    Countryside = Park,
+    Remote = TrainStation
+}
+
+// Stored as int in the saved profiles: the values must not change.
+public enum EagleAttachmentType
+{
+    BodyArmorLeather1 = 1,
+    BodyArmorLeather2,
+    BodyArmorLeather3,
+    BodyArmorLeather4,
+    BodyArmorLeather5,
+    BodyArmorMetal1,
+    BodyArmorMetal2,
+    BodyArmorMetal3,
+    BodyArmorMetal4,
+    BodyArmorMetal5,
+    BodyArmorCarbonFiber1,
+    BodyArmorCarbonFiber2,
+    BodyArmorCarbonFiber3,
+    BodyArmorCarbonFiber4,
+    BodyArmorCarbonFiber5,
+    BodyArmorDiamond1,
+    BodyArmorDiamond2,
+    BodyArmorDiamond3,
+    BodyArmorDiamond4,
+    BodyArmorDiamond5,
+    ExoWingsLevel1,
+    ExoWingsLevel2,
+    ExoWingsInsane,
+    HelmetLeather1,
+    HelmetLeather2,
+    HelmetLeather3,
+    HelmetLeather4,
+    HelmetLeather5,
+    HelmetMetal1,
+    HelmetMetal2,
+    HelmetMetal3,
+    HelmetMetal4,
+    HelmetMetal5,
+    HelmetCarbonFiber1,
+    HelmetCarbonFiber2,
+    HelmetCarbonFiber3,
+    HelmetCarbonFiber4,
+    HelmetCarbonFiber5,
+    HelmetDiamond1,
+    HelmetDiamond2,
+    HelmetDiamond3,
+    HelmetDiamond4,
+    HelmetDiamond5,
+    JetpackLevel1Style1,
+    JetpackLevel1Style2,
+    JetpackLevel1Style3,
+    JetpackLevel1Style4,
+    JetpackLevel1Style5,
+    JetpackLevel2Style1,
+    JetpackLevel2Style2,
+    JetpackLevel2Style3,
+    JetpackLevel2Style4,
+    JetpackLevel2Style5,
+    JetpackLevel3Style1,
+    JetpackLevel3Style2,
+    JetpackLevel3Style3,
+    JetpackLevel3Style4,
+    JetpackLevel3Style5,
+    JetpackInsaneStyle1,
+    JetpackInsaneStyle2,
+    JetpackInsaneStyle3,
+    JetpackInsaneStyle4,
+    JetpackInsaneStyle5,
+    MissileLauncherLevel1,
+    MissileLauncherLevel2,
+    MissileLauncherLevel3,
+    MissileLauncherInsane
+}
+
+// The coin is named three ways in the code; the other names are declared after Coin so that ToString() returns "Coin".
+public enum CollectibleType
+{
+    Coin,
+    CoinMagnet,
+    Diamond,
+    JetpackFuel,
+    Missile,
+    GameCoin = Coin,
+    COIN = Coin
+}
+
+public enum GamePlayMode
+{
+    SinglePlayer,
+    MultiPlayer,
+    Tutorial
+}
+
+// The tutorial advances by value (+1) and ends after the last one: FinishTutorial must stay last.
+public enum GameTutorialState
+{
+    NavigateTutorial,
+    FlapWingsTutorial,
+    JetpackTutorial,
+    FireMissileTutorial,
+    PickPreyTutorial,
+    FinishTutorial,
+    CoinTutorial,
+    JetpackIntroduction,
+    LevelTutorial,
+    LifeTutorial,
+    MissileTutorial,
+    PauseTutorial,
+    ScoreTutorial,
+    SpeedTutorial
+}
+
+public enum GameVFXQuality
+{
+    Low = 1,
+    Medium,
+    High
+}
+
+public enum GameControlMode
+{
+    Tilt = 1,
+    Touch
+}
+
+public enum GameCameraView
+{
+    Closeup = 1
+}
+
 public enum LimitingSide
 {
     Right,
@@ -563,4 +788,18 @@ public struct ReadyToInitiateMessage
 {
 	public string PlayerId;
 	public bool IsHost;
+}
+
+public struct InitPlayerDataMessage
+{
+	public string PlayerId;
+	public byte EagleType;
+	public byte DifficultyLevel;
+	public byte GameEnvironment;
+	public byte GameMode;
+}
+
+public struct CommandMessage
+{
+	public byte CommandCode;
 }

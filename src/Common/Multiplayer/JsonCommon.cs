@@ -23,3 +23,10 @@ public static class CommandCodes
 	public static byte QuitGame = 6;
 	public static byte PlayAgain = 7;
 }
+
+[Serializable]
+public class JsonMessagePayload
+{
+	public byte MessageType;
+	public string Payload;
+}

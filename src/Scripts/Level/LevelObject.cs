@@ -132,3 +132,10 @@ public class LevelObjectLayout
 	public float							NumberOfPeriods;
 	public LevelObjectLayoutStyle			LayoutStyle;
 }
+
+public enum LevelObjectLayoutStyle
+{
+	Straight,
+	SineWaveSideways,
+	SineWaveUpDown
+}

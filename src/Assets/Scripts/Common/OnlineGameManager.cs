@@ -320,7 +320,7 @@ public class OnlineGameManager : MonoBehaviour {
 	
 	public void NotifyGameCenterAuthenticationChanged(string localPlayerDataJson) {
 		IELocalPlayerDataJson localPlayerData = JsonMapper.ToObject<IELocalPlayerDataJson>(localPlayerDataJson);
-		IEConnectedPlayerData[] localPlayerArray = localPlayerData.LocalPlayerData;
+		ConnectedPlayerData[] localPlayerArray = localPlayerData.LocalPlayerData;
 		
 		if(localPlayerArray != null && localPlayerArray.Length > 0) {
 			_localPlayer.PlayerId = localPlayerArray[0].PlayerId;
@@ -343,7 +343,7 @@ public class OnlineGameManager : MonoBehaviour {
 		
 		_onlinePlayers.Clear();
 		IEConnectedPlayersDataJson connectedPlayersData = JsonMapper.ToObject<IEConnectedPlayersDataJson>(connectedPlayersDataJson);
-		IEConnectedPlayerData[] connectedPlayers = connectedPlayersData.ConnectedPlayersData;
+		ConnectedPlayerData[] connectedPlayers = connectedPlayersData.ConnectedPlayersData;
 		for(int counter = 0; counter < connectedPlayers.Length; counter++) {
 			OnlinePlayerData opd = new OnlinePlayerData();
 			opd.PlayerId = connectedPlayers[counter].PlayerId;
@@ -371,7 +371,7 @@ public class OnlineGameManager : MonoBehaviour {
 		
 		_onlinePlayers.Clear();
 		IEConnectedPlayersDataJson connectedPlayersData = JsonMapper.ToObject<IEConnectedPlayersDataJson>(connectedPlayersDataJson);
-		IEConnectedPlayerData[] connectedPlayers = connectedPlayersData.ConnectedPlayersData;
+		ConnectedPlayerData[] connectedPlayers = connectedPlayersData.ConnectedPlayersData;
 		for(int counter = 0; counter < connectedPlayers.Length; counter++) {
 			OnlinePlayerData opd = new OnlinePlayerData();
 			opd.PlayerId = connectedPlayers[counter].PlayerId;

@@ -10,12 +10,19 @@ public class IELocalPlayerDataJson
 {
 	public bool IsAuthenticated;
 	public string PlayerAlias;
-	public IEConnectedPlayerData[] LocalPlayerData;
+	public ConnectedPlayerData[] LocalPlayerData;
 }
 
 public class IEConnectedPlayersDataJson
 {
-	public IEConnectedPlayerData[] ConnectedPlayersData;
+	public ConnectedPlayerData[] ConnectedPlayersData;
+}
+
+public class IELeaderboardData
+{
+	public string playerId;
+	public string score;
+	public int rank;
 }
 
 #endregion

@@ -1,0 +1,7 @@
+public class MultiPlayerModeSelectedEventArgs : System.EventArgs {
+	public MultiplayerMode SelectedMultiPlayerMode
+	{
+		get;
+		set;
+	}
+}
