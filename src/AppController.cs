@@ -212,7 +212,7 @@ public class AppController : MonoBehaviour
         {
             if(!string.IsNullOrEmpty(args.InAppTransaction.ProductIdentifier))
             {
-                Dictionary<int, CoinPackData> coinPackDataList = CoinPackDataHelper.GetItemList();
+                Dictionary<CoinPackType, CoinPackData> coinPackDataList = CoinPackDataHelper.GetItemList();
                 foreach(CoinPackData coinPackData in coinPackDataList.Values)
                 {
                     if(string.Compare(coinPackData.ProductIdentifier, args.InAppTransaction.ProductIdentifier) == 0)
@@ -240,7 +240,7 @@ public class AppController : MonoBehaviour
 
             foreach(string productIdentifier in args.RestoredProducts)
             {
-                if(productIdentifier == Constants.kCoinMultiplerInAppProductIdentifier)
+                if(productIdentifier == CoinMultiplierDataHelper.GetItemData().ProductIdentifier)
                 {
                     _gameState.CurrentEagleProfile.Inventory.CoinMultiplier = true;
                 }

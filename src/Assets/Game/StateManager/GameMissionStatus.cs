@@ -240,7 +240,7 @@ public class GameMissionStatus
 			int constraintValue = _mission.Objective.GetConstraintOfType (MissionObjectiveConstraintType.SpentCoinCountConstraint).SpentCoinCountConstraint;
 			int mileStoneValue = _coinsSpent;
 			progressString = string.Format ("{0}/{1}", mileStoneValue, constraintValue);
-		} else if (_mission.Objective.ObjectiveType == MissionObjectiveType.PickXP) {
+		} else if (_mission.Objective.ObjectiveType == MissionObjectiveType.EarnXP) {
 			// get progress of XPs
 			int constraintValue = _mission.Objective.GetConstraintOfType (MissionObjectiveConstraintType.XPCountConstraint).XPCountConstraint;
 			int mileStoneValue = _xpCount;
@@ -366,7 +366,7 @@ public class GameMissionStatus
 
 	public void UpdateXPEarned (int xp)
 	{
-		if (_mission.Objective.ObjectiveType == MissionObjectiveType.PickXP) {
+		if (_mission.Objective.ObjectiveType == MissionObjectiveType.EarnXP) {
 			// check if the mission constraints are satisfied
 			bool constraintSatisfied = true;
 			foreach (MissionObjectiveConstraint constraint in _mission.Objective.ObjectiveConstraints) {

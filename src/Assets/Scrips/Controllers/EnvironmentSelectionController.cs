@@ -86,7 +86,7 @@ public class EnvironmentSelectionController : MonoBehaviour {
 		PlayButton.gameObject.SetActive(false);
 		Continue.gameObject.SetActive(false);
 		
-		if(_gameState.GamePlayMode == GAMEPLAY_MODES.PRACTISE) {
+		if(_gameState.GamePlayMode == GamePlayMode.SinglePlayer) {
 			PlayButton.gameObject.SetActive(true);
 			PlayButton.isEnabled = unLocked;	
 		}

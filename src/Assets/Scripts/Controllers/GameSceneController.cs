@@ -12,7 +12,7 @@ public class GameSceneController : MonoBehaviour
     private bool _isReadyToStart = false;
     private bool _isPlayer1GameOver = false;
     private bool _isPlayer2GameOver = false;
-    private PlayerScoreMessage _player2ScoreMessage = null;
+    private PlayerScoreMessage _player2ScoreMessage;
     private bool _gameIsRunning = false;
     private bool _gamePausedByJoinGameDialog = false;
 

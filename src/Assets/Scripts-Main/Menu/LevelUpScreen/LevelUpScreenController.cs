@@ -181,7 +181,7 @@ public class LevelUpScreenController : MonoBehaviour {
         _tweenAlpha.PlayForward();
         yield return new WaitForSeconds(_tweenAlpha.duration);
 
-		AudioController.GetSharedInstance ().PlaySFX (LevelUnlockSound, looping :false);
+		AudioController.GetSharedInstance ().PlaySFX (LevelUnlockSound, loop :false);
 
         CongratsGameObject.SetActive(true);
         _congratsTweenScale.ResetToBeginning();

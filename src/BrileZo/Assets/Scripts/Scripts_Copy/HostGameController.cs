@@ -361,7 +361,7 @@ public class HostGameController : MonoBehaviour
 		
 		MultiplayerModeSprite.spriteName = _gameState.MultiplayerMode.ToString();
 
-        if (_gameState.MultiplayerMode == MultiplayerMode.TimeTrial)
+        if (_gameState.MultiplayerMode == MultiplayerMode.TimeTrialChallenge)
         {
             TimeTrialDistanceLabel.gameObject.SetActive(true);
         }

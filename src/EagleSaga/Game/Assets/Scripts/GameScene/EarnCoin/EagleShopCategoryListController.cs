@@ -91,7 +91,7 @@ public class EagleShopCategoryListController : MonoBehaviour
 			difficultyLevelList.gameObject.SetActive(false);	
 		}
 		
-		int coins = _gameState.CurrentEagleProfile.Coins;
+		long coins = _gameState.CurrentEagleProfile.Coins;
 		this.EagleCoinCount.text = coins.ToString();
 		
 		EagleType eagleType = _gameState.CurrentEagleProfile.EagleType;		
