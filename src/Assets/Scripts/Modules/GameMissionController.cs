@@ -144,7 +144,7 @@ public class GameMissionController : MonoBehaviour
                     {
                         PersistenceManager.ResetMissions(_currentEagleType);
                         int missionCountNeeded = 3 - _currentMissions.Count;
-                        if (_currentMissions.Count > 0)
+                        // The completed ids were just deleted: exclude only the current missions, even when none is left.
                         {
                             allMissionIds.Clear();
                             for (int i = 0; i < _currentMissions.Count; i++)
