@@ -93,19 +93,19 @@ public class AppController : MonoBehaviour
     {
         switch(level)
         {
-            case 2:
+            case 1:
                 _menuSceneController = FindObjectOfType(typeof(MenuSceneController)) as MenuSceneController;
                 _menuSceneController.SceneDismissed += SceneDismissed;
                 break;
-            case 3:
+            case 2:
                 _gameLoadingSceneController = FindObjectOfType(typeof(GameLoadingSceneController)) as GameLoadingSceneController;
                 _gameLoadingSceneController.SceneDismissed += SceneDismissed;
                 break;
-            case 4:
+            case 3:
                 _gameSceneController = FindObjectOfType(typeof(GameSceneController)) as GameSceneController;
                 _gameSceneController.SceneDismissed += SceneDismissed;
                 break;
-            case 5:
+            case 4:
                 _gameTutorialSceneController = FindObjectOfType(typeof(GameTutorialSceneController)) as GameTutorialSceneController;
                 _gameTutorialSceneController.SceneDismissed += SceneDismissed;
                 break;

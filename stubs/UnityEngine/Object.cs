@@ -110,6 +110,12 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
+        /// <summary>Every live component of that type on an active game object (not assets).</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            return Runtime.Components.FindAll(c => !c._destroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).ConvertAll(c => (Object)c).ToArray();
+        }
+
         public static Object Instantiate(Object original)
         {
             return Cloner.Instantiate(original, null, null);

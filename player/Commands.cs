@@ -1,0 +1,294 @@
+// The player's input, one command a line: the finger on NGUI's buttons and widgets, the device, the physics engine's contacts.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace InsaneEaglesPlayer
+{
+    public static class Commands
+    {
+        /// <summary>Simulated seconds run after a tap, so the screen's animations (tweens, waits) finish.</summary>
+        public const float kTapSettleTime = 1f;
+
+        /// <summary>The eagle's layer in the menu scene (MainMenuEagleOrbitController's ray looks for it).</summary>
+        public const int kEagleLayer = 8;
+
+        public const string Help =
+            "tap <Component>.<Method> | set <Component>.<field> <value> | wait <seconds> | tilt <x> <y> | " +
+            "touch <x> <y> [began|moved|stationary|ended] [on <object>] | hit <object> | show | quit";
+
+        /// <summary>Runs one command line; false for quit. Errors in the command are written to output.</summary>
+        public static bool Execute(string line, TextWriter output)
+        {
+            string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#", StringComparison.Ordinal))
+            {
+                return true;
+            }
+            try
+            {
+                switch (words[0])
+                {
+                    case "tap":
+                        Tap(Arg(words, 1));
+                        break;
+                    case "set":
+                        Set(Arg(words, 1), string.Join(" ", words, 2, Math.Max(0, words.Length - 2)));
+                        break;
+                    case "wait":
+                        Wait(Number(Arg(words, 1)));
+                        break;
+                    case "tilt":
+                        Tilt(Number(Arg(words, 1)), Number(Arg(words, 2)));
+                        break;
+                    case "touch":
+                        Touch(words, output);
+                        break;
+                    case "hit":
+                        output.WriteLine("hit " + Hit(Arg(words, 1)).name);
+                        break;
+                    case "show":
+                        Show(output);
+                        break;
+                    case "quit":
+                        return false;
+                    default:
+                        throw new ArgumentException("unknown command; commands: " + Help);
+                }
+            }
+            catch (ArgumentException e)
+            {
+                output.WriteLine("error: " + e.Message);
+            }
+            return true;
+        }
+
+        /// <summary>The NGUI button wired to that handler is pressed: Component.Method() on the live script, then kTapSettleTime of frames.</summary>
+        public static void Tap(string handler)
+        {
+            string[] parts = Split(handler);
+            MonoBehaviour script = Script(parts[0]);
+            MethodInfo method = script.GetType().GetMethod(parts[1], BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
+            if (method == null)
+            {
+                throw new ArgumentException(parts[0] + " has no public method " + parts[1] + "()");
+            }
+            try
+            {
+                method.Invoke(script, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                // as Unity does with an exception in an event handler: logged, and the frame goes on.
+                Console.WriteLine("Exception: " + e.InnerException);
+            }
+            EngineHost.Run(kTapSettleTime);
+        }
+
+        /// <summary>A finger moves a slider or progress bar (value 0..1), sets a toggle (on/off, true/false) or types into a label.</summary>
+        public static void Set(string widget, string value)
+        {
+            string[] parts = Split(widget);
+            MonoBehaviour script = Script(parts[0]);
+            FieldInfo field = script.GetType().GetField(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            object target = field == null ? null : field.GetValue(script);
+            if (target is UIProgressBar)
+            {
+                ((UIProgressBar)target).value = Number(value);
+            }
+            else if (target is UIToggle)
+            {
+                ((UIToggle)target).value = value == "on" || value == "true" || value == "1";
+            }
+            else if (target is UILabel)
+            {
+                ((UILabel)target).text = value;
+            }
+            else
+            {
+                throw new ArgumentException(widget + " is not a slider, toggle or label");
+            }
+        }
+
+        /// <summary>Runs that much simulated time.</summary>
+        public static void Wait(float seconds)
+        {
+            EngineHost.Run(seconds);
+        }
+
+        /// <summary>The device's tilt (Input.acceleration x and y), from the next frame on.</summary>
+        public static void Tilt(float x, float y)
+        {
+            EngineHost.SetAcceleration(new Vector3(x, y, 0f));
+        }
+
+        /// <summary>
+        /// One finger at (x, y) in that phase, for one frame. Physics.Raycast then hits the collider of the named object,
+        /// or else the first collider on the eagle's layer (8: the menu eagle under the finger), or nothing.
+        /// </summary>
+        public static void Touch(float x, float y, TouchPhase phase, string onObject = null)
+        {
+            Collider hit = null;
+            if (onObject != null)
+            {
+                List<Collider> named = Colliders(onObject);
+                hit = named.Count > 0 ? named[0] : null;
+                if (hit == null)
+                {
+                    throw new ArgumentException("no object " + onObject + " with a collider");
+                }
+            }
+            else
+            {
+                foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
+                {
+                    Collider c = (Collider)o;
+                    if (hit == null && c.gameObject.layer == kEagleLayer && c.enabled)
+                    {
+                        hit = c;
+                    }
+                }
+            }
+            EngineHost.SetRayHit(hit);
+            EngineHost.SetTouches(new UnityEngine.Touch { fingerId = 0, position = new Vector2(x, y), phase = phase });
+            EngineHost.Step();
+        }
+
+        /// <summary>
+        /// A trigger contact: OnTriggerEnter on the eagle's collision handler with the collider of the object of that name
+        /// or tag (the nearest ahead of the eagle when several match; objects with a disabled collider are passed by).
+        /// </summary>
+        public static GameObject Hit(string nameOrTag)
+        {
+            MonoBehaviour handler = Script("EagleCollisionHandler");
+            MonoBehaviour eagle = Screens.Find("EagleController");
+            Vector3 from = (eagle != null ? eagle.transform : handler.transform).position;
+            Collider best = null;
+            float bestScore = float.MaxValue;
+            foreach (Collider c in Colliders(nameOrTag))
+            {
+                Vector3 offset = c.transform.position - from;
+                // ahead first (along +z, the way the eagle flies), then the nearest.
+                float score = offset.magnitude + (offset.z < 0f ? 1e6f : 0f);
+                if (score < bestScore)
+                {
+                    best = c;
+                    bestScore = score;
+                }
+            }
+            if (best == null)
+            {
+                throw new ArgumentException("no object " + nameOrTag + " with an enabled collider");
+            }
+            EngineHost.SendTrigger(handler.gameObject, best);
+            return best.gameObject;
+        }
+
+        /// <summary>Writes the scene's name and what the visible panels show, grouped by screen (Screens.Visible).</summary>
+        public static void Show(TextWriter output)
+        {
+            output.WriteLine("scene " + EngineHost.LoadedLevelName);
+            string screen = null;
+            foreach (Screens.Item item in Screens.Visible())
+            {
+                if (item.Name == null)
+                {
+                    screen = item.Screen;
+                    output.WriteLine("[" + screen + "]");
+                }
+                else
+                {
+                    output.WriteLine("  " + item);
+                }
+            }
+            if (screen == null)
+            {
+                output.WriteLine("(no visible panel)");
+            }
+        }
+
+        #region Helpers
+
+        private static void Touch(string[] words, TextWriter output)
+        {
+            TouchPhase phase = TouchPhase.Began;
+            string on = null;
+            for (int i = 3; i < words.Length; i++)
+            {
+                if (words[i] == "on")
+                {
+                    on = Arg(words, ++i);
+                }
+                else if (!Enum.TryParse(words[i], true, out phase))
+                {
+                    throw new ArgumentException("touch phase: began, moved, stationary or ended");
+                }
+            }
+            Touch(Number(Arg(words, 1)), Number(Arg(words, 2)), phase, on);
+        }
+
+        private static MonoBehaviour Script(string className)
+        {
+            MonoBehaviour script = Screens.Find(className);
+            if (script == null)
+            {
+                throw new ArgumentException("no live " + className + " in " + EngineHost.LoadedLevelName);
+            }
+            return script;
+        }
+
+        // The enabled colliders of the live, active objects of that name or tag (on the object or one of its children).
+        private static List<Collider> Colliders(string nameOrTag)
+        {
+            List<Collider> found = new List<Collider>();
+            foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
+            {
+                Collider c = (Collider)o;
+                for (Transform t = c.transform; t != null && c.enabled; t = t.parent)
+                {
+                    if (t.gameObject.name == nameOrTag || t.gameObject.tag == nameOrTag)
+                    {
+                        found.Add(c);
+                        break;
+                    }
+                }
+            }
+            return found;
+        }
+
+        private static string[] Split(string target)
+        {
+            int dot = target.IndexOf('.');
+            if (dot <= 0 || dot == target.Length - 1)
+            {
+                throw new ArgumentException("expected <Component>.<member>, got " + target);
+            }
+            return new[] { target.Substring(0, dot), target.Substring(dot + 1) };
+        }
+
+        private static string Arg(string[] words, int index)
+        {
+            if (index >= words.Length)
+            {
+                throw new ArgumentException("missing argument; commands: " + Help);
+            }
+            return words[index];
+        }
+
+        private static float Number(string text)
+        {
+            float value;
+            if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            {
+                throw new ArgumentException("not a number: " + text);
+            }
+            return value;
+        }
+
+        #endregion
+    }
+}

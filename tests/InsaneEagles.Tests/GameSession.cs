@@ -1,0 +1,135 @@
+// The shared fixture of the tests that play the game: a started game on a fresh data folder, driven with the player's own commands.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using InsaneEaglesPlayer;
+using UnityEngine;
+
+namespace InsaneEagles.Tests
+{
+    /// <summary>
+    /// A game as `dotnet run --project player` starts it: a fresh temp INSANE_EAGLES_DATA (the plug-in's database),
+    /// the player's scenes and prefabs (GameScenes), scene 0 loaded and frames run until the main menu is up.
+    /// The helpers are the player's commands (Commands, Screens). Dispose forgets the objects and deletes the folder.
+    /// </summary>
+    public sealed class GameSession : IDisposable
+    {
+        private const string kDataVariable = "INSANE_EAGLES_DATA";
+
+        private readonly string _previousData = Environment.GetEnvironmentVariable(kDataVariable);
+
+        /// <summary>The data folder of this session (kept across Restart).</summary>
+        public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "ie-session-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>start = false: the data folder is set but the game not started (seed data first, then Start()).</summary>
+        public GameSession(bool start = true)
+        {
+            EngineHost.Reset();
+            Environment.SetEnvironmentVariable(kDataVariable, DataFolder);
+            if (start)
+            {
+                Start();
+            }
+        }
+
+        /// <summary>Starts the game as the player does and runs until the main menu is up.</summary>
+        public void Start()
+        {
+            EngineHost.Reset();
+            GameScenes.Start();
+            if (!EngineHost.RunUntil(GameScenes.MainMenuUp, GameScenes.kStartTimeout))
+            {
+                throw new InvalidOperationException("the main menu did not come up; scene " + EngineHost.LoadedLevelName);
+            }
+        }
+
+        /// <summary>Quits and starts the game again on the same data folder (the next start of the app).</summary>
+        public void Restart()
+        {
+            Start();
+        }
+
+        public void Dispose()
+        {
+            EngineHost.Reset();
+            Environment.SetEnvironmentVariable(kDataVariable, _previousData);
+            if (Directory.Exists(DataFolder))
+            {
+                Directory.Delete(DataFolder, true);
+            }
+        }
+
+        #region The player's commands
+
+        /// <summary>`tap Component.Method`: the button wired to that handler, then a second of frames.</summary>
+        public void Tap(string handler)
+        {
+            Commands.Tap(handler);
+        }
+
+        /// <summary>`set Component.field value`: a slider's or progress bar's value, a toggle (on/off) or a label's text.</summary>
+        public void Set(string widget, object value)
+        {
+            Commands.Set(widget, Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>`wait seconds`: that much simulated time.</summary>
+        public void Run(float seconds)
+        {
+            Commands.Wait(seconds);
+        }
+
+        public bool RunUntil(Func<bool> condition, float maxSeconds)
+        {
+            return EngineHost.RunUntil(condition, maxSeconds);
+        }
+
+        /// <summary>`hit object`: a trigger contact of the eagle with the object of that name or tag.</summary>
+        public GameObject Hit(string nameOrTag)
+        {
+            return Commands.Hit(nameOrTag);
+        }
+
+        #endregion
+
+        #region What the game shows
+
+        /// <summary>The live script of that type (the first one), else null.</summary>
+        public T Find<T>() where T : MonoBehaviour
+        {
+            return (T)Screens.Find(typeof(T).Name);
+        }
+
+        /// <summary>One of the panels of the live script of that class is visible (the screen is up).</summary>
+        public bool IsShowing(string className)
+        {
+            return Screens.IsShowing(className);
+        }
+
+        /// <summary>`show`: what the visible panels show (labels, slider values, toggles), by screen.</summary>
+        public List<Screens.Item> Visible()
+        {
+            return Screens.Visible();
+        }
+
+        /// <summary>The texts of the labels on the visible panels.</summary>
+        public List<string> Labels()
+        {
+            return Screens.VisibleLabels();
+        }
+
+        /// <summary>The shown text or value of that widget (object named after its field) on a visible panel of that screen, else null.</summary>
+        public string Shown(string screen, string widget)
+        {
+            Screens.Item item = Screens.Visible().Find(i => i.Screen == screen && i.Name == widget);
+            return item == null ? null : item.Text;
+        }
+
+        public string Scene
+        {
+            get { return EngineHost.LoadedLevelName; }
+        }
+
+        #endregion
+    }
+}
