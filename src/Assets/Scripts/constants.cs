@@ -406,7 +406,7 @@ public enum GamePlayMode
     Tutorial
 }
 
-// The tutorial advances by value (+1) and ends after the last one: FinishTutorial must stay last.
+// The tutorial advances by value (+1): the order of GameTutorialController's steps and of the tutorial screens in UIScreen.
 public enum GameTutorialState
 {
     NavigateTutorial,

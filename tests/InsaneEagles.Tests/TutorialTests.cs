@@ -1,0 +1,102 @@
+// J8: the tutorial (GameTutorialSceneController, GameTutorialController) as the player runs it: forced on a first play or
+// started from Help, its steps, skip, and the saved completion; and the rules it rests on.
+using System;
+using InsaneEaglesPlayer;
+using UnityEngine;
+using Xunit;
+
+namespace InsaneEagles.Tests
+{
+    public class TutorialTests
+    {
+        // A first play is turned into the tutorial. Each play step's screen pauses the game until a touch hides it, then the
+        // game plays (on the step's own level: prey for PickPrey, targets for FireMissile) until the Finish button; the HUD
+        // intros advance by touch. The end saves the tutorial as done and goes on to the game proper.
+        [Fact]
+        public void FirstPlayRunsTheTutorialStepByStepIntoTheGame()
+        {
+            using (GameSession game = new GameSession())
+            {
+                StartTutorial(game, false);
+                GameState state = AppController.GetSharedInstance().GameState;
+                GameTutorialController tutorial = game.Find<GameTutorialController>();
+                LevelGridRenderer level = game.Find<LevelGridRenderer>();
+                for (GameTutorialState step = GameTutorialState.NavigateTutorial; step <= GameTutorialState.FinishTutorial; step++)
+                {
+                    Assert.Equal(step, state.TutorialState);
+                    Assert.Equal(step != GameTutorialState.FinishTutorial, tutorial.SkipTutorialButtonGameObject.activeSelf);
+                    Assert.Equal(step == GameTutorialState.PickPreyTutorial, Count(typeof(EnemyController)) > 0);
+                    Assert.Equal(step == GameTutorialState.FireMissileTutorial, Count(typeof(DestructibleController)) > 0);
+                    Assert.False(level.ShouldGridMove);
+                    Touch();
+                    game.Run(1f);
+                    Assert.True(level.ShouldGridMove);
+                    game.Tap("GameTutorialController.FinishTutorialButtonSelected");
+                }
+                for (GameTutorialState intro = GameTutorialState.CoinTutorial; intro <= GameTutorialState.SpeedTutorial; intro++)
+                {
+                    Assert.Equal(intro, state.TutorialState);
+                    Assert.True(game.IsShowing("HUDController"));
+                    Touch();
+                    game.Run(0.5f);
+                }
+                // the touch on the last intro steps past SpeedTutorial, which shows its screen again: one more touch ends it.
+                Touch();
+                Assert.True(game.RunUntil(() => game.Scene == "GameScene", 10f));
+                Assert.Equal(GamePlayMode.SinglePlayer, state.GamePlayMode);
+                Assert.True(PersistenceManager.GetGameState().IsTutorialCompleted);
+            }
+        }
+
+        // Skip on the first screen ends the tutorial at once and saves it as done (the next start reads it, and a play is
+        // no longer turned into the tutorial). AppController sends a first play on to the game, a tutorial started from
+        // Help back to the menu (its main menu: MenuSceneController.Start does not show ScreenItem.Help).
+        [Theory]
+        [InlineData(false, "GameScene")]
+        [InlineData(true, "MenuScene")]
+        public void SkipSavesTheTutorialAndLeavesByHowItWasStarted(bool fromHelp, string next)
+        {
+            using (GameSession game = new GameSession())
+            {
+                StartTutorial(game, fromHelp);
+                Assert.Equal(GameTutorialState.NavigateTutorial, AppController.GetSharedInstance().GameState.TutorialState);
+                game.Tap("GameTutorialController.SkipTutorialButtonSelected");
+                Assert.True(game.RunUntil(() => game.Scene == next && (!fromHelp || game.IsShowing("MainMenuController")), 10f));
+
+                game.Restart();
+                Assert.True(AppController.GetSharedInstance().GameState.IsTutorialCompleted);
+                game.Tap("MainMenuController.SinglePlayerButtonSelected");
+                game.Tap("EnvironmentSelectionController.PlayButtonSelected");
+                Assert.True(game.RunUntil(() => game.Scene == "GameScene", 10f));
+            }
+        }
+
+        // First play (Single Player, Play) or Help; then until the loading screen is gone and the first screen is up.
+        private static void StartTutorial(GameSession game, bool fromHelp)
+        {
+            if (fromHelp)
+            {
+                game.Tap("MainMenuController.HelpButtonSelected");
+            }
+            else
+            {
+                game.Tap("MainMenuController.SinglePlayerButtonSelected");
+                game.Tap("EnvironmentSelectionController.PlayButtonSelected");
+            }
+            Assert.True(game.RunUntil(() => game.Scene == "GameTutorialScene" && !game.Find<GameTutorialSceneController>().GameLoadingScreenGameObject.activeSelf, 30f));
+            game.Run(0.5f);
+        }
+
+        // A tap of a finger on the screen: down for a frame, lifted the next.
+        private static void Touch()
+        {
+            Commands.Touch(160f, 240f, TouchPhase.Began);
+            Commands.Touch(160f, 240f, TouchPhase.Ended);
+        }
+
+        private static int Count(Type script)
+        {
+            return UnityEngine.Object.FindObjectsOfType(script).Length;
+        }
+    }
+}
