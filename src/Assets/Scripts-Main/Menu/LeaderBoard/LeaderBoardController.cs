@@ -112,7 +112,7 @@ public class LeaderBoardController : MonoBehaviour
 
     void LoadLeaderboardData()
     {
-        if (GlobalListGrid.GetChildList().Count > 1)
+        if (GlobalListGrid.GetChildList().Count > 0)
         {
             foreach (Transform t in GlobalListGrid.transform)
             {
