@@ -56,6 +56,7 @@ namespace UnityEngine.Advertisements
                 Debug.LogError("Advertisement.Show: Unity Ads is not initialized");
                 return;
             }
+            Debug.Log("Unity Ads: an ad is shown");
             Action<ShowResult> callback = options == null ? null : options.resultCallback;
             EngineHost.Later(() =>
             {

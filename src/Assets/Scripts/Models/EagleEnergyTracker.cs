@@ -78,6 +78,8 @@ public class EagleEnergyTracker : MonoBehaviour
 	{
 		if(_currentProfile.EnergyLevel > 0)
 		{
+			if(_currentProfile.EnergyLevel == kMaximumEagleEngeryLevel)
+				_currentProfile.EnergyLevelLastUpdateTimestamp = DateTime.Now;
 			_currentProfile.EnergyLevel--;
 		}
 	}
