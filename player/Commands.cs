@@ -18,7 +18,7 @@ namespace InsaneEaglesPlayer
         public const int kEagleLayer = 8;
 
         public const string Help =
-            "tap <Component>.<Method> | set <Component>.<field> <value> | wait <seconds> | tilt <x> <y> | " +
+            "tap <Component>.<Method> [on <object>] | set <Component>.<field> <value> | wait <seconds> | tilt <x> <y> | " +
             "touch <x> <y> [began|moved|stationary|ended] [on <object>] | hit <object> | show | quit";
 
         /// <summary>Runs one command line; false for quit. Errors in the command are written to output.</summary>
@@ -34,7 +34,7 @@ namespace InsaneEaglesPlayer
                 switch (words[0])
                 {
                     case "tap":
-                        Tap(Arg(words, 1));
+                        Tap(Arg(words, 1), words.Length > 3 && words[2] == "on" ? string.Join(" ", words, 3, words.Length - 3) : null);
                         break;
                     case "set":
                         Set(Arg(words, 1), string.Join(" ", words, 2, Math.Max(0, words.Length - 2)));
@@ -67,19 +67,24 @@ namespace InsaneEaglesPlayer
             return true;
         }
 
-        /// <summary>The NGUI button wired to that handler is pressed: Component.Method() on the live script, then kTapSettleTime of frames.</summary>
-        public static void Tap(string handler)
+        /// <summary>
+        /// The NGUI button wired to that handler is pressed: Component.Method() on the live script, then kTapSettleTime of frames.
+        /// onObject: the button is the object of that name (a shop item, a category): the script is the one on it if it has one,
+        /// and a parameter is what the button's OnClick passes (NGUI's EventDelegate): a component on it, or a component's field.
+        /// </summary>
+        public static void Tap(string handler, string onObject = null)
         {
             string[] parts = Split(handler);
-            MonoBehaviour script = Script(parts[0]);
-            MethodInfo method = script.GetType().GetMethod(parts[1], BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
+            GameObject button = onObject == null ? null : NamedObject(onObject);
+            MonoBehaviour script = (button == null ? null : button.GetComponent(parts[0]) as MonoBehaviour) ?? Script(parts[0]);
+            MethodInfo method = Array.Find(script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public), m => m.Name == parts[1] && m.GetParameters().Length == (button == null ? 0 : m.GetParameters().Length));
             if (method == null)
             {
                 throw new ArgumentException(parts[0] + " has no public method " + parts[1] + "()");
             }
             try
             {
-                method.Invoke(script, null);
+                method.Invoke(script, Array.ConvertAll(method.GetParameters(), p => ButtonValue(button, p.ParameterType)));
             }
             catch (TargetInvocationException e)
             {
@@ -159,8 +164,8 @@ namespace InsaneEaglesPlayer
         }
 
         /// <summary>
-        /// A trigger contact: OnTriggerEnter on the eagle's collision handler with the collider of the object of that name
-        /// or tag (the nearest ahead of the eagle when several match; objects with a disabled collider are passed by).
+        /// A trigger contact: OnTriggerEnter on the eagle's collision handler with the collider of the object of that name,
+        /// tag or level object kind (the nearest ahead of the eagle when several match; objects with a disabled collider are passed by).
         /// </summary>
         public static GameObject Hit(string nameOrTag)
         {
@@ -188,10 +193,16 @@ namespace InsaneEaglesPlayer
             return best.gameObject;
         }
 
-        /// <summary>Writes the scene's name and what the visible panels show, grouped by screen (Screens.Visible).</summary>
+        /// <summary>Writes the scene's name (and the eagle's place in a run) and what the visible panels show, grouped by screen (Screens.Visible).</summary>
         public static void Show(TextWriter output)
         {
             output.WriteLine("scene " + EngineHost.LoadedLevelName);
+            MonoBehaviour eagle = Screens.Find("EagleController");
+            if (eagle != null)
+            {
+                // where the game camera shows the eagle in its lane (x: left/right, y: height above the ground)
+                output.WriteLine("eagle " + eagle.transform.position);
+            }
             string screen = null;
             foreach (Screens.Item item in Screens.Visible())
             {
@@ -231,6 +242,37 @@ namespace InsaneEaglesPlayer
             Touch(Number(Arg(words, 1)), Number(Arg(words, 2)), phase, on);
         }
 
+        // The live, active object of that name (a button).
+        private static GameObject NamedObject(string name)
+        {
+            foreach (Object o in Object.FindObjectsOfType(typeof(Component)))
+            {
+                if (o.name == name)
+                {
+                    return ((Component)o).gameObject;
+                }
+            }
+            throw new ArgumentException("no object " + name);
+        }
+
+        // What a button passes to its handler: a component of that type on it, or a field of that type of one of its components.
+        private static object ButtonValue(GameObject button, Type type)
+        {
+            foreach (Component c in Array.FindAll(button.GetComponentsInChildren<Component>(true), c => c.gameObject == button))
+            {
+                if (type.IsInstanceOfType(c))
+                {
+                    return c;
+                }
+                FieldInfo field = Array.Find(c.GetType().GetFields(), f => f.FieldType == type);
+                if (field != null)
+                {
+                    return field.GetValue(c);
+                }
+            }
+            throw new ArgumentException(button.name + " passes no " + type.Name);
+        }
+
         private static MonoBehaviour Script(string className)
         {
             MonoBehaviour script = Screens.Find(className);
@@ -250,7 +292,7 @@ namespace InsaneEaglesPlayer
                 Collider c = (Collider)o;
                 for (Transform t = c.transform; t != null && c.enabled; t = t.parent)
                 {
-                    if (t.gameObject.name == nameOrTag || t.gameObject.tag == nameOrTag)
+                    if (t.gameObject.name == nameOrTag || t.gameObject.tag == nameOrTag || KindOf(t) == nameOrTag)
                     {
                         found.Add(c);
                         break;
@@ -258,6 +300,14 @@ namespace InsaneEaglesPlayer
                 }
             }
             return found;
+        }
+
+        // A level object's kind (the name of its prefab in the environment's bundle: Coin, WhiteDiamond, FireHydrant, Taxi...),
+        // which LevelGridRenderer renames Object_<i>.
+        private static string KindOf(Transform t)
+        {
+            LevelObjectBehaviour l = t.GetComponent<LevelObjectBehaviour>();
+            return l == null || l.LevelObjectData == null ? null : l.LevelObjectData.ObjectType.ToString();
         }
 
         private static string[] Split(string target)

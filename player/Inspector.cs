@@ -32,8 +32,11 @@ namespace InsaneEaglesPlayer
     /// - an array or List gets new elements: as many as Lengths says, else one per value of the enum that keys the
     ///   element (a [Serializable] element whose first field is an enum gets the values in order), else kDefaultLength;
     /// - a GameObject field listed in References is the object of another script of the scene;
+    /// - a script field listed in OnOwner gets its script on the owner's own object (the eagle's parts);
+    /// - a GameObject field listed in OwnPanels is a panel of its own on the owner's object, beside its screen panel;
     /// - a field listed in Templates holds a prefab (an asset the code instantiates), with the parts the code expects;
-    /// - objects listed in Tweens carry the tweens the code fetches by name (GetComponent("TweenScale") etc.).
+    /// - objects listed in Tweens carry the tweens the code fetches by name (GetComponent("TweenScale") etc.);
+    /// - objects listed in Parts carry what else the scene has on or under them (a UIButton, the shop's category buttons).
     /// </summary>
     public sealed class Inspector
     {
@@ -49,6 +52,7 @@ namespace InsaneEaglesPlayer
         {
             { "EnvironmentSelectionController.EnivronmentList", 4 },
             { "HistoryGridItem.Enviournment", 4 },                      // indexed by GameEnvironment - 1
+            { "PlayerDetails.EagleType", 5 },                           // indexed by EagleType - 1
             { "LevelUpScreenController.UnlockedEnvironments", 3 },      // indexed by EagleLevel - 2 (levels 2 to 4)
             { "EagleShopCategoryListController.EagleNameList", 5 },     // indexed by EagleType - 1
             { "EagleShopCategoryListController.DifficultyLevelList", 5 },
@@ -84,6 +88,32 @@ namespace InsaneEaglesPlayer
             { "CameraController.target", typeof(EagleController) },   // the camera follows the eagle
         };
 
+        // GameObject fields that are panels of their own beside the script's screen panel: the HUD shows its count down and
+        // tilt calibration while its screen panel is hidden.
+        private static readonly HashSet<string> OwnPanels = new HashSet<string>
+        {
+            "HUDController.CountDownGameObject", "HUDController.CalibrateScreenGameObject",
+        };
+
+        // Script fields whose script sits on the owner's own object (the eagle's parts: the locomotion moves, and the
+        // collision handler's collider is, the eagle the enemies, destructibles and camera follow).
+        private static readonly HashSet<string> OnOwner = new HashSet<string>
+        {
+            "EagleController.AnimationController", "EagleController.EagleLocomotionController",
+            "EagleController.EaglePowerupController", "EagleController.EagleCollissionHandler",
+        };
+
+        // What the scene holds on or under a field's object besides what the code makes there (grep GetComponent<UIButton> in src).
+        private static readonly Dictionary<string, Action<GameObject>> Parts = new Dictionary<string, Action<GameObject>>
+        {
+            { "EagleShopCategoryListController.Grid", ShopCategoryButtons },
+            { "LeaderBoardController.GlobalListGrid", go => go.AddComponent<SpringPanel>() },   // the list scrolls by the grid's SpringPanel
+            { "EagleShopItemDetailsController.BuyBtn", go => Caption(go.AddComponent<UIButton>().gameObject, "BUY") },
+            { "EagleShopItemDetailsController.CoinBuyBtn", go => Caption(go.AddComponent<UIButton>().gameObject, "BUY") },
+            { "EagleShopItemDetailsController.UseBtn", go => Caption(go, "USE") },
+            { "EagleShopItemDetailsController.ShelveBtn", go => Caption(go, "SHELVE") },
+        };
+
         // Objects whose tweens the code fetches by name (grep GetComponent *(" in src).
         private static readonly Dictionary<string, Type[]> Tweens = new Dictionary<string, Type[]>();
 
@@ -102,6 +132,7 @@ namespace InsaneEaglesPlayer
             Tween("SinglePlayerGameOverController", position, "MissionOneCoinsToOverallCoins", "MissionOneXpToOverallXp", "MissionTwoCoinsToOverallCoins", "MissionTwoXpToOverallXp", "MissionThreeCoinsToOverallCoins", "MissionThreeXpToOverallXp");
             Tween("SinglePlayerGameOverController", scale, "MissionOneCheck", "MissionTwoCheck", "MissionThreeCheck");
             Tween("MultiplayerGameOverController", scale, "PlayerOneGroup", "PlayerTwoGroup", "BeatGameObject");
+            Tween("LevelUpScreenController", scale, "CongratsGameObject", "TopBarGameObject", "PrayGameObject", "AttachementGameObject", "EnvironmentGameObject");
         }
 
         private static void Tween(string owner, Type[] tweens, params string[] fields)
@@ -197,7 +228,7 @@ namespace InsaneEaglesPlayer
 
         private static bool IsPanel(FieldInfo f)
         {
-            return f.FieldType == typeof(UIPanel) || (f.FieldType == typeof(GameObject) && f.Name.Contains("Panel"));
+            return f.FieldType == typeof(UIPanel) || (f.FieldType == typeof(GameObject) && (f.Name.Contains("Panel") || OwnPanels.Contains(f.DeclaringType.Name + "." + f.Name)));
         }
 
         /// <summary>The objects of the script's panel fields (its screen panel first) that are set.</summary>
@@ -257,6 +288,10 @@ namespace InsaneEaglesPlayer
             }
             if (typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly == Game)
             {
+                if (OnOwner.Contains(key) && !_scripts.ContainsKey(type))
+                {
+                    return Add(owner.gameObject, type);
+                }
                 return type.IsAbstract ? null : Script(type);
             }
             if (typeof(Component).IsAssignableFrom(type))
@@ -369,12 +404,17 @@ namespace InsaneEaglesPlayer
             GameObject parent = Group(owner, name);
             GameObject go = new GameObject(name);
             FieldInfo screen = PanelField(owner.GetType());
-            parent = parent ?? (screen == null ? null : PanelObject(owner, screen));
+            parent = parent ?? (screen == null || OwnPanels.Contains(key) ? null : PanelObject(owner, screen));
             go.transform.parent = (parent ?? owner.gameObject).transform;
             if (panel)
             {
                 go.AddComponent<UIPanel>();
                 go.AddComponent<TweenAlpha>().duration = kFadeTime;
+            }
+            Action<GameObject> parts;
+            if (Parts.TryGetValue(key, out parts))
+            {
+                parts(go);
             }
             Type[] tweens;
             if (Tweens.TryGetValue(key, out tweens))
@@ -431,6 +471,26 @@ namespace InsaneEaglesPlayer
                 });
             }
             return (GameObject)Resources.Load(key, typeof(GameObject));
+        }
+
+        // The shop's category buttons, one per EagleShopCategory, named after it: each passes its EagleShopMainCategory's
+        // data to EagleShopCategoryListController.EagleShopCategorySelected (`tap ... on Helmets`).
+        private static void ShopCategoryButtons(GameObject grid)
+        {
+            foreach (EagleShopCategory category in Enum.GetValues(typeof(EagleShopCategory)))
+            {
+                GameObject button = new GameObject(category.ToString());
+                button.transform.parent = grid.transform;
+                button.AddComponent<EagleShopMainCategory>().EagleShopCategoryData = new EagleShopCategoryData { EagleShopCategory = category };
+            }
+        }
+
+        // A button's caption: a label child named after the button ("UseBtnLabel: USE" in `show` while the button is up).
+        private static void Caption(GameObject button, string text)
+        {
+            GameObject label = new GameObject(button.name + "Label");
+            label.transform.parent = button.transform;
+            label.AddComponent<UILabel>().text = text;
         }
 
         private static void Children<T>(GameObject parent, int count) where T : Component

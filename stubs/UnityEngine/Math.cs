@@ -276,7 +276,13 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static readonly System.Random _random = new System.Random();
+        private static System.Random _random = new System.Random();
+
+        // Starts the sequence again from that seed (a test's call: the level's random patch sets come in a known order).
+        public static void InitState(int seed)
+        {
+            _random = new System.Random(seed);
+        }
 
         public static float value { get { return (float)_random.NextDouble(); } }
 

@@ -67,6 +67,12 @@ namespace InsaneEagles.Tests
             Commands.Tap(handler);
         }
 
+        /// <summary>`tap Component.Method on object`: the button of that name (a shop category or item) wired to that handler.</summary>
+        public void Tap(string handler, string onObject)
+        {
+            Commands.Tap(handler, onObject);
+        }
+
         /// <summary>`set Component.field value`: a slider's or progress bar's value, a toggle (on/off) or a label's text.</summary>
         public void Set(string widget, object value)
         {
