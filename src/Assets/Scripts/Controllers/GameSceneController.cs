@@ -97,6 +97,11 @@ public class GameSceneController : MonoBehaviour
         // Register to MessageDilaogController events
         MessageDialogController.DialogDismissed += new System.EventHandler<MessageDialogEventArgs>(MessageDialogController_DialogDismissed);
 
+        // Register to JoinGameController events
+        JoinGameController.HostedMatchFound += new System.EventHandler<System.EventArgs>(JoinGameController_HostedMatchFound);
+        JoinGameController.LoadGameSelected += new System.EventHandler<System.EventArgs>(JoinGameController_LoadGameSelected);
+        JoinGameController.ScreenDismissed += new System.EventHandler<ScreenDismissedEventArgs>(JoinGameController_ScreenDismissed);
+
         // Update the skybox
         yield return new WaitForSeconds(0.1f);
         UpdateSkybox();
