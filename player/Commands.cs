@@ -82,6 +82,12 @@ namespace InsaneEaglesPlayer
             {
                 throw new ArgumentException(parts[0] + " has no public method " + parts[1] + "()");
             }
+            if (!Pressable(script, parts[1]))
+            {
+                Console.WriteLine("(the button of " + handler + " is disabled or hidden: nothing happens)");
+                EngineHost.Run(kTapSettleTime);
+                return;
+            }
             try
             {
                 method.Invoke(script, Array.ConvertAll(method.GetParameters(), p => ButtonValue(button, p.ParameterType)));
@@ -93,6 +99,44 @@ namespace InsaneEaglesPlayer
             }
             EngineHost.Run(kTapSettleTime);
         }
+
+        /// <summary>
+        /// NGUI ignores a press on a disabled or hidden button. The buttons wired to a handler "XSelected"/"XClicked" are the
+        /// script's UIButton fields named X or X without "Button" (PlayButtonSelected: PlayButton; ScrollUPButtonClicked: ScrollUP),
+        /// and those the scene wires to it besides (Wiring); a handler with no such button is pressed as it is.
+        /// </summary>
+        private static bool Pressable(MonoBehaviour script, string handler)
+        {
+            string name = handler.EndsWith("Selected", StringComparison.Ordinal) ? handler.Substring(0, handler.Length - 8)
+                : handler.EndsWith("Clicked", StringComparison.Ordinal) ? handler.Substring(0, handler.Length - 7) : handler;
+            List<string> names = new List<string> { name, name.EndsWith("Button", StringComparison.Ordinal) ? name.Substring(0, name.Length - 6) : name };
+            string[] wired;
+            if (Wiring.TryGetValue(script.GetType().Name + "." + handler, out wired))
+            {
+                names.AddRange(wired);
+            }
+            bool found = false;
+            foreach (string candidate in names)
+            {
+                FieldInfo field = script.GetType().GetField(candidate, BindingFlags.Instance | BindingFlags.Public);
+                UIButton button = field == null ? null : field.GetValue(script) as UIButton;
+                if (button != null)
+                {
+                    found = true;
+                    if (button.isEnabled && button.gameObject.activeInHierarchy)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return !found;
+        }
+
+        // Buttons the scene wires to a handler of another name: the environment screen's Continue (multiplayer) is its Play.
+        private static readonly Dictionary<string, string[]> Wiring = new Dictionary<string, string[]>
+        {
+            { "EnvironmentSelectionController.PlayButtonSelected", new[] { "Continue" } },
+        };
 
         /// <summary>A finger moves a slider or progress bar (value 0..1), sets a toggle (on/off, true/false) or types into a label.</summary>
         public static void Set(string widget, string value)

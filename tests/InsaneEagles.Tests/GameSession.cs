@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using InsaneEaglesPlayer;
 using UnityEngine;
 
@@ -16,7 +18,14 @@ namespace InsaneEagles.Tests
     {
         private const string kDataVariable = "INSANE_EAGLES_DATA";
 
+        private const string kPortVariable = "INSANE_EAGLES_PORT";
+
         private readonly string _previousData = Environment.GetEnvironmentVariable(kDataVariable);
+
+        private readonly string _previousPort = Environment.GetEnvironmentVariable(kPortVariable);
+
+        /// <summary>The Play Games relay's port of this session: a free one, so no other player on this machine meets the game.</summary>
+        public readonly int Port = FreePort();
 
         /// <summary>The data folder of this session (kept across Restart).</summary>
         public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "ie-session-" + Guid.NewGuid().ToString("N"));
@@ -26,6 +35,7 @@ namespace InsaneEagles.Tests
         {
             EngineHost.Reset();
             Environment.SetEnvironmentVariable(kDataVariable, DataFolder);
+            Environment.SetEnvironmentVariable(kPortVariable, Port.ToString());
             if (start)
             {
                 Start();
@@ -53,10 +63,20 @@ namespace InsaneEagles.Tests
         {
             EngineHost.Reset();
             Environment.SetEnvironmentVariable(kDataVariable, _previousData);
+            Environment.SetEnvironmentVariable(kPortVariable, _previousPort);
             if (Directory.Exists(DataFolder))
             {
                 Directory.Delete(DataFolder, true);
             }
+        }
+
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         #region The player's commands

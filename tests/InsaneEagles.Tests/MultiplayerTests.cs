@@ -14,23 +14,8 @@ using Xunit;
 
 namespace InsaneEagles.Tests
 {
-    public class MultiplayerTests : IDisposable
+    public class MultiplayerTests
     {
-        private const string kPortVariable = "INSANE_EAGLES_PORT";
-
-        private readonly string _previousPort = Environment.GetEnvironmentVariable(kPortVariable);
-        private readonly int _port = FreePort();
-
-        public MultiplayerTests()
-        {
-            Environment.SetEnvironmentVariable(kPortVariable, _port.ToString());
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable(kPortVariable, _previousPort);
-        }
-
         // J18: the game hosts a time trial, the rival joins; the host sees it, and Play sends LoadGame and loads the game.
         [Fact]
         public void HostedChallengeShowsTheOpponentAndPlayLoadsTheGame()
@@ -54,7 +39,7 @@ namespace InsaneEagles.Tests
         public void AcceptedChallengeLoadsTheGameWithTheHostsModeAndEnvironment()
         {
             using (GameSession game = new GameSession())
-            using (RelayPeer rival = RelayPeer.Host(_port))
+            using (RelayPeer rival = RelayPeer.Host(game.Port))
             {
                 rival.Send(MessageTypes.ReadyToInitiate, new ReadyToInitiateMessage { PlayerId = RelayPeer.Id, IsHost = true });
                 Assert.False(rival.Receive<ReadyToInitiateMessage>(MessageTypes.ReadyToInitiate).IsHost);
@@ -196,7 +181,7 @@ namespace InsaneEagles.Tests
             game.Tap("MultiPlayerModeSelectionController." + challenge + "ChallengeButtonSelected");
             game.Tap("EnvironmentSelectionController.PlayButtonSelected");
             game.Tap("HostGameController.HostGameButtonSelected");
-            RelayPeer rival = RelayPeer.Join(_port);
+            RelayPeer rival = RelayPeer.Join(game.Port);
             Assert.True(rival.Receive<ReadyToInitiateMessage>(MessageTypes.ReadyToInitiate).IsHost);
             rival.Send(MessageTypes.ReadyToInitiate, new ReadyToInitiateMessage { PlayerId = RelayPeer.Id, IsHost = false });
             InitPlayerDataMessage challengeData = rival.Receive<InitPlayerDataMessage>(MessageTypes.InitPlayerData);
@@ -265,15 +250,6 @@ namespace InsaneEagles.Tests
         private static float Number(string text)
         {
             return float.Parse(text, CultureInfo.InvariantCulture);
-        }
-
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         #endregion
