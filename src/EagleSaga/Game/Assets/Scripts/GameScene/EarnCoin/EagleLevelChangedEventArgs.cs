@@ -1,19 +1,8 @@
 using System;
 
-public class EagleLevelChangedEventArgs : EventArgs
+/// <summary>
+/// The profile whose eagle level has risen (MyEaglesController.EagleLevelChanged): the same data as a profile update.
+/// </summary>
+public class EagleLevelChangedEventArgs : EagleProfileUpdatedEventArgs
 {
-    private EagleProfile _eagleProfile;
-	
-	public EagleProfile EagleProfile
-	{
-		get
-		{
-			return this._eagleProfile;
-		}
-
-		set
-		{
-			this._eagleProfile = value;
-		}
-	}
 }
