@@ -35,13 +35,7 @@ namespace com.zalvavo.insaneeagles
         /// <summary>Clears the eagle's completed history; its current missions stay.</summary>
         public void deleteMissions(int eagleType)
         {
-            AndroidData.ChangeArray(kFileName, rows =>
-            {
-                foreach (JsonNode row in rows.Where(r => AndroidData.Int(r, "eagleType") == eagleType && AndroidData.Int(r, "isComplete") == 1).ToList())
-                {
-                    rows.Remove(row);
-                }
-            });
+            AndroidData.ChangeArray(kFileName, rows => rows.RemoveAll(r => AndroidData.Int(r, "eagleType") == eagleType && AndroidData.Int(r, "isComplete") == 1));
         }
 
         public void addMissions(string json)

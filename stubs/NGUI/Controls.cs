@@ -19,7 +19,7 @@ public class UIToggle : MonoBehaviour
     public bool value
     {
         get { return _value; }
-        set { Set(value); }
+        set { _value = value; }
     }
 
     public void Set(bool state)

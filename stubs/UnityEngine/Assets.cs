@@ -52,16 +52,14 @@ namespace UnityEngine
     /// <summary>A data file shipped under Resources/.</summary>
     public sealed class TextAsset : Object
     {
-        private readonly byte[] _bytes;
+        private readonly string _text;
 
         internal TextAsset(byte[] bytes)
         {
-            _bytes = bytes;
+            _text = Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
         }
 
-        public string text { get { return Encoding.UTF8.GetString(_bytes).TrimStart('\uFEFF'); } }
-
-        public byte[] bytes { get { return _bytes; } }
+        public string text { get { return _text; } }
     }
 
     /// <summary>
@@ -123,21 +121,11 @@ namespace UnityEngine
 
         private static TextAsset LoadText(string path)
         {
-            string key = "text:" + path;
-            Object cached;
-            if (_loaded.TryGetValue(key, out cached))
+            return (TextAsset)Cached("text:" + path, () =>
             {
-                return (TextAsset)cached;
-            }
-            string file = FindFile(path);
-            if (file == null)
-            {
-                return null;
-            }
-            TextAsset asset = new TextAsset(File.ReadAllBytes(file));
-            asset.name = Path.GetFileName(path);
-            _loaded[key] = asset;
-            return asset;
+                string file = FindFile(path);
+                return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+            });
         }
 
         // Resources/<path>.<any extension>; names match without regard to case, as in Unity.
@@ -175,14 +163,21 @@ namespace UnityEngine
 
         private static Object Placeholder(string path, Type type)
         {
-            string key = type.FullName + ":" + path;
-            Object cached;
-            if (_loaded.TryGetValue(key, out cached))
+            return Cached(type.FullName + ":" + path, () => BlankAsset(Path.GetFileName(path), type));
+        }
+
+        // the asset loaded under key, else the one make gives (kept unless null).
+        private static Object Cached(string key, Func<Object> make)
+        {
+            Object asset;
+            if (!_loaded.TryGetValue(key, out asset))
             {
-                return cached;
+                asset = make();
+                if ((object)asset != null)
+                {
+                    _loaded[key] = asset;
+                }
             }
-            Object asset = BlankAsset(Path.GetFileName(path), type);
-            _loaded[key] = asset;
             return asset;
         }
 
@@ -190,15 +185,7 @@ namespace UnityEngine
         {
             if (type == typeof(GameObject))
             {
-                Runtime.AssetMode++;
-                try
-                {
-                    return new GameObject(name);
-                }
-                finally
-                {
-                    Runtime.AssetMode--;
-                }
+                return Runtime.AsAsset(() => new GameObject(name));
             }
             Object asset = (Object)Activator.CreateInstance(type, true);
             asset.name = name;

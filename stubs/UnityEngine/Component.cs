@@ -84,7 +84,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Runtime.StartCoroutine(this, routine, null);
+            return Runtime.StartCoroutine(this, routine);
         }
 
         public Coroutine StartCoroutine(string methodName)
@@ -95,22 +95,12 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started: no such method on " + GetType().Name);
                 return null;
             }
-            return Runtime.StartCoroutine(this, (IEnumerator)method.Invoke(this, null), methodName);
+            return Runtime.StartCoroutine(this, (IEnumerator)method.Invoke(this, null));
         }
 
         public void StopCoroutine(IEnumerator routine)
         {
             Runtime.StopCoroutines(this, c => c._routine == routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Runtime.StopCoroutines(this, c => c == routine);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Runtime.StopCoroutines(this, c => c._methodName == methodName);
         }
 
         public void StopAllCoroutines()

@@ -18,13 +18,8 @@ namespace UnityEngine
         private sealed class Message
         {
             public int Frame;
-            public string Target;
-            public string Method;
-            public string Argument;
             public Action Action;
         }
-
-        public static int LoadedLevel { get; private set; } = -1;
 
         public static string LoadedLevelName { get; private set; }
 
@@ -44,7 +39,6 @@ namespace UnityEngine
                 _messages.Clear();
             }
             _pendingLevel = null;
-            LoadedLevel = -1;
             LoadedLevelName = null;
             Input.Reset();
             Physics.HitCollider = null;
@@ -79,15 +73,7 @@ namespace UnityEngine
             {
                 return null;
             }
-            Runtime.AssetMode++;
-            try
-            {
-                prefab = build();
-            }
-            finally
-            {
-                Runtime.AssetMode--;
-            }
+            prefab = Runtime.AsAsset(build);
             _prefabs[path] = prefab;
             return prefab;
         }
@@ -119,7 +105,6 @@ namespace UnityEngine
                 }
             }
             Runtime.Compact();
-            LoadedLevel = index;
             LoadedLevelName = _scenes[index].Key;
             Runtime.BeginLoading();
             try
@@ -147,13 +132,14 @@ namespace UnityEngine
         {
             Runtime.FrameCount++;
             Runtime.Time += FrameTime;
-            Input.BeginFrame();
             DeliverMessages();
-            Runtime.StartNew();
-            Runtime.SendToRunning("FixedUpdate");
-            Runtime.SendToRunning("Update");
+            // one list for the frame: what is created from here on neither starts nor updates before the next frame.
+            Component[] components = Runtime.Components.ToArray();
+            Runtime.StartNew(components);
+            Runtime.SendToRunning(components, "FixedUpdate");
+            Runtime.SendToRunning(components, "Update");
             Runtime.RunCoroutines();
-            Runtime.SendToRunning("LateUpdate");
+            Runtime.SendToRunning(components, "LateUpdate");
             Runtime.DestroyDue();
             Runtime.Compact();
             if (_pendingLevel != null)
@@ -197,10 +183,7 @@ namespace UnityEngine
         /// <summary>Unity's UnitySendMessage: delivered at the start of a later frame to the scripts of the active object of that name.</summary>
         public static void SendMessage(string gameObjectName, string methodName, string argument)
         {
-            lock (_messages)
-            {
-                _messages.Add(new Message { Frame = Runtime.FrameCount, Target = gameObjectName, Method = methodName, Argument = argument });
-            }
+            Later(() => Deliver(gameObjectName, methodName, argument));
         }
 
         /// <summary>Runs action at the start of the next frame (stand-ins' asynchronous answers).</summary>
@@ -222,46 +205,43 @@ namespace UnityEngine
             }
             foreach (Message m in due)
             {
-                if (m.Action != null)
+                try
                 {
-                    try
-                    {
-                        m.Action();
-                    }
-                    catch (Exception e)
-                    {
-                        Runtime.LogException(e);
-                    }
-                    continue;
+                    m.Action();
                 }
-                GameObject target = Runtime.Objects.Find(go => !go._destroyed && go.name == m.Target && go.activeInHierarchy);
-                if (target == null)
+                catch (Exception e)
                 {
-                    Debug.Log("SendMessage: object " + m.Target + " not found!");
-                    continue;
+                    Runtime.LogException(e);
                 }
-                bool received = false;
-                foreach (Component c in target._components.ToArray())
+            }
+        }
+
+        // SendMessage's delivery: the target is looked up now, not when the message was sent.
+        private static void Deliver(string target, string method, string argument)
+        {
+            GameObject go = Runtime.Objects.Find(o => !o._destroyed && o.name == target && o.activeInHierarchy);
+            if (go == null)
+            {
+                Debug.Log("SendMessage: object " + target + " not found!");
+                return;
+            }
+            bool received = false;
+            foreach (MonoBehaviour b in Runtime.Scripts(go))
+            {
+                if (Runtime.Has(b, method, 1))
                 {
-                    if (!(c is MonoBehaviour) || c._destroyed)
-                    {
-                        continue;
-                    }
-                    if (Runtime.Has(c, m.Method, 1))
-                    {
-                        Runtime.Send(c, m.Method, m.Argument);
-                        received = true;
-                    }
-                    else if (Runtime.Has(c, m.Method, 0))
-                    {
-                        Runtime.Send(c, m.Method);
-                        received = true;
-                    }
+                    Runtime.Send(b, method, argument);
+                    received = true;
                 }
-                if (!received)
+                else if (Runtime.Has(b, method, 0))
                 {
-                    Debug.Log("SendMessage " + m.Method + " has no receiver!");
+                    Runtime.Send(b, method);
+                    received = true;
                 }
+            }
+            if (!received)
+            {
+                Debug.Log("SendMessage " + method + " has no receiver!");
             }
         }
 
@@ -277,13 +257,6 @@ namespace UnityEngine
             Input.Touches = new List<Touch>(touches);
         }
 
-        /// <summary>The mouse (button 0): GetMouseButtonDown/Up report the change in the next frame.</summary>
-        public static void SetMouse(Vector3 position, bool down)
-        {
-            Input.MousePosition = position;
-            Input.MouseDown = down;
-        }
-
         /// <summary>What Physics.Raycast hits from now on (null: nothing).</summary>
         public static void SetRayHit(Collider collider)
         {
@@ -293,11 +266,12 @@ namespace UnityEngine
         /// <summary>The physics engine's part: a trigger contact, OnTriggerEnter(other) on target's scripts.</summary>
         public static void SendTrigger(GameObject target, Collider other)
         {
-            foreach (Component c in target._components.ToArray())
+            foreach (MonoBehaviour b in Runtime.Scripts(target))
             {
-                if (c is MonoBehaviour && !c._destroyed && target.activeInHierarchy)
+                // a script that deactivates the target ends the contact for the scripts after it.
+                if (target.activeInHierarchy)
                 {
-                    Runtime.Send(c, "OnTriggerEnter", other);
+                    Runtime.Send(b, "OnTriggerEnter", other);
                 }
             }
         }

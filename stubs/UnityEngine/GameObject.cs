@@ -95,14 +95,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in _components)
-            {
-                if (c is T)
-                {
-                    return (T)(object)c;
-                }
-            }
-            return default(T);
+            return (T)(object)GetComponent(typeof(T));
         }
 
         public Component GetComponent(Type type)
@@ -132,8 +125,7 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            T[] found = GetComponentsInChildren<T>(false);
-            return found.Length > 0 ? found[0] : default(T);
+            return (T)(object)GetComponentInChildren(typeof(T));
         }
 
         public Component GetComponentInChildren(Type type)
@@ -174,7 +166,7 @@ namespace UnityEngine
                     found.Add(c);
                 }
             }
-            foreach (Transform child in _transform._children.ToArray())
+            foreach (Transform child in _transform._children)
             {
                 child.gameObject.Collect(type, includeInactive, found);
             }

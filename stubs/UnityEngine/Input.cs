@@ -24,44 +24,27 @@ namespace UnityEngine
     {
         internal static Vector3 Acceleration;
         internal static List<Touch> Touches = new List<Touch>();
-        internal static Vector3 MousePosition;
-        internal static bool MouseDown;
-        private static bool _mouseWasDown;
-        private static bool _mouseDownThisFrame;
-        private static bool _mouseUpThisFrame;
 
         public static Vector3 acceleration { get { return Acceleration; } }
         public static Touch[] touches { get { return Touches.ToArray(); } }
         public static int touchCount { get { return Touches.Count; } }
-        public static Vector3 mousePosition { get { return MousePosition; } }
 
-        public static Touch GetTouch(int index)
-        {
-            return Touches[index];
-        }
+        // no mouse on the device: it never moves nor clicks.
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return button == 0 && _mouseDownThisFrame;
+            return false;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return button == 0 && _mouseUpThisFrame;
-        }
-
-        internal static void BeginFrame()
-        {
-            _mouseDownThisFrame = MouseDown && !_mouseWasDown;
-            _mouseUpThisFrame = !MouseDown && _mouseWasDown;
-            _mouseWasDown = MouseDown;
+            return false;
         }
 
         // a touch begins or moves for one frame, then rests; an ended touch goes away.
         internal static void EndFrame()
         {
-            _mouseDownThisFrame = false;
-            _mouseUpThisFrame = false;
             List<Touch> next = new List<Touch>();
             foreach (Touch t in Touches)
             {
@@ -81,11 +64,6 @@ namespace UnityEngine
         {
             Acceleration = Vector3.zero;
             Touches = new List<Touch>();
-            MousePosition = Vector3.zero;
-            MouseDown = false;
-            _mouseWasDown = false;
-            _mouseDownThisFrame = false;
-            _mouseUpThisFrame = false;
         }
     }
 

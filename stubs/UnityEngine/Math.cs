@@ -68,11 +68,6 @@ namespace UnityEngine
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
 
-        public static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
-        }
-
         public static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
@@ -283,8 +278,6 @@ namespace UnityEngine
         {
             _random = new System.Random(seed);
         }
-
-        public static float value { get { return (float)_random.NextDouble(); } }
 
         public static float Range(float min, float max)
         {

@@ -36,6 +36,12 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
+        /// <summary>The game object itself, or the component's game object; null for any other object.</summary>
+        internal static GameObject GameObjectOf(Object o)
+        {
+            return o is Component ? ((Component)o).gameObject : o as GameObject;
+        }
+
         internal static bool IsAlive(Object o)
         {
             return (object)o != null && !o._destroyed;
@@ -81,11 +87,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject;
-            if (go == null && target is Component)
-            {
-                go = ((Component)target).gameObject;
-            }
+            GameObject go = GameObjectOf(target);
             if (go != null)
             {
                 go.transform.root.gameObject._keepOnLoad = true;

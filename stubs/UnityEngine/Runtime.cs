@@ -56,6 +56,20 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Runs build in asset mode: the objects it makes are assets (never awake, not live).</summary>
+        internal static GameObject AsAsset(Func<GameObject> build)
+        {
+            AssetMode++;
+            try
+            {
+                return build();
+            }
+            finally
+            {
+                AssetMode--;
+            }
+        }
+
         internal static void Register(GameObject go)
         {
             Objects.Add(go);
@@ -144,13 +158,8 @@ namespace UnityEngine
                 return;
             }
             bool active = go.activeInHierarchy;
-            foreach (Component c in go._components.ToArray())
+            foreach (MonoBehaviour b in Scripts(go))
             {
-                MonoBehaviour b = c as MonoBehaviour;
-                if (b == null || b._destroyed)
-                {
-                    continue;
-                }
                 if (active)
                 {
                     Wake(b);
@@ -178,29 +187,23 @@ namespace UnityEngine
         /// <summary>End of frame: the Destroy calls that are due.</summary>
         internal static void DestroyDue()
         {
-            for (int round = 0; round < 100; round++)
+            for (int round = 0; round < 100 && _pendingDestroy.Exists(IsDue); round++)
             {
-                List<Object> due = new List<Object>();
-                for (int i = _pendingDestroy.Count - 1; i >= 0; i--)
+                List<KeyValuePair<Object, double>> due = _pendingDestroy.FindAll(IsDue);
+                _pendingDestroy.RemoveAll(IsDue);
+                foreach (KeyValuePair<Object, double> entry in due)
                 {
-                    if (_pendingDestroy[i].Value <= Time + 1e-6)
+                    if (!entry.Key._destroyed)
                     {
-                        due.Insert(0, _pendingDestroy[i].Key);
-                        _pendingDestroy.RemoveAt(i);
-                    }
-                }
-                if (due.Count == 0)
-                {
-                    return;
-                }
-                foreach (Object obj in due)
-                {
-                    if (!obj._destroyed)
-                    {
-                        DestroyNow(obj);
+                        DestroyNow(entry.Key);
                     }
                 }
             }
+        }
+
+        private static bool IsDue(KeyValuePair<Object, double> entry)
+        {
+            return entry.Value <= Time + 1e-6;
         }
 
         internal static void DestroyNow(Object obj)
@@ -317,7 +320,7 @@ namespace UnityEngine
             {
                 return found;
             }
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            for (Type t = type; t != null && !IsEngineBase(t); t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
@@ -334,6 +337,25 @@ namespace UnityEngine
             }
             _methods[key] = found;
             return found;
+        }
+
+        /// <summary>MonoBehaviour, Behaviour or Component: the engine's part of a script, where the search for its own members stops.</summary>
+        internal static bool IsEngineBase(Type type)
+        {
+            return type == typeof(MonoBehaviour) || type == typeof(Behaviour) || type == typeof(Component);
+        }
+
+        /// <summary>go's scripts as they are now; each is given only if it is still alive when reached, since the calls in between run script code.</summary>
+        internal static IEnumerable<MonoBehaviour> Scripts(GameObject go)
+        {
+            foreach (Component c in go._components.ToArray())
+            {
+                MonoBehaviour b = c as MonoBehaviour;
+                if (b != null && !b._destroyed)
+                {
+                    yield return b;
+                }
+            }
         }
 
         internal static bool Has(Component c, string method, int parameterCount = 0)
@@ -370,9 +392,9 @@ namespace UnityEngine
         }
 
         /// <summary>Calls method on every started, enabled script of an active object (Update, LateUpdate, FixedUpdate).</summary>
-        internal static void SendToRunning(string method)
+        internal static void SendToRunning(Component[] components, string method)
         {
-            foreach (Component c in Components.ToArray())
+            foreach (Component c in components)
             {
                 MonoBehaviour b = c as MonoBehaviour;
                 if (b != null && !b._destroyed && b._started && b._enabled && b.gameObject.activeInHierarchy)
@@ -383,9 +405,9 @@ namespace UnityEngine
         }
 
         /// <summary>Start, once, for enabled scripts that have not started; IEnumerator Start runs as a coroutine.</summary>
-        internal static void StartNew()
+        internal static void StartNew(Component[] components)
         {
-            foreach (Component c in Components.ToArray())
+            foreach (Component c in components)
             {
                 MonoBehaviour b = c as MonoBehaviour;
                 if (b != null && !b._destroyed && b._awoken && !b._started && b._enabled && b.gameObject.activeInHierarchy)
@@ -394,7 +416,7 @@ namespace UnityEngine
                     IEnumerator routine = Send(b, "Start") as IEnumerator;
                     if (routine != null && !b._destroyed)
                     {
-                        StartCoroutine(b, routine, "Start");
+                        StartCoroutine(b, routine);
                     }
                 }
             }
@@ -404,7 +426,7 @@ namespace UnityEngine
 
         #region Coroutines
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -415,7 +437,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine(owner, routine, methodName);
+            Coroutine co = new Coroutine(owner, routine);
             _coroutines.Add(co);
             Advance(co);
             return co;
@@ -463,7 +485,7 @@ namespace UnityEngine
             }
             else if (nested != null)
             {
-                co._child = StartCoroutine(co._owner, nested, null);
+                co._child = StartCoroutine(co._owner, nested);
                 co._waitingFor = co._child;
             }
         }
@@ -513,18 +535,16 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour _owner;
         internal readonly IEnumerator _routine;
-        internal readonly string _methodName;
         internal bool _done;
         internal int _yieldFrame;
         internal double _resumeTime;
         internal Coroutine _waitingFor;
         internal Coroutine _child;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             _owner = owner;
             _routine = routine;
-            _methodName = methodName;
         }
     }
 
