@@ -66,9 +66,7 @@ public class LevelGridLoader
 	/// </summary>
 	public void LoadLevelPatchesForDifficulty(GameEnvironment environment, int difficultyLevel)
 	{
-		_startPatchSet = new List<LevelPatchGrid>();
-		_patchSets = new List<List<LevelPatchGrid>>();
-		_lastPatchSetIndex = -1;
+		ClearPatchSets();
 
 		if (!_patchSetCollections.ContainsKey(environment))
 		{
@@ -152,11 +150,22 @@ public class LevelGridLoader
 	public void Cleanup()
 	{
 		_patchSetCollections.Clear();
+		ClearPatchSets();
+	}
+	#endregion Public methods
+
+
+	#region Private methods
+	/// <summary>
+	/// Forgets the patch sets of the difficulty last loaded.
+	/// </summary>
+	private void ClearPatchSets()
+	{
 		_startPatchSet = new List<LevelPatchGrid>();
 		_patchSets = new List<List<LevelPatchGrid>>();
 		_lastPatchSetIndex = -1;
 	}
-	#endregion Public methods
+	#endregion Private methods
 
 
 	#region Conversion from the level patch data

@@ -8,8 +8,6 @@ using System.Collections;
 /// </summary>
 public class MyEaglesController : MonoBehaviour {
 	
-	private const int kNumberOfEagles = 5;
-	
 	public UIPanel CurrentPanel;
 	
 	public UITweener CurrentScreenAnimation;
@@ -169,8 +167,8 @@ public class MyEaglesController : MonoBehaviour {
 	}
 	
 	private void LoadEagleProfiles() {
-		for(int i=0; i<kNumberOfEagles; i++) {
-			EagleType eagleType = (EagleType)(i + 1);
+		foreach(EagleType eagleType in Enum.GetValues(typeof(EagleType))) {
+			int i = (int)eagleType - 1;
 			EagleProfile eagleProfile = _gameState.CurrentEagleProfile;
 			if(eagleType != eagleProfile.EagleType) {
 				eagleProfile = PersistenceManager.GetEagleProfile(eagleType);

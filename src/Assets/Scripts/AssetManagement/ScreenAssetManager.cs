@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -19,11 +20,8 @@ public class ScreenAssetManager : MonoBehaviour
 	
 	#region Member Variables
 	
-	Dictionary<UIScreen, int> _screenReferenceCount;
-	Dictionary<UIScreen, List<Texture2D>> _screenAtlasList;
-	
-	Dictionary<ScreenFont, int> _fontReferenceCount;
-	Dictionary<ScreenFont, Texture2D> _fontTextureList;
+	RefCountedTextures<UIScreen> _screenAtlases;
+	RefCountedTextures<ScreenFont> _fontTextures;
 	
 	#endregion Member Variables
 	
@@ -34,31 +32,22 @@ public class ScreenAssetManager : MonoBehaviour
 	{
 		_sharedInstance = this;
 		
-		_screenReferenceCount = new Dictionary<UIScreen, int>();
-		_screenAtlasList = new Dictionary<UIScreen, List<Texture2D>>();
-		_fontReferenceCount = new Dictionary<ScreenFont, int>();
-		_fontTextureList = new Dictionary<ScreenFont, Texture2D>();
+		_screenAtlases = new RefCountedTextures<UIScreen>();
+		_fontTextures = new RefCountedTextures<ScreenFont>();
 		
 		DontDestroyOnLoad(this);
 	}
 	
 	void OnDestroy()
 	{
-		if(_screenAtlasList == null)
+		if(_screenAtlases == null)
 		{
 			return;
 		}
 		
 		// need to unload before destroying....
-		foreach(UIScreen screen in new List<UIScreen>(_screenAtlasList.Keys))
-		{
-			ReleaseScreenAssets(screen);
-		}
-		
-		foreach(ScreenFont font in new List<ScreenFont>(_fontTextureList.Keys))
-		{
-			ReleaseFont(font);
-		}
+		_screenAtlases.ReleaseAll();
+		_fontTextures.ReleaseAll();
 	}
 	#endregion Unity Callbacks
 	
@@ -81,29 +70,18 @@ public class ScreenAssetManager : MonoBehaviour
 	/// <param name="force">Load the textures again even if they are loaded.</param>
 	public IEnumerator LoadAssetsForScreen(UIScreen screen, int atlasCount = 1, bool force = false)
 	{
-		if(!_screenReferenceCount.ContainsKey(screen))
-		{
-			_screenReferenceCount.Add(screen, 0);
-		}
-		
-		_screenReferenceCount[screen]++;
-		
-		if(force)
-		{
-			ReleaseScreenAssets(screen);
-		}
-		
-		if(!_screenAtlasList.ContainsKey(screen))
+		bool loadedNow = _screenAtlases.Retain(screen, force, () =>
 		{
 			List<Texture2D> atlasList = new List<Texture2D>();
 			for(int atlasNumber = 1; atlasNumber <= atlasCount; atlasNumber++)
 			{
 				atlasList.Add(Resources.Load(kScreenAtlasFolder + screen.ToString() + atlasNumber, typeof(Texture2D)) as Texture2D);
 			}
-			
-			// keep them until no screen uses them...
-			_screenAtlasList.Add(screen, atlasList);
-			
+			return atlasList;
+		});
+		
+		if(loadedNow)
+		{
 			// let a frame pass after the loading, as with a large texture...
 			yield return null;
 		}
@@ -116,88 +94,111 @@ public class ScreenAssetManager : MonoBehaviour
 	/// <param name="force">Release them even if other screens still use them.</param>
 	public void UnLoadAssetsForScreen(UIScreen screen, bool force = false)
 	{
-		if(!_screenReferenceCount.ContainsKey(screen))
-		{
-			return;
-		}
-		
-		if(_screenReferenceCount[screen] > 0)
-		{
-			_screenReferenceCount[screen]--;
-		}
-		
-		if(_screenReferenceCount[screen] <= 0 || force)
-		{
-			_screenReferenceCount[screen] = 0;
-			ReleaseScreenAssets(screen);
-		}
+		_screenAtlases.Release(screen, force);
 	}
 	
 	public void LoadFont(ScreenFont font)
 	{
-		if(!_fontReferenceCount.ContainsKey(font))
-		{
-			_fontReferenceCount.Add(font, 0);
-		}
-		
-		_fontReferenceCount[font]++;
-		
-		if(!_fontTextureList.ContainsKey(font))
-		{
-			_fontTextureList.Add(font, Resources.Load(kFontFolder + font.ToString(), typeof(Texture2D)) as Texture2D);
-		}
+		_fontTextures.Retain(font, false, () => new List<Texture2D> { Resources.Load(kFontFolder + font.ToString(), typeof(Texture2D)) as Texture2D });
 	}
 	
 	public void UnLoadFont(ScreenFont font)
 	{
-		if(!_fontReferenceCount.ContainsKey(font))
-		{
-			return;
-		}
-		
-		if(_fontReferenceCount[font] > 0)
-		{
-			_fontReferenceCount[font]--;
-		}
-		
-		if(_fontReferenceCount[font] <= 0)
-		{
-			_fontReferenceCount[font] = 0;
-			ReleaseFont(font);
-		}
+		_fontTextures.Release(font, false);
 	}
 	#endregion Public Methods
 	
-	#region Private Methods
+	#region Reference-counted Textures
 	
-	void ReleaseScreenAssets(UIScreen screen)
+	/// <summary>
+	/// Textures loaded per key and counted per user: loaded by the first user, kept until no user is left.
+	/// </summary>
+	class RefCountedTextures<TKey>
 	{
-		if(_screenAtlasList.ContainsKey(screen))
+		Dictionary<TKey, int> _referenceCount = new Dictionary<TKey, int>();
+		Dictionary<TKey, List<Texture2D>> _textures = new Dictionary<TKey, List<Texture2D>>();
+		
+		/// <summary>
+		/// Counts one more user of the key's textures and loads them if they are not loaded.
+		/// </summary>
+		/// <param name="key">The textures' key.</param>
+		/// <param name="force">Load the textures again even if they are loaded.</param>
+		/// <param name="load">Loads the textures.</param>
+		/// <returns><c>true</c> if the textures were loaded now.</returns>
+		public bool Retain(TKey key, bool force, Func<List<Texture2D>> load)
 		{
-			foreach(Texture2D texture in _screenAtlasList[screen])
+			int count;
+			_referenceCount.TryGetValue(key, out count);
+			_referenceCount[key] = count + 1;
+			
+			if(force)
 			{
-				if(texture != null)
+				Unload(key);
+			}
+			
+			if(_textures.ContainsKey(key))
+			{
+				return false;
+			}
+			
+			// keep them until no user is left...
+			_textures.Add(key, load());
+			return true;
+		}
+		
+		/// <summary>
+		/// Counts one user less of the key's textures and unloads them when none is left.
+		/// </summary>
+		/// <param name="key">The textures' key.</param>
+		/// <param name="force">Unload them even if other users are left.</param>
+		public void Release(TKey key, bool force)
+		{
+			int count;
+			if(!_referenceCount.TryGetValue(key, out count))
+			{
+				return;
+			}
+			
+			if(count > 0)
+			{
+				count--;
+			}
+			
+			if(count <= 0 || force)
+			{
+				count = 0;
+				Unload(key);
+			}
+			_referenceCount[key] = count;
+		}
+		
+		/// <summary>
+		/// Unloads all the textures, whatever their count.
+		/// </summary>
+		public void ReleaseAll()
+		{
+			foreach(TKey key in new List<TKey>(_textures.Keys))
+			{
+				Unload(key);
+			}
+		}
+		
+		void Unload(TKey key)
+		{
+			List<Texture2D> textures;
+			if(_textures.TryGetValue(key, out textures))
+			{
+				foreach(Texture2D texture in textures)
 				{
-					Resources.UnloadAsset(texture);
+					if(texture != null)
+					{
+						Resources.UnloadAsset(texture);
+					}
 				}
+				
+				_textures.Remove(key);
 			}
-			
-			_screenAtlasList.Remove(screen);
 		}
 	}
-	
-	void ReleaseFont(ScreenFont font)
-	{
-		if(_fontTextureList.ContainsKey(font))
-		{
-			Texture2D texture = _fontTextureList[font];
-			if(texture != null)
-			{
-				Resources.UnloadAsset(texture);
-			}
-			
-			_fontTextureList.Remove(font);
-		}
-	}
-	#endregion Private Methods
+	#endregion Reference-counted Textures
 }

@@ -21,12 +21,23 @@ public class HUDController : MonoBehaviour
     private bool _areAssetsLoaded = false;
     private bool _isShown = false;
     private bool _isActive = false;
-    private bool _isCalibrating = false;
-    private bool _showGameStatus = true;
     private IEnumerator _screenRoutine;
-    private float _jetPackTimeRemaining = 0.0f;
-    private float _coinMagnetTimeRemaining = 0.0f;
-    private float _scoreMultiplierTimeRemaining = 0.0f;
+    private PowerUpTimer _jetPackTimer;
+    private PowerUpTimer _coinMagnetTimer;
+    private PowerUpTimer _scoreMultiplierTimer;
+    private PowerUpTimer[] _timers;
+    #endregion
+
+    #region Nested Types
+    /// <summary>
+    /// A power-up's time remaining and the indicator that counts it down.
+    /// </summary>
+    private class PowerUpTimer
+    {
+        public GameObject Indicator;
+        public UILabel Label;
+        public float TimeRemaining = 0.0f;
+    }
     #endregion
 
     #region Property Interface
@@ -95,6 +106,14 @@ public class HUDController : MonoBehaviour
     #endregion
 
     #region Unity Interface
+    void Awake()
+    {
+        _jetPackTimer = new PowerUpTimer { Indicator = JetPackTimerGameObject, Label = JetPackTimerLabel };
+        _coinMagnetTimer = new PowerUpTimer { Indicator = CoinMagnetTimerGameObject, Label = CoinMagnetTimerLabel };
+        _scoreMultiplierTimer = new PowerUpTimer { Indicator = ScoreMultiplierTimerGameObject, Label = ScoreMultiplierTimerLabel };
+        _timers = new PowerUpTimer[] { _jetPackTimer, _coinMagnetTimer, _scoreMultiplierTimer };
+    }
+
     void Start()
     {
         _assetManager = ScreenAssetManager.GetSharedInstance();
@@ -112,13 +131,11 @@ public class HUDController : MonoBehaviour
     {
         if (_isShown)
         {
-            _jetPackTimeRemaining -= Time.deltaTime;
-            _coinMagnetTimeRemaining -= Time.deltaTime;
-            _scoreMultiplierTimeRemaining -= Time.deltaTime;
-
-            UpdateTimer(JetPackTimerGameObject, JetPackTimerLabel, _jetPackTimeRemaining);
-            UpdateTimer(CoinMagnetTimerGameObject, CoinMagnetTimerLabel, _coinMagnetTimeRemaining);
-            UpdateTimer(ScoreMultiplierTimerGameObject, ScoreMultiplierTimerLabel, _scoreMultiplierTimeRemaining);
+            foreach (PowerUpTimer timer in _timers)
+            {
+                timer.TimeRemaining -= Time.deltaTime;
+                UpdateTimer(timer);
+            }
 
             UpdateGameStatus();
         }
@@ -138,8 +155,7 @@ public class HUDController : MonoBehaviour
     /// false shows only the gameplay indicators (power-up timers, missile lock and fire button).</param>
     public void Show(bool showGameStatus)
     {
-        _showGameStatus = showGameStatus;
-        StartScreenRoutine(_Show());
+        StartScreenRoutine(_Show(showGameStatus));
     }
 
     public void Hide()
@@ -166,38 +182,32 @@ public class HUDController : MonoBehaviour
 
     public void DeployJetPack(float duration)
     {
-        _jetPackTimeRemaining = duration;
-        UpdateTimer(JetPackTimerGameObject, JetPackTimerLabel, _jetPackTimeRemaining);
+        StartTimer(_jetPackTimer, duration);
     }
 
     public void UnDeployJetPack()
     {
-        _jetPackTimeRemaining = 0.0f;
-        UpdateTimer(JetPackTimerGameObject, JetPackTimerLabel, _jetPackTimeRemaining);
+        DeployJetPack(0.0f);
     }
 
     public void DeployCoinMagnet(float duration)
     {
-        _coinMagnetTimeRemaining = duration;
-        UpdateTimer(CoinMagnetTimerGameObject, CoinMagnetTimerLabel, _coinMagnetTimeRemaining);
+        StartTimer(_coinMagnetTimer, duration);
     }
 
     public void UnDeployCoinMagnet()
     {
-        _coinMagnetTimeRemaining = 0.0f;
-        UpdateTimer(CoinMagnetTimerGameObject, CoinMagnetTimerLabel, _coinMagnetTimeRemaining);
+        DeployCoinMagnet(0.0f);
     }
 
     public void DeployScoreMultiplier(float duration)
     {
-        _scoreMultiplierTimeRemaining = duration;
-        UpdateTimer(ScoreMultiplierTimerGameObject, ScoreMultiplierTimerLabel, _scoreMultiplierTimeRemaining);
+        StartTimer(_scoreMultiplierTimer, duration);
     }
 
     public void UnDeployScoreMultiplier()
     {
-        _scoreMultiplierTimeRemaining = 0.0f;
-        UpdateTimer(ScoreMultiplierTimerGameObject, ScoreMultiplierTimerLabel, _scoreMultiplierTimeRemaining);
+        DeployScoreMultiplier(0.0f);
     }
 
     /// <summary>
@@ -263,9 +273,8 @@ public class HUDController : MonoBehaviour
 
     public void CalibrateButtonSelected()
     {
-        if (_isCalibrating)
+        if (CalibrateScreenGameObject.activeSelf)
         {
-            _isCalibrating = false;
             CalibrateScreenGameObject.SetActive(false);
             OnTiltCalibrateDissmissed();
         }
@@ -273,12 +282,14 @@ public class HUDController : MonoBehaviour
     #endregion
 
     #region Coroutines
-    private IEnumerator _Show()
+    private IEnumerator _Show(bool showGameStatus)
     {
         _isActive = false;
         yield return StartCoroutine(LoadAssets());
 
-        GameStatusGameObject.SetActive(_showGameStatus);
+        GameStatusGameObject.SetActive(showGameStatus);
+        // The eagle's level does not change during a run
+        LevelLabel.text = ((int)_gameState.CurrentEagleProfile.DifficultyLevel).ToString();
         UpdateGameStatus();
         _isShown = true;
 
@@ -321,7 +332,6 @@ public class HUDController : MonoBehaviour
         yield return StartCoroutine(LoadAssets());
 
         CalibrateScreenGameObject.SetActive(true);
-        _isCalibrating = true;
     }
 
     private IEnumerator LoadAssets()
@@ -362,27 +372,33 @@ public class HUDController : MonoBehaviour
         CoinsLabel.text = gameData.Coins.ToString();
         DistanceLabel.text = gameData.Distance.ToString("0.00");
         SpeedLabel.text = ((int)gameData.SpeedMph).ToString();
-        LevelLabel.text = ((int)_gameState.CurrentEagleProfile.DifficultyLevel).ToString();
         HealthBar.value = Mathf.Clamp01(gameData.Health);
         UpdateJetPackFuelStatus();
         UpdateMissileStatus();
     }
 
-    private void UpdateTimer(GameObject timerGameObject, UILabel timerLabel, float timeRemaining)
+    private void StartTimer(PowerUpTimer timer, float duration)
     {
-        bool isRunning = _isShown && timeRemaining > 0.0f;
-        timerGameObject.SetActive(isRunning);
+        timer.TimeRemaining = duration;
+        UpdateTimer(timer);
+    }
+
+    private void UpdateTimer(PowerUpTimer timer)
+    {
+        bool isRunning = _isShown && timer.TimeRemaining > 0.0f;
+        timer.Indicator.SetActive(isRunning);
         if (isRunning)
         {
-            timerLabel.text = ((int)Math.Ceiling(timeRemaining)).ToString();
+            timer.Label.text = ((int)Math.Ceiling(timer.TimeRemaining)).ToString();
         }
     }
 
     private void HideGameplayIndicators()
     {
-        JetPackTimerGameObject.SetActive(false);
-        CoinMagnetTimerGameObject.SetActive(false);
-        ScoreMultiplierTimerGameObject.SetActive(false);
+        foreach (PowerUpTimer timer in _timers)
+        {
+            timer.Indicator.SetActive(false);
+        }
         MissileLockGameObject.SetActive(false);
         FireMissileButtonGameObject.SetActive(false);
     }

@@ -180,22 +180,13 @@ public class MissionStatusController : MonoBehaviour
 		List<GameMissionStatus> missions = _gameMissionController.GetCurrentMissions();
 		for (int i = 0; i < kNumberOfMissionRows; i++)
 		{
-			if (i < missions.Count)
-			{
-				MissionDescriptionLabels[i].text = missions[i].Mission.Description;
-				MissionProgressLabels[i].text = missions[i].GetProgressString();
-				MissionGiveUpCoinsLabels[i].text = missions[i].Mission.GiveUpCoins.ToString();
-				MissionCompleteMarkers[i].SetActive(missions[i].IsComplete);
-				MissionGiveUpButtons[i].isEnabled = CanGiveUpMission(missions[i]);
-			}
-			else
-			{
-				MissionDescriptionLabels[i].text = string.Empty;
-				MissionProgressLabels[i].text = string.Empty;
-				MissionGiveUpCoinsLabels[i].text = string.Empty;
-				MissionCompleteMarkers[i].SetActive(false);
-				MissionGiveUpButtons[i].isEnabled = false;
-			}
+			// A row without a mission is blank
+			GameMissionStatus m = i < missions.Count ? missions[i] : null;
+			MissionDescriptionLabels[i].text = m != null ? m.Mission.Description : string.Empty;
+			MissionProgressLabels[i].text = m != null ? m.GetProgressString() : string.Empty;
+			MissionGiveUpCoinsLabels[i].text = m != null ? m.Mission.GiveUpCoins.ToString() : string.Empty;
+			MissionCompleteMarkers[i].SetActive(m != null && m.IsComplete);
+			MissionGiveUpButtons[i].isEnabled = m != null && CanGiveUpMission(m);
 		}
 		CoinsLabel.text = _gameState.CurrentEagleProfile.Coins.ToString();
 	}
