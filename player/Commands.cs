@@ -77,7 +77,7 @@ namespace InsaneEaglesPlayer
             string[] parts = Split(handler);
             GameObject button = onObject == null ? null : NamedObject(onObject);
             MonoBehaviour script = (button == null ? null : button.GetComponent(parts[0]) as MonoBehaviour) ?? Script(parts[0]);
-            MethodInfo method = Array.Find(script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public), m => m.Name == parts[1] && m.GetParameters().Length == (button == null ? 0 : m.GetParameters().Length));
+            MethodInfo method = Array.Find(script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public), m => m.Name == parts[1] && (button != null || m.GetParameters().Length == 0));
             if (method == null)
             {
                 throw new ArgumentException(parts[0] + " has no public method " + parts[1] + "()");
@@ -196,9 +196,10 @@ namespace InsaneEaglesPlayer
                 foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
                 {
                     Collider c = (Collider)o;
-                    if (hit == null && c.gameObject.layer == kEagleLayer && c.enabled)
+                    if (c.gameObject.layer == kEagleLayer && c.enabled)
                     {
                         hit = c;
+                        break;
                     }
                 }
             }

@@ -20,8 +20,9 @@ namespace InsaneEaglesPlayer
             EngineHost.RegisterScene("SplashScene", BuildSplashScene);
             EngineHost.RegisterScene("MenuScene", () => Build(typeof(MenuSceneController)));
             EngineHost.RegisterScene("GameLoadingScene", () => Build(typeof(GameLoadingSceneController)));
-            EngineHost.RegisterScene("GameScene", () => Build(typeof(GameSceneController), typeof(EnemyMasterController), typeof(LevelRendererPool), typeof(PausableWaitManager)));
-            EngineHost.RegisterScene("GameTutorialScene", () => Build(typeof(GameTutorialSceneController), typeof(EnemyMasterController), typeof(LevelRendererPool), typeof(PausableWaitManager)));
+            Type[] gameplay = { typeof(EnemyMasterController), typeof(LevelRendererPool), typeof(PausableWaitManager) };
+            EngineHost.RegisterScene("GameScene", () => Build(typeof(GameSceneController), gameplay));
+            EngineHost.RegisterScene("GameTutorialScene", () => Build(typeof(GameTutorialSceneController), gameplay));
             foreach (EagleType eagleType in Enum.GetValues(typeof(EagleType)))
             {
                 EagleType type = eagleType;
@@ -30,11 +31,13 @@ namespace InsaneEaglesPlayer
             }
         }
 
-        /// <summary>Registers the scenes and loads the first one, as the player does at start.</summary>
-        public static void Start()
+        /// <summary>Registers the scenes and loads the first one, as the player does at start; then runs until the main menu
+        /// is up (MainMenuUp), at most kStartTimeout: false if it did not come up.</summary>
+        public static bool Start()
         {
             Register();
             EngineHost.LoadLevel(0);
+            return EngineHost.RunUntil(MainMenuUp, kStartTimeout);
         }
 
         /// <summary>The start is over: the menu scene is loaded and its main menu panel is visible.</summary>
@@ -43,10 +46,12 @@ namespace InsaneEaglesPlayer
             return EngineHost.LoadedLevelName == "MenuScene" && Screens.IsShowing("MainMenuController");
         }
 
-        // Each root object holds one script and is named after it (the Android plug-in answers "OnlineGameManager" etc. by name).
-        private static void Build(params Type[] roots)
+        // The scene's controller and the other roots: each root object holds one script and is named after it (the Android
+        // plug-in answers "OnlineGameManager" etc. by name).
+        private static void Build(Type controller, params Type[] roots)
         {
             Inspector scene = new Inspector();
+            scene.Add(new GameObject(controller.Name), controller);
             foreach (Type root in roots)
             {
                 scene.Add(new GameObject(root.Name), root);
@@ -78,7 +83,7 @@ namespace InsaneEaglesPlayer
         private static GameObject MenuEagle(EagleType eagleType)
         {
             GameObject eagle = Eagle(eagleType, typeof(MainMenuEagleAnimationController));
-            eagle.layer = 8;
+            eagle.layer = Commands.kEagleLayer;
             eagle.AddComponent<BoxCollider>();
             return eagle;
         }

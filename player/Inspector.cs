@@ -42,28 +42,24 @@ namespace InsaneEaglesPlayer
     {
         public static readonly Assembly Game = typeof(AppController).Assembly;
 
+        // The length of an array or List neither in Lengths nor keyed by an enum. The code implies it for MissionStatusController's
+        // lists (3 current missions) and LevelUpScreenController.UnlockedEnvironments (indexed by EagleLevel - 2: levels 2 to 4).
         private const int kDefaultLength = 3;
 
         // A screen panel's fade (its TweenAlpha's duration as set in the scene): short enough to end within a tap's second.
         private const float kFadeTime = 0.5f;
 
-        // Lengths the code implies (owner class.field). 5 eagle types, 4 environments, 3 current missions.
+        // Lengths the code implies (owner class.field). 5 eagle types, 4 environments.
         private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
         {
             { "EnvironmentSelectionController.EnivronmentList", 4 },
             { "HistoryGridItem.Enviournment", 4 },                      // indexed by GameEnvironment - 1
             { "PlayerDetails.EagleType", 5 },                           // indexed by EagleType - 1
-            { "LevelUpScreenController.UnlockedEnvironments", 3 },      // indexed by EagleLevel - 2 (levels 2 to 4)
             { "EagleShopCategoryListController.EagleNameList", 5 },     // indexed by EagleType - 1
             { "EagleShopCategoryListController.DifficultyLevelList", 5 },
             { "MyEaglesController.LevelLabels", 5 },
             { "MyEaglesController.XPLabels", 5 },
             { "MyEaglesController.CoinsLabels", 5 },
-            { "MissionStatusController.MissionDescriptionLabels", 3 },
-            { "MissionStatusController.MissionProgressLabels", 3 },
-            { "MissionStatusController.MissionGiveUpCoinsLabels", 3 },
-            { "MissionStatusController.MissionCompleteMarkers", 3 },
-            { "MissionStatusController.MissionGiveUpButtons", 3 },
             { "EagleTypeComponentObject.ComponentGameObjects", 2 },     // LoadDefaultBelt takes [1] (the belt)
         };
 
@@ -108,8 +104,8 @@ namespace InsaneEaglesPlayer
         {
             { "EagleShopCategoryListController.Grid", ShopCategoryButtons },
             { "LeaderBoardController.GlobalListGrid", go => go.AddComponent<SpringPanel>() },   // the list scrolls by the grid's SpringPanel
-            { "EagleShopItemDetailsController.BuyBtn", go => Caption(go.AddComponent<UIButton>().gameObject, "BUY") },
-            { "EagleShopItemDetailsController.CoinBuyBtn", go => Caption(go.AddComponent<UIButton>().gameObject, "BUY") },
+            { "EagleShopItemDetailsController.BuyBtn", go => { go.AddComponent<UIButton>(); Caption(go, "BUY"); } },
+            { "EagleShopItemDetailsController.CoinBuyBtn", go => { go.AddComponent<UIButton>(); Caption(go, "BUY"); } },
             { "EagleShopItemDetailsController.UseBtn", go => Caption(go, "USE") },
             { "EagleShopItemDetailsController.ShelveBtn", go => Caption(go, "SHELVE") },
         };
@@ -170,7 +166,7 @@ namespace InsaneEaglesPlayer
         }
 
         /// <summary>A script already on an object of the scene (or prefab): filled by Fill, the scene's object of its type.</summary>
-        public void Adopt(MonoBehaviour b)
+        private void Adopt(MonoBehaviour b)
         {
             if (!_scripts.ContainsKey(b.GetType()))
             {
@@ -201,7 +197,7 @@ namespace InsaneEaglesPlayer
         #region Fields
 
         /// <summary>The fields Unity serialises, base class first, of the game's own classes.</summary>
-        public static List<FieldInfo> SerialisedFields(Type type)
+        private static List<FieldInfo> SerialisedFields(Type type)
         {
             List<FieldInfo> fields = new List<FieldInfo>();
             if (type == null || type.Assembly != Game)
@@ -221,7 +217,7 @@ namespace InsaneEaglesPlayer
         }
 
         /// <summary>The script's screen panel field: its first UIPanel field or GameObject field named "...Panel...".</summary>
-        public static FieldInfo PanelField(Type type)
+        private static FieldInfo PanelField(Type type)
         {
             return SerialisedFields(type).Find(IsPanel);
         }
@@ -278,13 +274,9 @@ namespace InsaneEaglesPlayer
             {
                 return MakeList(type, owner, name, key);
             }
-            if (type == typeof(GameObject) && References.ContainsKey(key))
-            {
-                return Script(References[key]).gameObject;
-            }
             if (type == typeof(GameObject))
             {
-                return NewObject(owner, name, key, panel);
+                return References.ContainsKey(key) ? Script(References[key]).gameObject : NewObject(owner, name, key, panel);
             }
             if (typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly == Game)
             {

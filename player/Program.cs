@@ -11,8 +11,7 @@ namespace InsaneEaglesPlayer
     {
         public static int Main(string[] args)
         {
-            GameScenes.Start();
-            if (!EngineHost.RunUntil(GameScenes.MainMenuUp, GameScenes.kStartTimeout))
+            if (!GameScenes.Start())
             {
                 Console.WriteLine("player: the main menu did not come up within " + GameScenes.kStartTimeout + " s");
             }

@@ -9,27 +9,14 @@ namespace InsaneEagles.Tests
 {
     public class EnergyTests
     {
-        // Seeds the Bald Eagle's energy and its last refill (minutes ago) and the tutorial as done, then starts.
-        private static void StartWithEnergy(GameSession game, int energy, double minutesAgo)
+        // The Bald Eagle's energy and its last refill (minutes ago), for SinglePlayer.NewGame.
+        private static Action<EagleProfile> Energy(int energy, double minutesAgo)
         {
-            GameState state = PersistenceManager.GetGameState();
-            state.IsTutorialCompleted = true;
-            PersistenceManager.SaveGameState(state);
-            ShopTests.SeedBaldEagle(game, e =>
+            return e =>
             {
                 e.EnergyLevel = energy;
                 e.EnergyLevelLastUpdateTimestamp = DateTime.Now.AddMinutes(-minutesAgo);
-            });
-        }
-
-        // From the main menu into a single-player run, past the missions screen.
-        private static void StartGame(GameSession game)
-        {
-            game.Tap("MainMenuController.SinglePlayerButtonSelected");
-            game.Tap("EnvironmentSelectionController.PlayButtonSelected");
-            Assert.True(game.RunUntil(() => game.IsShowing("MissionStatusController"), 20f));
-            game.Run(1f);   // its fade-in
-            game.Tap("MissionStatusController.CloseButtonSelected");
+            };
         }
 
         // Calibrates the tilt, waits out the count-down, flies into the first obstacle ahead (without helmet or armour
@@ -40,36 +27,25 @@ namespace InsaneEagles.Tests
             Assert.True(game.RunUntil(() => hud.CalibrateScreenGameObject.activeInHierarchy, 5f));
             game.Tap("HUDController.CalibrateButtonSelected");
             game.Run(3f);   // the 3-2-1 count-down
-            Assert.True(game.RunUntil(() =>
-            {
-                try
-                {
-                    return game.Hit("Obstacle") != null;
-                }
-                catch (ArgumentException)
-                {
-                    return false;
-                }
-            }, 120f));   // the level's patches are random: obstacles may come only after a while
-            SinglePlayerGameOverController gameOver = game.Find<SinglePlayerGameOverController>();
-            Assert.True(game.RunUntil(() => game.IsShowing("SinglePlayerGameOverController") && gameOver.PlayAgainButton.isEnabled, 30f));
+            SinglePlayer.Die(game, 120f);   // the level's patches are random: obstacles may come only after a while
+            Assert.True(game.IsShowing("SinglePlayerGameOverController") && game.Find<SinglePlayerGameOverController>().PlayAgainButton.isEnabled);
         }
 
         // Two points refilled by the clock at the start (65 minutes), one spent by a game; saved.
         [Fact]
         public void TheClockRefillsEnergyAndAGameCostsOne()
         {
-            using (GameSession game = new GameSession(start: false))
+            using (GameSession game = SinglePlayer.NewGame(Energy(2, 65)))
             {
-                StartWithEnergy(game, 2, 65);
                 Assert.Equal("0.57", game.Shown("MainMenuEagleEnergyMeterController", "EnergyProgressBar"));
                 Assert.Equal(4, PersistenceManager.GetEagleProfile(EagleType.BaldEagle).EnergyLevel);
 
-                StartGame(game);
+                SinglePlayer.StartRun(game);
+                game.Tap("MissionStatusController.CloseButtonSelected");
                 CrashIntoAnObstacle(game);
                 Assert.Equal(3, PersistenceManager.GetEagleProfile(EagleType.BaldEagle).EnergyLevel);
 
-                game.Restart();
+                game.Start();
                 Assert.Equal("0.43", game.Shown("MainMenuEagleEnergyMeterController", "EnergyProgressBar"));
             }
         }
@@ -78,9 +54,8 @@ namespace InsaneEagles.Tests
         [Fact]
         public void RefillStopsAtTheMaximum()
         {
-            using (GameSession game = new GameSession(start: false))
+            using (GameSession game = SinglePlayer.NewGame(Energy(5, 600)))
             {
-                StartWithEnergy(game, 5, 600);
                 Assert.Equal(7, PersistenceManager.GetEagleProfile(EagleType.BaldEagle).EnergyLevel);
                 Assert.Equal("1", game.Shown("MainMenuEagleEnergyMeterController", "EnergyProgressBar"));
             }
@@ -90,12 +65,11 @@ namespace InsaneEagles.Tests
         [Fact]
         public void AGameFromFullEnergyStartsTheRefillClock()
         {
-            using (GameSession game = new GameSession(start: false))
+            using (GameSession game = SinglePlayer.NewGame(Energy(7, 600)))
             {
-                StartWithEnergy(game, 7, 600);
-                StartGame(game);
+                SinglePlayer.StartRun(game);
+                game.Tap("MissionStatusController.CloseButtonSelected");
                 CrashIntoAnObstacle(game);
-                game.Run(1f);
                 EagleProfile saved = PersistenceManager.GetEagleProfile(EagleType.BaldEagle);
                 Assert.Equal(6, saved.EnergyLevel);
                 Assert.True(DateTime.Now - saved.EnergyLevelLastUpdateTimestamp < TimeSpan.FromMinutes(1));
@@ -108,9 +82,8 @@ namespace InsaneEagles.Tests
         [InlineData("MainMenuController.MultiPlayerButtonSelected")]
         public void NoEnergyBringsTheAlertInsteadOfAGame(string playButton)
         {
-            using (GameSession game = new GameSession(start: false))
+            using (GameSession game = SinglePlayer.NewGame(Energy(0, 1)))
             {
-                StartWithEnergy(game, 0, 1);
                 game.Tap(playButton);
 
                 Assert.Equal("Do not have energy to play game, Please wait to refill Energy Bar.", game.Shown("MessageDialogController", "Message"));
@@ -124,10 +97,10 @@ namespace InsaneEagles.Tests
         [Fact]
         public void AnAdIsShownAfterEveryThirdGameOver()
         {
-            using (GameSession game = new GameSession(start: false))
+            using (GameSession game = SinglePlayer.NewGame(Energy(7, 0)))
             {
-                StartWithEnergy(game, 7, 0);
-                StartGame(game);
+                SinglePlayer.StartRun(game);
+                game.Tap("MissionStatusController.CloseButtonSelected");
                 TextWriter console = Console.Out;
                 StringWriter log = new StringWriter();
                 Console.SetOut(log);

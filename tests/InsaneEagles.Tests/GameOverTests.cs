@@ -41,7 +41,7 @@ namespace InsaneEagles.Tests
                 Assert.Equal(run.Score, saved.TotalSinglePlayerScore);
                 Assert.Equal(6, saved.EnergyLevel);
 
-                game.Restart();
+                game.Start();
                 game.Tap("MainMenuController.MyEaglesButtonSelected");
                 Assert.Equal(coins.ToString(), game.Shown("MyEaglesController", "CoinsLabels[0]"));
                 Assert.Equal(xp.ToString(), game.Shown("MyEaglesController", "XPLabels[0]"));

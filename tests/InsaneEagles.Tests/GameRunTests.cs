@@ -37,12 +37,7 @@ namespace InsaneEagles.Tests
                 state(gameState);
             }
             PersistenceManager.SaveGameState(gameState);
-            EagleProfile eagle = PersistenceManager.GetEagleProfile(EagleType.BaldEagle);
-            if (profile != null)
-            {
-                profile(eagle);
-                PersistenceManager.SaveEagleProfile(eagle);
-            }
+            EagleProfile eagle = GameSession.SeedBaldEagle(profile);
             if (missions != null)
             {
                 // the eagle's current missions as a first start gives them (the first three of its bucket), then changed
@@ -131,10 +126,13 @@ namespace InsaneEagles.Tests
             };
         }
 
-        /// <summary>Flies into an obstacle without gear (its hit takes all the health) and waits for the game-over screen's figures.</summary>
-        public static void Die(GameSession game)
+        /// <summary>
+        /// Flies into an obstacle (the first to come within maxSeconds) without gear (its hit takes all the health) and waits for
+        /// the game-over screen's figures.
+        /// </summary>
+        public static void Die(GameSession game, float maxSeconds = 40f)
         {
-            WaitFor(game, "Obstacle");
+            WaitFor(game, "Obstacle", maxSeconds);
             game.Hit("Obstacle");
             Assert.True(game.RunUntil(() => game.IsShowing("SinglePlayerGameOverController"), 10f));
             Assert.True(game.RunUntil(() => game.Find<SinglePlayerGameOverController>().MainMenuButton.isEnabled, 20f));

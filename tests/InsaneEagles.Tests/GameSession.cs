@@ -27,36 +27,47 @@ namespace InsaneEagles.Tests
         /// <summary>The Play Games relay's port of this session: a free one, so no other player on this machine meets the game.</summary>
         public readonly int Port = FreePort();
 
-        /// <summary>The data folder of this session (kept across Restart).</summary>
+        /// <summary>The data folder of this session (kept when the game starts again).</summary>
         public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "ie-session-" + Guid.NewGuid().ToString("N"));
 
         /// <summary>start = false: the data folder is set but the game not started (seed data first, then Start()).</summary>
         public GameSession(bool start = true)
         {
-            EngineHost.Reset();
             Environment.SetEnvironmentVariable(kDataVariable, DataFolder);
             Environment.SetEnvironmentVariable(kPortVariable, Port.ToString());
             if (start)
             {
                 Start();
             }
+            else
+            {
+                EngineHost.Reset();
+            }
         }
 
-        /// <summary>Starts the game as the player does and runs until the main menu is up.</summary>
+        /// <summary>
+        /// Starts the game as the player does and runs until the main menu is up; called again, it quits and starts the game
+        /// again on the same data folder (the next start of the app).
+        /// </summary>
         public void Start()
         {
             EngineHost.Reset();
-            GameScenes.Start();
-            if (!EngineHost.RunUntil(GameScenes.MainMenuUp, GameScenes.kStartTimeout))
+            if (!GameScenes.Start())
             {
                 throw new InvalidOperationException("the main menu did not come up; scene " + EngineHost.LoadedLevelName);
             }
         }
 
-        /// <summary>Quits and starts the game again on the same data folder (the next start of the app).</summary>
-        public void Restart()
+        /// <summary>Changes the saved Bald Eagle (the current eagle of a new install) before the start, if change is given; returns it.</summary>
+        public static EagleProfile SeedBaldEagle(Action<EagleProfile> change)
         {
-            Start();
+            EagleProfile eagle = PersistenceManager.GetEagleProfile(EagleType.BaldEagle);
+            if (change != null)
+            {
+                change(eagle);
+                PersistenceManager.SaveEagleProfile(eagle);
+            }
+            return eagle;
         }
 
         public void Dispose()
@@ -81,14 +92,11 @@ namespace InsaneEagles.Tests
 
         #region The player's commands
 
-        /// <summary>`tap Component.Method`: the button wired to that handler, then a second of frames.</summary>
-        public void Tap(string handler)
-        {
-            Commands.Tap(handler);
-        }
-
-        /// <summary>`tap Component.Method on object`: the button of that name (a shop category or item) wired to that handler.</summary>
-        public void Tap(string handler, string onObject)
+        /// <summary>
+        /// `tap Component.Method [on object]`: the button wired to that handler (or the button of that name, a shop category
+        /// or item), then a second of frames.
+        /// </summary>
+        public void Tap(string handler, string onObject = null)
         {
             Commands.Tap(handler, onObject);
         }

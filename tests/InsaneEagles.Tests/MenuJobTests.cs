@@ -67,9 +67,7 @@ namespace InsaneEagles.Tests
         {
             using (GameSession game = new GameSession(start: false))
             {
-                Directory.CreateDirectory(game.DataFolder);
-                File.WriteAllText(Path.Combine(game.DataFolder, "GooglePlayLeaderboard.json"),
-                    "[{\"playerId\":\"player.Zed\",\"score\":\"9000\"},{\"playerId\":\"player.Amy\",\"score\":\"3000\"}]");
+                SeedLeaderboard(game, "[{\"playerId\":\"player.Zed\",\"score\":\"9000\"},{\"playerId\":\"player.Amy\",\"score\":\"3000\"}]");
                 SeedScores(5000, 0);
                 game.Start();
                 game.Tap("MainMenuController.LeaderBoardButtonSelected");
@@ -107,8 +105,7 @@ namespace InsaneEagles.Tests
         {
             using (GameSession game = new GameSession(start: false))
             {
-                Directory.CreateDirectory(game.DataFolder);
-                File.WriteAllText(Path.Combine(game.DataFolder, "GooglePlayLeaderboard.json"), "[{\"playerId\":\"player.Zed\",\"score\":\"9000\"}]");
+                SeedLeaderboard(game, "[{\"playerId\":\"player.Zed\",\"score\":\"9000\"}]");
                 game.Start();
                 EngineHost.SendMessage("OnlineGameManager", "NotifyGameCenterAuthenticationCancelled", "");
                 game.Run(0.1f);
@@ -190,6 +187,13 @@ namespace InsaneEagles.Tests
             result.Environment = GameEnvironment.Beach;
             result.ChallengeType = mode;
             PersistenceManager.SaveMultiPlayerGameResult(result);
+        }
+
+        // The Play Games leaderboard's scores before the start (the plug-in's file).
+        private static void SeedLeaderboard(GameSession game, string json)
+        {
+            Directory.CreateDirectory(game.DataFolder);
+            File.WriteAllText(Path.Combine(game.DataFolder, "GooglePlayLeaderboard.json"), json);
         }
 
         private static void SeedScores(long leaderBoardScore, long lastSyncedScore)

@@ -78,7 +78,7 @@ namespace InsaneEagles.Tests
                 Assert.Equal(9750, PersistenceManager.GetEagleProfile(EagleType.BaldEagle).Coins);
                 Assert.Equal(new[] { 2, 3, 4 }, SavedMissionIds());
 
-                game.Restart();
+                game.Start();
                 SinglePlayer.StartRun(game);
                 Assert.Equal("Collect 100 coins", game.Shown("MissionStatusController", "MissionDescriptionLabels[0]"));
                 Assert.Equal("Earn 2500 XP", game.Shown("MissionStatusController", "MissionDescriptionLabels[2]"));

@@ -14,7 +14,7 @@ namespace InsaneEagles.Tests
         // GameController reports the distance flown in units of 0.01 mile (kUnitDistanceInMilesRequiredToAddScore).
         private const float kDistanceUnit = 0.01f;
 
-        private readonly IsolatedDataFolder _data = new IsolatedDataFolder();
+        private readonly GameSession _data = new GameSession(start: false);
 
         public void Dispose()
         {

@@ -69,14 +69,14 @@ namespace InsaneEagles.Tests
             {
                 using (RelayPeer rival = InGame(game, "TimeTrial"))
                 {
-                    long coins = Profile().Coins;
+                    long coins = SinglePlayer.Profile.Coins;
                     int fee = EagleLevelDataHelper.GetItemData(EagleLevel.Level1).MultiplayerEntryFee;
                     game.Run(2f);
                     Assert.True(game.Find<GameSceneController>().GameLoadingScreenGameObject.activeSelf);   // waiting for the rival's ready message
-                    Assert.Equal(coins, Profile().Coins);
+                    Assert.Equal(coins, SinglePlayer.Profile.Coins);
 
                     Play(game, rival);
-                    Assert.Equal(coins - fee, Profile().Coins);
+                    Assert.Equal(coins - fee, SinglePlayer.Profile.Coins);
                     PlayerScoreMessage mine = Finish(game, rival);
                     Assert.True(Number(mine.DistanceCovered) > 0.8f);
                     Assert.True(game.IsShowing("MultiplayerGameOverController"));
@@ -86,7 +86,7 @@ namespace InsaneEagles.Tests
                     Assert.Equal(Local().PlayerName, game.Shown("MultiplayerGameOverController", "Player1NameLabel"));
                     Assert.Equal(RelayPeer.Name, game.Shown("MultiplayerGameOverController", "Player2NameLabel"));
                     Assert.Equal("01:40:500", game.Shown("MultiplayerGameOverController", "Player2ScoreLabelTimeTrail"));
-                    GameData run = AppController.GetSharedInstance().GameState.CurrentGameData;
+                    GameData run = SinglePlayer.Data;
                     Assert.Equal(coins - fee + run.Coins, PersistenceManager.GetEagleProfile(EagleType.BaldEagle).Coins);
                     Assert.True(run.Coins >= EagleLevelDataHelper.GetItemData(EagleLevel.Level1).MultiplayerWinnerCoinBonus);
 
@@ -95,7 +95,7 @@ namespace InsaneEagles.Tests
                     Assert.True(game.RunUntil(GameScenes.MainMenuUp, 15f));
                 }
 
-                game.Restart();
+                game.Start();
                 game.Tap("MainMenuController.MultiPlayerButtonSelected");
                 game.Tap("MultiPlayerModeSelectionController.HistoryButtonSelected");
                 Assert.Contains(RelayPeer.Name, game.Labels());
@@ -139,9 +139,7 @@ namespace InsaneEagles.Tests
         {
             using (GameSession game = new GameSession(start: false))
             {
-                EagleProfile eagle = PersistenceManager.GetEagleProfile(EagleType.BaldEagle);
-                eagle.Coins = 99;
-                PersistenceManager.SaveEagleProfile(eagle);
+                GameSession.SeedBaldEagle(e => e.Coins = 99);
                 game.Start();
                 using (RelayPeer rival = HostWithRival(game, "HighScore"))
                 {
@@ -212,7 +210,7 @@ namespace InsaneEagles.Tests
         // The eagle flies into the first obstacle of the level: without a helmet or armour that takes all its health.
         private static void Crash(GameSession game)
         {
-            Assert.True(game.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType(typeof(Collider)), c => ((Collider)c).enabled && ((Collider)c).tag == "Obstacle"), 60f));
+            SinglePlayer.WaitFor(game, "Obstacle", 60f);
             game.Hit("Obstacle");
         }
 
@@ -240,11 +238,6 @@ namespace InsaneEagles.Tests
         private static ConnectedPlayerData Local()
         {
             return OnlineGameManager.GetSharedInstance().LocalPlayer;
-        }
-
-        private static EagleProfile Profile()
-        {
-            return AppController.GetSharedInstance().GameState.CurrentEagleProfile;
         }
 
         private static float Number(string text)

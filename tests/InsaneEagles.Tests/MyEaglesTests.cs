@@ -50,7 +50,7 @@ namespace InsaneEagles.Tests
         {
             using (GameSession game = new GameSession(start: false))
             {
-                SeedBaldEagle(DifficultyLevel.Level01, 100000);
+                GameSession.SeedBaldEagle(e => e.XP = 100000);
                 game.Start();
                 game.Tap("MainMenuController.MyEaglesButtonSelected");
                 game.Run(2f);
@@ -58,12 +58,17 @@ namespace InsaneEagles.Tests
                 Assert.True(game.IsShowing("LevelUpScreenController"));
                 Assert.False(game.IsShowing("MyEaglesController"));
                 Assert.Equal("Your Eagle has reached LEVEL06", game.Shown("LevelUpScreenController", "CongratulationMessageLabel"));
+                // saved as the screen comes up: Level02 to Level06 pay 15000 coins
+                EagleProfile saved = PersistenceManager.GetEagleProfile(EagleType.BaldEagle);
+                Assert.Equal(DifficultyLevel.Level06, saved.DifficultyLevel);
+                Assert.Equal(EagleLevel.Level2, saved.EagleLevel);
+                Assert.Equal(10000 + 15000, saved.Coins);
 
                 game.Tap("LevelUpScreenController.CloseButtonClicked");
                 Assert.False(game.IsShowing("LevelUpScreenController"));
                 Assert.Equal("6", game.Shown("MyEaglesController", "LevelLabels[0]"));
                 Assert.Equal("25000", game.Shown("MyEaglesController", "CoinsLabels[0]"));
-                EagleProfile saved = PersistenceManager.GetEagleProfile(EagleType.BaldEagle);
+                saved = PersistenceManager.GetEagleProfile(EagleType.BaldEagle);
                 Assert.Equal(EagleLevel.Level2, saved.EagleLevel);
                 Assert.Equal(DifficultyLevel.Level06, saved.DifficultyLevel);
             }
@@ -76,14 +81,13 @@ namespace InsaneEagles.Tests
         [InlineData(DifficultyLevel.Level01, 9999, DifficultyLevel.Level01, EagleLevel.Level1, 0, false)]
         [InlineData(DifficultyLevel.Level01, 10000, DifficultyLevel.Level02, EagleLevel.Level1, 1000, false)]
         [InlineData(DifficultyLevel.Level01, 99999, DifficultyLevel.Level05, EagleLevel.Level1, 10000, false)]
-        [InlineData(DifficultyLevel.Level01, 100000, DifficultyLevel.Level06, EagleLevel.Level2, 15000, true)]
         [InlineData(DifficultyLevel.Level02, 20000, DifficultyLevel.Level03, EagleLevel.Level1, 2000, false)]
         [InlineData(DifficultyLevel.Level01, 3000000, DifficultyLevel.Level20, EagleLevel.Level4, 190000, true)]
         public void XpThresholdsRaiseTheLevelsAndPayTheReward(DifficultyLevel from, long xp, DifficultyLevel difficulty, EagleLevel eagleLevel, long reward, bool levelUpScreen)
         {
             using (GameSession game = new GameSession(start: false))
             {
-                SeedBaldEagle(from, xp);
+                GameSession.SeedBaldEagle(e => { e.DifficultyLevel = from; e.XP = xp; });
                 game.Start();
                 game.Tap("MainMenuController.MyEaglesButtonSelected");
                 game.Run(2f);
@@ -95,14 +99,6 @@ namespace InsaneEagles.Tests
                 Assert.Equal(levelUpScreen, game.IsShowing("LevelUpScreenController"));
                 Assert.Equal(!levelUpScreen, game.IsShowing("MyEaglesController"));
             }
-        }
-
-        private static void SeedBaldEagle(DifficultyLevel difficulty, long xp)
-        {
-            EagleProfile bald = PersistenceManager.GetEagleProfile(EagleType.BaldEagle);
-            bald.DifficultyLevel = difficulty;
-            bald.XP = xp;
-            PersistenceManager.SaveEagleProfile(bald);
         }
     }
 }

@@ -2,40 +2,15 @@
 // and a first run reads a new install's rows.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 namespace InsaneEagles.Tests
 {
-    /// <summary>Points the plug-in's "database" (INSANE_EAGLES_DATA) at a fresh temp folder and forgets the engine's objects; undone on Dispose.</summary>
-    internal sealed class IsolatedDataFolder : IDisposable
-    {
-        private const string kVariable = "INSANE_EAGLES_DATA";
-        private readonly string _previous = Environment.GetEnvironmentVariable(kVariable);
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "ie-tests-" + Guid.NewGuid().ToString("N"));
-
-        public IsolatedDataFolder()
-        {
-            EngineHost.Reset();
-            Environment.SetEnvironmentVariable(kVariable, _folder);
-        }
-
-        public void Dispose()
-        {
-            EngineHost.Reset();
-            Environment.SetEnvironmentVariable(kVariable, _previous);
-            if (Directory.Exists(_folder))
-            {
-                Directory.Delete(_folder, true);
-            }
-        }
-    }
-
     public class PersistenceTests : IDisposable
     {
-        private readonly IsolatedDataFolder _data = new IsolatedDataFolder();
+        // the plug-in's "database" (INSANE_EAGLES_DATA) on a fresh temp folder, the engine's objects forgotten; undone on Dispose
+        private readonly GameSession _data = new GameSession(start: false);
 
         public void Dispose()
         {

@@ -36,8 +36,8 @@ namespace InsaneEagles.Tests
                 InAppTransactionData[] transactions = PersistenceManager.GetAllInAppTransactions();
                 Assert.Equal(product, Assert.Single(transactions).ProductIdentifier);
 
-                game.Restart();
-                EagleProfile saved = AppController.GetSharedInstance().GameState.CurrentEagleProfile;
+                game.Start();
+                EagleProfile saved = SinglePlayer.Profile;
                 Assert.Equal(coins, saved.Coins);
                 Assert.Equal(multiplier, saved.Inventory.CoinMultiplier);
             }
@@ -96,7 +96,7 @@ namespace InsaneEagles.Tests
                 GameState state = PersistenceManager.GetGameState();
                 state.CurrentEagleProfile = PersistenceManager.GetEagleProfile(EagleType.HarpyEagle);
                 PersistenceManager.SaveGameState(state);
-                game.Restart();
+                game.Start();
 
                 game.Tap("MainMenuController.EagleShopButtonSelected");
                 game.Tap("EagleShopCategoryListController.RestorePurchasesButtonSelected");
@@ -123,8 +123,8 @@ namespace InsaneEagles.Tests
                 game.Tap("EarnCoinsController.RewardCloseButtonSelected");
                 Assert.Equal("10200", game.Shown("EagleShopItemListController", "EagleCoinCount"));
 
-                game.Restart();
-                Assert.Equal(10200, AppController.GetSharedInstance().GameState.CurrentEagleProfile.Coins);
+                game.Start();
+                Assert.Equal(10200, SinglePlayer.Profile.Coins);
             }
         }
     }

@@ -26,7 +26,7 @@ namespace InsaneEagles.Tests
                 Assert.Equal(GameVFXQuality.Low, saved.VFXQuality);
                 Assert.Equal(LightShadows.None, game.Find<MenuSceneController>().SceneLight.shadows);
 
-                game.Restart();
+                game.Start();
                 Assert.Equal(LightShadows.None, game.Find<MenuSceneController>().SceneLight.shadows);
                 game.Tap("MainMenuController.SettingsButtonSelected");
                 Assert.Equal("0.3", game.Shown("SettingsController", "SFXSlider"));

@@ -18,15 +18,6 @@ namespace InsaneEagles.Tests
             Assert.True(game.IsShowing("EagleShopItemDetailsController"));
         }
 
-        // Seeds the Bald Eagle (the current eagle of a new install) before the start.
-        internal static void SeedBaldEagle(GameSession game, Action<EagleProfile> change)
-        {
-            EagleProfile eagle = PersistenceManager.GetEagleProfile(EagleType.BaldEagle);
-            change(eagle);
-            PersistenceManager.SaveEagleProfile(eagle);
-            game.Start();
-        }
-
         [Fact]
         public void BuyingAnItemWithCoinsTakesTheCoinsAndKeepsTheItem()
         {
@@ -42,7 +33,7 @@ namespace InsaneEagles.Tests
                 Assert.Equal(5000, saved.Coins);
                 Assert.Contains(EagleAttachmentType.HelmetLeather2, saved.Inventory.Attachments);
 
-                game.Restart();
+                game.Start();
                 OpenItem(game, "Helmets", "Leather Helmet 2");
                 Assert.Equal("5000", game.Shown("EagleShopItemDetailsController", "EagleCoinCount"));
                 Assert.True(game.Find<EagleShopItemDetailsController>().UseBtn.activeSelf);
@@ -69,7 +60,8 @@ namespace InsaneEagles.Tests
         {
             using (GameSession game = new GameSession(start: false))
             {
-                SeedBaldEagle(game, e => e.Coins = 4999);
+                GameSession.SeedBaldEagle(e => e.Coins = 4999);
+                game.Start();
                 OpenItem(game, "Armors", "Leather Armor 1");
                 game.Tap("EagleShopItemDetailsController.BuyButtonClicked");
 
@@ -92,7 +84,8 @@ namespace InsaneEagles.Tests
         {
             using (GameSession game = new GameSession(start: false))
             {
-                SeedBaldEagle(game, e => e.DifficultyLevel = level);
+                GameSession.SeedBaldEagle(e => e.DifficultyLevel = level);
+                game.Start();
                 game.Tap("MainMenuController.EagleShopButtonSelected");
                 game.Tap("EagleShopCategoryListController.EagleShopCategorySelected", "Helmets");
                 Assert.Equal(locked, game.Labels().Contains("UnLocked At Lev 6"));
@@ -110,7 +103,8 @@ namespace InsaneEagles.Tests
         {
             using (GameSession game = new GameSession(start: false))
             {
-                SeedBaldEagle(game, e => e.Inventory.Attachments.Add(EagleAttachmentType.HelmetLeather2));
+                GameSession.SeedBaldEagle(e => e.Inventory.Attachments.Add(EagleAttachmentType.HelmetLeather2));
+                game.Start();
                 OpenItem(game, "Helmets", "Leather Helmet 2");
                 game.Tap("EagleShopItemDetailsController.UseButtonClicked");
 
@@ -123,7 +117,7 @@ namespace InsaneEagles.Tests
                 Assert.False(MenuEagleWears(game, EagleCustomizationController.CustomizableComponentType.Helmet));
 
                 game.Tap("EagleShopItemDetailsController.UseButtonClicked");
-                game.Restart();
+                game.Start();
                 Assert.True(MenuEagleWears(game, EagleCustomizationController.CustomizableComponentType.Helmet));
             }
         }
@@ -136,12 +130,13 @@ namespace InsaneEagles.Tests
         {
             using (GameSession game = new GameSession(start: false))
             {
-                SeedBaldEagle(game, e =>
+                GameSession.SeedBaldEagle(e =>
                 {
                     e.EnergyLevel = energy;
                     e.EnergyLevelLastUpdateTimestamp = DateTime.Now;
                     e.Inventory.EnergyJuice = 1;
                 });
+                game.Start();
                 OpenItem(game, "Items", "Energy Juice");
                 game.Tap("EagleShopItemDetailsController.UseButtonClicked");
 

@@ -32,7 +32,7 @@ namespace InsaneEagles.Tests
                 Assert.Equal("0.43", game.Shown("MainMenuEagleEnergyMeterController", "EnergyProgressBar"));
                 Assert.Equal("19 minutes", game.Shown("MainMenuEagleEnergyMeterController", "MessageLabel"));
                 // the main menu has no coin label in src/: the coins are the profile the game holds.
-                Assert.Equal(1234, AppController.GetSharedInstance().GameState.CurrentEagleProfile.Coins);
+                Assert.Equal(1234, SinglePlayer.Profile.Coins);
             }
         }
 

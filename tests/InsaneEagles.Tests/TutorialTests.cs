@@ -63,7 +63,7 @@ namespace InsaneEagles.Tests
                 game.Tap("GameTutorialController.SkipTutorialButtonSelected");
                 Assert.True(game.RunUntil(() => game.Scene == next && (!fromHelp || game.IsShowing("MainMenuController")), 10f));
 
-                game.Restart();
+                game.Start();
                 Assert.True(AppController.GetSharedInstance().GameState.IsTutorialCompleted);
                 game.Tap("MainMenuController.SinglePlayerButtonSelected");
                 game.Tap("EnvironmentSelectionController.PlayButtonSelected");
