@@ -129,6 +129,16 @@ namespace InsaneEaglesPlayer
             Tween("SinglePlayerGameOverController", scale, "MissionOneCheck", "MissionTwoCheck", "MissionThreeCheck");
             Tween("MultiplayerGameOverController", scale, "PlayerOneGroup", "PlayerTwoGroup", "BeatGameObject");
             Tween("LevelUpScreenController", scale, "CongratsGameObject", "TopBarGameObject", "PrayGameObject", "AttachementGameObject", "EnvironmentGameObject");
+            // The tutorial's screens (panels of their own, hidden until shown) and the Help pages say which they are, as their art would.
+            foreach (FieldInfo f in typeof(GameTutorialController).GetFields())
+            {
+                if (f.Name.EndsWith("TutorialGameObject", StringComparison.Ordinal))
+                {
+                    OwnPanels.Add("GameTutorialController." + f.Name);
+                    Parts["GameTutorialController." + f.Name] = go => { Caption(go, go.name.Replace("GameObject", "")); go.SetActive(false); };
+                }
+            }
+            Parts["HelpController.PageList"] = go => Caption(go, go.name);
         }
 
         private static void Tween(string owner, Type[] tweens, params string[] fields)
@@ -216,10 +226,10 @@ namespace InsaneEaglesPlayer
             return fields;
         }
 
-        /// <summary>The script's screen panel field: its first UIPanel field or GameObject field named "...Panel...".</summary>
+        /// <summary>The script's screen panel field: its first UIPanel field or GameObject field named "...Panel..." (not OwnPanels).</summary>
         private static FieldInfo PanelField(Type type)
         {
-            return SerialisedFields(type).Find(IsPanel);
+            return SerialisedFields(type).Find(f => IsPanel(f) && !OwnPanels.Contains(f.DeclaringType.Name + "." + f.Name));
         }
 
         private static bool IsPanel(FieldInfo f)

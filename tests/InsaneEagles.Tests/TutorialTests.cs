@@ -11,7 +11,8 @@ namespace InsaneEagles.Tests
     {
         // A first play is turned into the tutorial. Each play step's screen pauses the game until a touch hides it, then the
         // game plays (on the step's own level: prey for PickPrey, targets for FireMissile) until the Finish button; the HUD
-        // intros advance by touch. The end saves the tutorial as done and goes on to the game proper.
+        // intros advance by touch; the touch on the Finish screen, the last, without Skip, saves the tutorial as done and
+        // goes on to the game proper.
         [Fact]
         public void FirstPlayRunsTheTutorialStepByStepIntoTheGame()
         {
@@ -21,10 +22,10 @@ namespace InsaneEagles.Tests
                 GameState state = AppController.GetSharedInstance().GameState;
                 GameTutorialController tutorial = game.Find<GameTutorialController>();
                 LevelGridRenderer level = game.Find<LevelGridRenderer>();
-                for (GameTutorialState step = GameTutorialState.NavigateTutorial; step <= GameTutorialState.FinishTutorial; step++)
+                for (GameTutorialState step = GameTutorialState.NavigateTutorial; step <= GameTutorialState.PickPreyTutorial; step++)
                 {
                     Assert.Equal(step, state.TutorialState);
-                    Assert.Equal(step != GameTutorialState.FinishTutorial, tutorial.SkipTutorialButtonGameObject.activeSelf);
+                    Assert.True(tutorial.SkipTutorialButtonGameObject.activeSelf);
                     Assert.Equal(step == GameTutorialState.PickPreyTutorial, Count(typeof(EnemyController)) > 0);
                     Assert.Equal(step == GameTutorialState.FireMissileTutorial, Count(typeof(DestructibleController)) > 0);
                     Assert.False(level.ShouldGridMove);
@@ -40,7 +41,9 @@ namespace InsaneEagles.Tests
                     Touch();
                     game.Run(0.5f);
                 }
-                // the touch on the last intro steps past SpeedTutorial, which shows its screen again: one more touch ends it.
+                Assert.Equal(GameTutorialState.FinishTutorial, state.TutorialState);
+                Assert.True(tutorial.FinishTutorialGameObject.activeSelf);
+                Assert.False(tutorial.SkipTutorialButtonGameObject.activeSelf);
                 Touch();
                 Assert.True(game.RunUntil(() => game.Scene == "GameScene", 10f));
                 Assert.Equal(GamePlayMode.SinglePlayer, state.GamePlayMode);
@@ -50,7 +53,7 @@ namespace InsaneEagles.Tests
 
         // Skip on the first screen ends the tutorial at once and saves it as done (the next start reads it, and a play is
         // no longer turned into the tutorial). AppController sends a first play on to the game, a tutorial started from
-        // Help back to the menu (its main menu: MenuSceneController.Start does not show ScreenItem.Help).
+        // the Help screen back to the menu with the Help screen up, whose Close returns to the main menu.
         [Theory]
         [InlineData(false, "GameScene")]
         [InlineData(true, "MenuScene")]
@@ -61,7 +64,12 @@ namespace InsaneEagles.Tests
                 StartTutorial(game, fromHelp);
                 Assert.Equal(GameTutorialState.NavigateTutorial, AppController.GetSharedInstance().GameState.TutorialState);
                 game.Tap("GameTutorialController.SkipTutorialButtonSelected");
-                Assert.True(game.RunUntil(() => game.Scene == next && (!fromHelp || game.IsShowing("MainMenuController")), 10f));
+                Assert.True(game.RunUntil(() => game.Scene == next && (!fromHelp || game.IsShowing("HelpController")), 10f));
+                if (fromHelp)
+                {
+                    game.Tap("HelpController.CloseButtonSelected");
+                    Assert.True(game.IsShowing("MainMenuController"));
+                }
 
                 game.Start();
                 Assert.True(AppController.GetSharedInstance().GameState.IsTutorialCompleted);
@@ -71,12 +79,14 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // First play (Single Player, Play) or Help; then until the loading screen is gone and the first screen is up.
+        // First play (Single Player, Play) or the Help screen's Tutorial button; then until the loading screen is gone and the first screen is up.
         private static void StartTutorial(GameSession game, bool fromHelp)
         {
             if (fromHelp)
             {
                 game.Tap("MainMenuController.HelpButtonSelected");
+                Assert.True(game.IsShowing("HelpController"));
+                game.Tap("HelpController.TutorialButtonSelected");
             }
             else
             {

@@ -406,7 +406,7 @@ public enum GamePlayMode
     Tutorial
 }
 
-// The tutorial advances by value (+1): the order of GameTutorialController's steps and of the tutorial screens in UIScreen.
+// The tutorial advances by value (+1): the five play steps, the HUD screens, then FinishTutorial, which ends it.
 public enum GameTutorialState
 {
     NavigateTutorial,
@@ -414,7 +414,6 @@ public enum GameTutorialState
     JetpackTutorial,
     FireMissileTutorial,
     PickPreyTutorial,
-    FinishTutorial,
     CoinTutorial,
     JetpackIntroduction,
     LevelTutorial,
@@ -422,7 +421,8 @@ public enum GameTutorialState
     MissileTutorial,
     PauseTutorial,
     ScoreTutorial,
-    SpeedTutorial
+    SpeedTutorial,
+    FinishTutorial
 }
 
 public enum GameVFXQuality

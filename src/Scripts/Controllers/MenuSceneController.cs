@@ -187,6 +187,12 @@ public class MenuSceneController : MonoBehaviour
             
             this.EagleShopController.Show();
         }
+        else if ( itemToLoad == ScreenItem.Help )
+        {
+            _currentVisibleScreen = ScreenItem.Help;
+
+            this.HelpController.Show();
+        }
         else
         {
             _currentVisibleScreen = ScreenItem.MainMenu;
@@ -299,7 +305,10 @@ public class MenuSceneController : MonoBehaviour
                 break;
 
             case MainMenuItem.Help:
-                LoadTutorial();
+                _currentVisibleScreen = ScreenItem.Help;
+
+                this.MainMenuController.Hide();
+                this.HelpController.Show();
                 break;
 
             case MainMenuItem.Facebook:
