@@ -39,12 +39,8 @@ namespace InsaneEagles.Tests
         public void AcceptedChallengeLoadsTheGameWithTheHostsModeAndEnvironment()
         {
             using (GameSession game = new GameSession())
-            using (RelayPeer rival = RelayPeer.Host(game.Port))
+            using (RelayPeer rival = Challenge(game))
             {
-                rival.Send(MessageTypes.ReadyToInitiate, new ReadyToInitiateMessage { PlayerId = RelayPeer.Id, IsHost = true });
-                Assert.False(rival.Receive<ReadyToInitiateMessage>(MessageTypes.ReadyToInitiate).IsHost);
-                rival.Send(MessageTypes.InitPlayerData, RelayPeer.PlayerData(GameEnvironment.Beach, MultiplayerMode.HighScoreChallenge));
-                ScreenUp(game, () => game.Labels().Contains(RelayPeer.Name + " has challenged You!"));
 
                 game.Tap("JoinGameController.AcceptButtonSelected");
                 InitPlayerDataMessage accepted = rival.Receive<InitPlayerDataMessage>(MessageTypes.InitPlayerData);
@@ -56,6 +52,30 @@ namespace InsaneEagles.Tests
                 Assert.Equal(GamePlayMode.MultiPlayer, state.GamePlayMode);
                 Assert.Equal(MultiplayerMode.HighScoreChallenge, state.MultiplayerMode);
                 Assert.Equal(GameEnvironment.Beach, state.Environment);
+            }
+        }
+
+        // A challenge during a single-player run: the game scene's own search finds the rival's hosted game and the run
+        // pauses under it; Accept and the host's LoadGame reload the game scene as the match.
+        [Fact]
+        public void ChallengeDuringARunPausesItAndAcceptReloadsTheSceneAsTheMatch()
+        {
+            using (GameSession game = SinglePlayer.NewGame())
+            {
+                SinglePlayer.StartRun(game);
+                SinglePlayer.Fly(game);
+                Assert.True(game.Find<LevelGridRenderer>().ShouldGridMove);
+                using (RelayPeer rival = Challenge(game))
+                {
+                    Assert.False(game.Find<LevelGridRenderer>().ShouldGridMove);
+                    game.Tap("JoinGameController.AcceptButtonSelected");
+                    rival.Receive<InitPlayerDataMessage>(MessageTypes.InitPlayerData);
+                    rival.Send(MessageTypes.Command, new CommandMessage { CommandCode = CommandCodes.LoadGame });
+
+                    Assert.Equal(Local().PlayerId, rival.Receive<ReadyToPlayMessage>(MessageTypes.ReadyToPlay).PlayerId);
+                    Assert.Equal(GamePlayMode.MultiPlayer, AppController.GetSharedInstance().GameState.GamePlayMode);
+                    Assert.Equal("GameScene", game.Scene);
+                }
             }
         }
 
@@ -185,6 +205,17 @@ namespace InsaneEagles.Tests
             InitPlayerDataMessage challengeData = rival.Receive<InitPlayerDataMessage>(MessageTypes.InitPlayerData);
             rival.Send(MessageTypes.InitPlayerData, RelayPeer.PlayerData((GameEnvironment)challengeData.GameEnvironment, (MultiplayerMode)challengeData.GameMode));
             Assert.True(RelayPeer.Until(() => game.Shown("HostGameController", "Player2NameLabel") == RelayPeer.Name, 5f));
+            return rival;
+        }
+
+        // The rival hosts a high-score challenge on the beach; the game's search joins it and shows the challenge.
+        private static RelayPeer Challenge(GameSession game)
+        {
+            RelayPeer rival = RelayPeer.Host(game.Port);
+            rival.Send(MessageTypes.ReadyToInitiate, new ReadyToInitiateMessage { PlayerId = RelayPeer.Id, IsHost = true });
+            Assert.False(rival.Receive<ReadyToInitiateMessage>(MessageTypes.ReadyToInitiate).IsHost);
+            rival.Send(MessageTypes.InitPlayerData, RelayPeer.PlayerData(GameEnvironment.Beach, MultiplayerMode.HighScoreChallenge));
+            ScreenUp(game, () => game.Labels().Contains(RelayPeer.Name + " has challenged You!"));
             return rival;
         }
 

@@ -153,6 +153,12 @@ public class GameSceneController : MonoBehaviour
             HideGameLoadingScreen();
 
             MissionStatusController.Show(MissionStatusController.MissionStatusContext.GameStart);
+
+            // Start search for online game, as the menu does
+            if (AppController.GetSharedInstance().UserAuthenticatedForOnlineGamePlay)
+            {
+                JoinGameController.StartSearchForOnlineGame();
+            }
         }
     }
 
