@@ -82,6 +82,11 @@ namespace InsaneEaglesPlayer
             {
                 throw new ArgumentException(parts[0] + " has no public method " + parts[1] + "()");
             }
+            if (Array.Exists(method.GetParameters(), p => p.ParameterType == typeof(string)))
+            {
+                // Unity's UnitySendMessage passes one string: the Android plug-in calls these back, no button does.
+                throw new ArgumentException(handler + " is a callback of the Android plug-in, not a button");
+            }
             if (!Pressable(script, parts[1]))
             {
                 Console.WriteLine("(the button of " + handler + " is disabled or hidden: nothing happens)");
@@ -101,15 +106,17 @@ namespace InsaneEaglesPlayer
         }
 
         /// <summary>
-        /// NGUI ignores a press on a disabled or hidden button. The buttons wired to a handler "XSelected"/"XClicked" are the
-        /// script's UIButton fields named X or X without "Button" (PlayButtonSelected: PlayButton; ScrollUPButtonClicked: ScrollUP),
+        /// NGUI ignores a press on a disabled button, or one inactive or on a hidden panel. The buttons wired to a handler
+        /// "XSelected"/"XClicked" are the script's UIButton or GameObject fields named X and, for X "YButton", Y or X + "GameObject",
+        /// else X + "Button" (PlayButtonSelected: PlayButton; OkButtonSelected: OkButtonGameObject; ScrollUP: ScrollUPButton),
         /// and those the scene wires to it besides (Wiring); a handler with no such button is pressed as it is.
         /// </summary>
         private static bool Pressable(MonoBehaviour script, string handler)
         {
             string name = handler.EndsWith("Selected", StringComparison.Ordinal) ? handler.Substring(0, handler.Length - 8)
                 : handler.EndsWith("Clicked", StringComparison.Ordinal) ? handler.Substring(0, handler.Length - 7) : handler;
-            List<string> names = new List<string> { name, name.EndsWith("Button", StringComparison.Ordinal) ? name.Substring(0, name.Length - 6) : name };
+            bool isButton = name.EndsWith("Button", StringComparison.Ordinal);
+            List<string> names = new List<string> { name, isButton ? name.Substring(0, name.Length - 6) : name + "Button", isButton ? name + "GameObject" : name };
             string[] wired;
             if (Wiring.TryGetValue(script.GetType().Name + "." + handler, out wired))
             {
@@ -119,11 +126,13 @@ namespace InsaneEaglesPlayer
             foreach (string candidate in names)
             {
                 FieldInfo field = script.GetType().GetField(candidate, BindingFlags.Instance | BindingFlags.Public);
-                UIButton button = field == null ? null : field.GetValue(script) as UIButton;
+                object value = field == null ? null : field.GetValue(script);
+                GameObject button = value is UIButton ? ((UIButton)value).gameObject : value as GameObject;
                 if (button != null)
                 {
                     found = true;
-                    if (button.isEnabled && button.gameObject.activeInHierarchy)
+                    UIButton uiButton = button.GetComponent<UIButton>();
+                    if ((uiButton == null || uiButton.isEnabled) && Screens.IsVisible(button))
                     {
                         return true;
                     }
@@ -132,10 +141,20 @@ namespace InsaneEaglesPlayer
             return !found;
         }
 
-        // Buttons the scene wires to a handler of another name: the environment screen's Continue (multiplayer) is its Play.
+        // Buttons the scene wires to a handler of another name: the environment screen's Continue (multiplayer) is its Play;
+        // the shop item's Buy is BuyBtn or, for a coin pack, CoinBuyBtn; Earn Coins' buttons sit on its confirmation or reward screen.
         private static readonly Dictionary<string, string[]> Wiring = new Dictionary<string, string[]>
         {
             { "EnvironmentSelectionController.PlayButtonSelected", new[] { "Continue" } },
+            { "HostGameController.PlayButtonSelected", new[] { "PlayGameButton" } },
+            { "JoinGameController.AcceptButtonSelected", new[] { "AcceptChallengeButton" } },
+            { "JoinGameController.DeclineButtonSelected", new[] { "DeclineChallengeButton" } },
+            { "EagleShopItemDetailsController.BuyButtonClicked", new[] { "BuyBtn", "CoinBuyBtn" } },
+            { "EagleShopItemDetailsController.UseButtonClicked", new[] { "UseBtn" } },
+            { "EagleShopItemDetailsController.ShelveButtonClicked", new[] { "ShelveBtn" } },
+            { "EarnCoinsController.EarnCoinsButtonSelected", new[] { "ConfirmationScreen" } },
+            { "EarnCoinsController.ConfirmationCloseButtonSelected", new[] { "ConfirmationScreen" } },
+            { "EarnCoinsController.RewardCloseButtonSelected", new[] { "RewardsScreen" } },
         };
 
         /// <summary>A finger moves a slider or progress bar (value 0..1), sets a toggle (on/off, true/false) or types into a label.</summary>
@@ -238,7 +257,7 @@ namespace InsaneEaglesPlayer
             return best.gameObject;
         }
 
-        /// <summary>Writes the scene's name (and the eagle's place in a run) and what the visible panels show, grouped by screen (Screens.Visible).</summary>
+        /// <summary>Writes the scene's name (and the eagle's place in a run, the menu eagle's facing in the menu) and what the visible panels show, grouped by screen (Screens.Visible).</summary>
         public static void Show(TextWriter output)
         {
             output.WriteLine("scene " + EngineHost.LoadedLevelName);
@@ -247,6 +266,13 @@ namespace InsaneEaglesPlayer
             {
                 // where the game camera shows the eagle in its lane (x: left/right, y: height above the ground)
                 output.WriteLine("eagle " + eagle.transform.position);
+            }
+            MainMenuEagleOrbitController orbit = Screens.Find("MainMenuEagleOrbitController") as MainMenuEagleOrbitController;
+            if (orbit != null && orbit.TargetObject != null)
+            {
+                // the menu eagle's turn about the vertical axis (a swipe turns it), in degrees
+                Vector3 facing = orbit.TargetObject.transform.localRotation * Vector3.forward;
+                output.WriteLine("menu eagle facing " + ((Math.Atan2(facing.x, facing.z) * 180.0 / Math.PI + 360.0) % 360.0).ToString("0.#", CultureInfo.InvariantCulture));
             }
             string screen = null;
             foreach (Screens.Item item in Screens.Visible())
