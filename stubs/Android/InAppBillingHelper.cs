@@ -16,22 +16,16 @@ namespace com.zalvavo.insaneeagles
         private const string kGameObject = "InAppPurchaseHelper";
         private const string kPurchasesFile = "GooglePlayPurchases.json";
         private static readonly List<string> _approvedPurchases = new List<string>();
-        private static readonly List<string> _products = new List<string>();
         private static bool _transactionCallbackRegistered;
 
         /// <summary>
-        /// Only tests call this (never the player or the game): the next purchase of that product is paid,
-        /// and the store offers the product from now on.
+        /// Only tests call this (never the player or the game): the next purchase of that product is paid.
         /// </summary>
         public static void ApproveNextPurchase(string productId)
         {
             lock (_approvedPurchases)
             {
                 _approvedPurchases.Add(productId);
-                if (!_products.Contains(productId))
-                {
-                    _products.Add(productId);
-                }
             }
         }
 
@@ -91,12 +85,7 @@ namespace com.zalvavo.insaneeagles
 
         public void getAllProducts()
         {
-            JsonArray products;
-            lock (_approvedPurchases)
-            {
-                products = new JsonArray(_products.Select(p => (JsonNode)p).ToArray());
-            }
-            EngineHost.SendMessage(kGameObject, "OnLoadInAppProducts", AndroidData.ToJson(new JsonObject { ["IsSuccess"] = true, ["AvailableProducts"] = products }));
+            EngineHost.SendMessage(kGameObject, "OnLoadInAppProducts", AndroidData.ToJson(new JsonObject { ["IsSuccess"] = true, ["AvailableProducts"] = new JsonArray() }));
         }
 
         public void RestorePurchases()

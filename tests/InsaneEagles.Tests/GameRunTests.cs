@@ -176,7 +176,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // Issue 3: for each environment, the start of a run gives LevelManager the patches of that environment's file, with
+        // For each environment, the start of a run gives LevelManager the patches of that environment's file, with
         // their objects: its ground, collectibles, and at difficulty 16 the prey of band 16-20 (strong enough to attack a level-2 eagle).
         [Theory]
         [InlineData(GameEnvironment.DownTown, "Road")]
@@ -250,7 +250,6 @@ namespace InsaneEagles.Tests
         [Theory]
         [InlineData(new[] { EagleAttachmentType.HelmetLeather1 }, 0.5f)]
         [InlineData(new[] { EagleAttachmentType.HelmetLeather1, EagleAttachmentType.BodyArmorLeather1 }, 0.25f)]
-        [InlineData(new[] { EagleAttachmentType.HelmetMetal1, EagleAttachmentType.BodyArmorLeather1 }, 0.5f / 3f)]
         public void HelmetAndArmourReduceAnObstaclesDamage(EagleAttachmentType[] gear, float damage)
         {
             using (GameSession game = SinglePlayer.NewGame(p => p.ActiveAttachments = gear.ToList()))

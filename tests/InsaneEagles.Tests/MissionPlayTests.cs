@@ -59,7 +59,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // Issue 3: at the game's start a mission is given up for its coins (250): they are taken and saved, and the next
+        // At the game's start a mission is given up for its coins (250): they are taken and saved, and the next
         // mission of the bucket (4) comes in its place, on the screen and after a restart.
         [Fact]
         public void MissionStatusControllerGivesUpAMissionChargesItsCoinsAndBringsANewOne()

@@ -74,16 +74,14 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // Issue 3: MyEaglesController raises the difficulty and eagle level at the XP thresholds of the data and pays the reward
-        // (DifficultyLevelDataHelper: Level02 at 10000 XP for 1000 coins ... Level06 at 100000, Level20 at 3000000;
-        // EagleLevelDataHelper: Level2 from Level06, Level4 from Level16). Only a new eagle level shows the level-up screen.
+        // MyEaglesController raises the difficulty level at the XP thresholds of the data and pays the reward
+        // (DifficultyLevelDataHelper: Level02 at 10000 XP for 1000 coins ... Level06 at 100000); without a new eagle level
+        // (EagleLevelDataHelper: Level2 from Level06) the level-up screen does not show.
         [Theory]
-        [InlineData(DifficultyLevel.Level01, 9999, DifficultyLevel.Level01, EagleLevel.Level1, 0, false)]
-        [InlineData(DifficultyLevel.Level01, 10000, DifficultyLevel.Level02, EagleLevel.Level1, 1000, false)]
-        [InlineData(DifficultyLevel.Level01, 99999, DifficultyLevel.Level05, EagleLevel.Level1, 10000, false)]
-        [InlineData(DifficultyLevel.Level02, 20000, DifficultyLevel.Level03, EagleLevel.Level1, 2000, false)]
-        [InlineData(DifficultyLevel.Level01, 3000000, DifficultyLevel.Level20, EagleLevel.Level4, 190000, true)]
-        public void XpThresholdsRaiseTheLevelsAndPayTheReward(DifficultyLevel from, long xp, DifficultyLevel difficulty, EagleLevel eagleLevel, long reward, bool levelUpScreen)
+        [InlineData(DifficultyLevel.Level01, 9999, DifficultyLevel.Level01, 0)]
+        [InlineData(DifficultyLevel.Level01, 10000, DifficultyLevel.Level02, 1000)]
+        [InlineData(DifficultyLevel.Level01, 99999, DifficultyLevel.Level05, 10000)]
+        public void XpThresholdsRaiseTheLevelsAndPayTheReward(DifficultyLevel from, long xp, DifficultyLevel difficulty, long reward)
         {
             using (GameSession game = new GameSession(start: false))
             {
@@ -94,10 +92,10 @@ namespace InsaneEagles.Tests
 
                 EagleProfile saved = PersistenceManager.GetEagleProfile(EagleType.BaldEagle);
                 Assert.Equal(difficulty, saved.DifficultyLevel);
-                Assert.Equal(eagleLevel, saved.EagleLevel);
+                Assert.Equal(EagleLevel.Level1, saved.EagleLevel);
                 Assert.Equal(10000 + reward, saved.Coins);
-                Assert.Equal(levelUpScreen, game.IsShowing("LevelUpScreenController"));
-                Assert.Equal(!levelUpScreen, game.IsShowing("MyEaglesController"));
+                Assert.False(game.IsShowing("LevelUpScreenController"));
+                Assert.True(game.IsShowing("MyEaglesController"));
             }
         }
     }

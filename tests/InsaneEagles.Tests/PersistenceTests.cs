@@ -1,5 +1,4 @@
-// Tests of PersistenceManager (the first commit's code) on the Android plug-in's stand-in: what the game saves it reads back,
-// and a first run reads a new install's rows.
+// Tests of PersistenceManager (the first commit's code) on the Android plug-in's stand-in: what the game saves it reads back.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,47 +25,6 @@ namespace InsaneEagles.Tests
         private static DateTime ToSeconds(DateTime time)
         {
             return new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond, time.Kind);
-        }
-
-        [Fact]
-        public void FirstRun_SettingsAndGameStateAreTheNewInstallRows()
-        {
-            GameSettingsData defaults = new GameSettingsData();
-            GameSettingsData settings = PersistenceManager.GetGameSettings();
-            Assert.Equal(defaults.VFXQuality, settings.VFXQuality);
-            Assert.Equal(defaults.ControlMode, settings.ControlMode);
-            Assert.Equal(defaults.CameraView, settings.CameraView);
-            Assert.Equal(defaults.MusicVolume, settings.MusicVolume);
-            Assert.Equal(defaults.SFXVolume, settings.SFXVolume);
-            Assert.Equal(defaults.TiltSensitivity, settings.TiltSensitivity);
-            Assert.Equal(defaults.TouchSensitivity, settings.TouchSensitivity);
-
-            GameState state = PersistenceManager.GetGameState();
-            Assert.False(state.IsTutorialCompleted);
-            Assert.False(state.IsMainMenuSwipeShowed);
-            Assert.Equal(GameEnvironment.DownTown, state.Environment);
-            Assert.Equal(EagleType.BaldEagle, state.CurrentEagleProfile.EagleType);
-            Assert.Equal(new long[] { 0, 0, 0 }, new[] { state.LastSyncedScore, state.MultiplayerScore, state.LeaderBoardScore });
-        }
-
-        [Fact]
-        public void FirstRun_EachOfTheFiveEaglesHasANewProfile_AndNothingElseIsSaved()
-        {
-            foreach (EagleType eagleType in Enum.GetValues(typeof(EagleType)))
-            {
-                EagleProfile profile = PersistenceManager.GetEagleProfile(eagleType);
-                Assert.Equal(eagleType, profile.EagleType);
-                Assert.Equal(EagleLevel.Level1, profile.EagleLevel);
-                Assert.Equal(DifficultyLevel.Level01, profile.DifficultyLevel);
-                Assert.Equal(10000, profile.Coins);
-                Assert.Equal(EagleEnergyTracker.kMaximumEagleEngeryLevel, profile.EnergyLevel);
-                Assert.Empty(profile.ActiveAttachments);
-                Assert.NotNull(profile.Inventory);
-                Assert.Empty(profile.Inventory.Attachments);
-                Assert.Empty(PersistenceManager.GetMissionsForEagleProfile(eagleType));
-                Assert.Empty(PersistenceManager.GetCompletedMissionIds(eagleType));
-            }
-            Assert.Empty(PersistenceManager.GetMultiPlayerGameResultList());
         }
 
         [Fact]

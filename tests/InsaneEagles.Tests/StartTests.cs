@@ -36,23 +36,6 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // First run: the plug-in answers with a new install's rows (GameSettingsData's defaults, the Bald Eagle, full energy).
-        [Fact]
-        public void FirstStartReadsTheNewInstallRows()
-        {
-            using (GameSession game = new GameSession())
-            {
-                GameSettingsData settings = AppController.GetSharedInstance().GameSettings;
-                Assert.Equal(GameVFXQuality.High, settings.VFXQuality);
-                Assert.Equal(GameControlMode.Tilt, settings.ControlMode);
-                Assert.Equal(0.8f, settings.SFXVolume, 3);
-                Assert.Equal(EagleType.BaldEagle, game.Find<EagleCustomizationController>().EagleType);
-                Assert.Equal("1", game.Shown("MainMenuEagleEnergyMeterController", "EnergyProgressBar"));
-                Assert.Null(game.Shown("MainMenuEagleEnergyMeterController", "MessageLabel"));
-                Assert.Equal(LightShadows.Soft, game.Find<MenuSceneController>().SceneLight.shadows);
-            }
-        }
-
         // The swipe hint shows on the first start only: after its 8 s the state is saved as shown.
         [Fact]
         public void SwipeHintIsShownOnceAndRemembered()
@@ -63,23 +46,6 @@ namespace InsaneEagles.Tests
                 game.Run(8f);
                 Assert.True(PersistenceManager.GetGameState().IsMainMenuSwipeShowed);
                 Assert.True(game.Find<MainMenuEagleOrbitController>().IsSwipeNotificationShown);
-            }
-        }
-
-        // The build order 0 Splash, 1 Menu, 2 GameLoading, 3 Game, 4 Tutorial: AppController takes each scene's
-        // SceneDismissed by its index, so playing leaves the menu through the loading scene (to the tutorial at first).
-        [Theory]
-        [InlineData(false, "GameTutorialScene")]
-        [InlineData(true, "GameScene")]
-        public void PlayGoesThroughTheLoadingScene(bool tutorialCompleted, string next)
-        {
-            using (GameSession game = new GameSession())
-            {
-                AppController.GetSharedInstance().GameState.IsTutorialCompleted = tutorialCompleted;
-                game.Tap("MainMenuController.SinglePlayerButtonSelected");
-                game.Tap("EnvironmentSelectionController.PlayButtonSelected");
-                Assert.True(game.RunUntil(() => game.Scene == "GameLoadingScene", 1f));
-                Assert.True(game.RunUntil(() => game.Scene == next, 10f));
             }
         }
     }

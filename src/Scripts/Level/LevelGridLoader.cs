@@ -19,7 +19,6 @@ public class LevelGridLoader
 	private Dictionary<GameEnvironment, JSONLevelPatchSetCollection> _patchSetCollections = new Dictionary<GameEnvironment, JSONLevelPatchSetCollection>();
 	private List<LevelPatchGrid> _startPatchSet = new List<LevelPatchGrid>();
 	private List<List<LevelPatchGrid>> _patchSets = new List<List<LevelPatchGrid>>();
-	private int _lastPatchSetIndex = -1;
 	#endregion Private members
 
 
@@ -115,13 +114,7 @@ public class LevelGridLoader
 		}
 		else if (_patchSets.Count > 0)
 		{
-			int index = UnityEngine.Random.Range(0, _patchSets.Count);
-			if (_patchSets.Count > 1 && index == _lastPatchSetIndex)
-			{
-				index = (index + 1) % _patchSets.Count;
-			}
-			_lastPatchSetIndex = index;
-			patchSet = _patchSets[index];
+			patchSet = _patchSets[UnityEngine.Random.Range(0, _patchSets.Count)];
 		}
 		else if (_startPatchSet.Count > 0)
 		{
@@ -163,46 +156,17 @@ public class LevelGridLoader
 	{
 		_startPatchSet = new List<LevelPatchGrid>();
 		_patchSets = new List<List<LevelPatchGrid>>();
-		_lastPatchSetIndex = -1;
 	}
 	#endregion Private methods
 
 
 	#region Conversion from the level patch data
 	/// <summary>
-	/// The band that holds the difficulty level, else the nearest one.
+	/// The band that holds the difficulty level.
 	/// </summary>
 	private JSONDifficultyBand GetDifficultyBand(JSONLevelPatchSetCollection collection, int difficultyLevel)
 	{
-		JSONDifficultyBand nearestBand = null;
-		int nearestDistance = int.MaxValue;
-		if (collection.DifficultyBands != null)
-		{
-			foreach (JSONDifficultyBand band in collection.DifficultyBands)
-			{
-				int distance = 0;
-				if (difficultyLevel < band.MinDifficulty)
-				{
-					distance = band.MinDifficulty - difficultyLevel;
-				}
-				else if (difficultyLevel > band.MaxDifficulty)
-				{
-					distance = difficultyLevel - band.MaxDifficulty;
-				}
-
-				if (distance < nearestDistance)
-				{
-					nearestDistance = distance;
-					nearestBand = band;
-				}
-			}
-		}
-
-		if (nearestBand != null && nearestDistance > 0)
-		{
-			Debug.LogWarning("No level patches for difficulty level " + difficultyLevel + ": using those of " + nearestBand.MinDifficulty + "-" + nearestBand.MaxDifficulty);
-		}
-		return nearestBand;
+		return collection.DifficultyBands == null ? null : collection.DifficultyBands.Find(band => difficultyLevel >= band.MinDifficulty && difficultyLevel <= band.MaxDifficulty);
 	}
 
 	private List<LevelPatchGrid> CreatePatchSet(JSONLevelPatchSetCollection collection, List<string> patchNames, Dictionary<string, LevelPatchGrid> createdGrids)
