@@ -116,7 +116,11 @@ namespace InsaneEaglesPlayer
             string name = handler.EndsWith("Selected", StringComparison.Ordinal) ? handler.Substring(0, handler.Length - 8)
                 : handler.EndsWith("Clicked", StringComparison.Ordinal) ? handler.Substring(0, handler.Length - 7) : handler;
             bool isButton = name.EndsWith("Button", StringComparison.Ordinal);
-            List<string> names = new List<string> { name, isButton ? name.Substring(0, name.Length - 6) : name + "Button", isButton ? name + "GameObject" : name };
+            List<string> names = new List<string> { name, isButton ? name.Substring(0, name.Length - 6) : name + "Button" };
+            if (isButton)
+            {
+                names.Add(name + "GameObject");
+            }
             string[] wired;
             if (Wiring.TryGetValue(script.GetType().Name + "." + handler, out wired))
             {
@@ -270,9 +274,7 @@ namespace InsaneEaglesPlayer
             MainMenuEagleOrbitController orbit = Screens.Find("MainMenuEagleOrbitController") as MainMenuEagleOrbitController;
             if (orbit != null && orbit.TargetObject != null)
             {
-                // the menu eagle's turn about the vertical axis (a swipe turns it), in degrees
-                Vector3 facing = orbit.TargetObject.transform.localRotation * Vector3.forward;
-                output.WriteLine("menu eagle facing " + ((Math.Atan2(facing.x, facing.z) * 180.0 / Math.PI + 360.0) % 360.0).ToString("0.#", CultureInfo.InvariantCulture));
+                output.WriteLine("menu eagle facing " + MenuEagleFacing(orbit).ToString("0.#", CultureInfo.InvariantCulture));
             }
             string screen = null;
             foreach (Screens.Item item in Screens.Visible())
@@ -291,6 +293,13 @@ namespace InsaneEaglesPlayer
             {
                 output.WriteLine("(no visible panel)");
             }
+        }
+
+        /// <summary>The menu eagle's turn about the vertical axis (a swipe turns it), in degrees 0..360.</summary>
+        public static double MenuEagleFacing(MainMenuEagleOrbitController orbit)
+        {
+            Vector3 facing = orbit.TargetObject.transform.localRotation * Vector3.forward;
+            return (Math.Atan2(facing.x, facing.z) * 180.0 / Math.PI + 360.0) % 360.0;
         }
 
         #region Helpers

@@ -165,8 +165,7 @@ namespace InsaneEagles.Tests
                 Commands.Touch(300f + dx, 400f, TouchPhase.Moved);
                 Commands.Touch(300f + dx, 400f, TouchPhase.Ended);
 
-                Vector3 facing = orbit.TargetObject.transform.localRotation * Vector3.forward;
-                Assert.Equal(degrees, (Math.Atan2(facing.x, facing.z) * 180.0 / Math.PI + 360.0) % 360.0, 1);
+                Assert.Equal(degrees, Commands.MenuEagleFacing(orbit), 1);
                 Assert.True(orbit.IsSwipeNotificationShown);
                 Assert.True(PersistenceManager.GetGameState().IsMainMenuSwipeShowed);
             }
