@@ -245,6 +245,26 @@ namespace InsaneEagles.Tests
             }
         }
 
+        // When the level's grids run out (LevelManager stops loading more), the eagle passes the last row of the last grid: from
+        // there it stands in no cell and has no bounds (GameController asks for them each frame), until the grid stops.
+        [Fact]
+        public void PastTheLastLoadedGridTheEagleHasNoCellAndNoBounds()
+        {
+            using (GameSession game = SinglePlayer.NewGame())
+            {
+                SinglePlayer.StartRun(game);
+                SinglePlayer.Fly(game);
+                LevelGridRenderer level = game.Find<LevelGridRenderer>();
+                LevelManager.GetSharedInstance().StopLevelRendering();
+                Assert.True(game.RunUntil(() => !level.ShouldGridMove, 120f));
+
+                Vector2 horizontal, vertical;
+                level.GetPlayerBounds(out horizontal, out vertical, SinglePlayer.Eagle(game).position);
+                Assert.Equal(Vector2.zero, horizontal);
+                Assert.Null(level.GetPlayerCell(SinglePlayer.Eagle(game).position));
+            }
+        }
+
         // Eagle_CollidedWithObstacle: without gear a hit takes all the health (the run above); helmet and armour hit capacities n
         // make it 0.5 / n.
         [Theory]
@@ -309,6 +329,24 @@ namespace InsaneEagles.Tests
                 Assert.Equal(caught ? 200 : 0, result.XP);
                 Assert.InRange(result.Score, caught ? 200 : -30, caught ? 201 : -29);
                 Assert.Equal(caught ? 0.02f : -0.006f, result.Health, 4);
+            }
+        }
+
+        // The claws go in a moment after the prey leaves the approach range (StopApproachAnimation), unless an approach starts
+        // again meanwhile: then the pending stop is cancelled and the claws stay out.
+        [Fact]
+        public void AnApproachStartedAgainBeforeTheClawsGoInKeepsThemOut()
+        {
+            using (GameSession game = SinglePlayer.NewGame())
+            {
+                SinglePlayer.StartRun(game, seed: SinglePlayer.kPowerupsFirst);   // no prey in range for a while
+                SinglePlayer.Fly(game);
+                EagleController eagle = game.Find<EagleController>();
+                eagle.StartApproachAnimation();
+                eagle.StopApproachAnimation();
+                eagle.StartApproachAnimation();
+                game.Run(1f);
+                Assert.True(eagle.IsInApproachAnimation());
             }
         }
 

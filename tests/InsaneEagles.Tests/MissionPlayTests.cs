@@ -13,7 +13,7 @@ namespace InsaneEagles.Tests
             return PersistenceManager.GetMissionsForEagleProfile(EagleType.BaldEagle).Select(m => m.Mission.MissionId).ToArray();
         }
 
-        // 99 of mission 2's 100 coins from earlier runs: the run's first coin completes it; the game-over screen pays its
+        // 99 of mission 2's 100 coins from earlier runs: the run's first coin completes it (MissionComplete); the game-over screen pays its
         // 500 coins and 1000 XP on top of the run's, and mission 4 takes its place, saved.
         [Fact]
         public void AMissionCompletedInARunIsPaidAtGameOverAndReplaced()
@@ -22,9 +22,13 @@ namespace InsaneEagles.Tests
             {
                 SinglePlayer.StartRun(game, seed: SinglePlayer.kObstaclesFirst);
                 Assert.Equal("99/100", game.Shown("MissionStatusController", "MissionProgressLabels[1]"));
+                GameMissionStatus collectCoins = GameMissionController.GetSharedInstance().GetCurrentMissions()[1];
+                GameMission completed = null;
+                collectCoins.MissionComplete += (s, e) => completed = e.Mission;
                 SinglePlayer.Fly(game);
                 game.Hit("Coin");
-                Assert.True(GameMissionController.GetSharedInstance().GetCurrentMissions()[1].IsComplete);
+                Assert.True(collectCoins.IsComplete);
+                Assert.Same(collectCoins.Mission, completed);
                 SinglePlayer.Die(game);
 
                 GameData run = SinglePlayer.Data;

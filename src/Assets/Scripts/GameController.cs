@@ -362,7 +362,7 @@ public class GameController : MonoBehaviour, IEagleInputDelegate
             }
             _gameState.CurrentGameData.XP += preyData.PointGain;
             _gameState.CurrentGameData.Score += (preyData.PointGain * scoreMultiplier);
-            _gameState.CurrentGameData.Health += (preyData.HealthGain * kUnitDistanceInMilesRequiredToAddScore);
+            _gameState.CurrentGameData.Health = Mathf.Clamp01(_gameState.CurrentGameData.Health + (preyData.HealthGain * kUnitDistanceInMilesRequiredToAddScore));
             if (_gameState.GamePlayMode == GamePlayMode.SinglePlayer)
             {
                 LevelObjectType preyTypeForMission = GetPreyTypeForMission(args.PreyType);

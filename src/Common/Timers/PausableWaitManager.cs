@@ -68,8 +68,8 @@ public class PausableWaitManager : MonoBehaviour
 			{
 				wait.Invalidate();
 			}
+			_pausableWaitList.Clear();
 		}
-		_pausableWaitList.Clear();
 		_isPaused = false;
 	}
 	

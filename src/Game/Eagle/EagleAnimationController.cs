@@ -71,7 +71,7 @@ public class EagleAnimationController : MonoBehaviour
 		_gameSettings = AppController.GetSharedInstance().GameSettings;
 
 		_clawsInAnimationSpeed = kMaximumClawsInAnimationSpeed * _gameSettings.EagleClawsInAnimationSpeed;
-		_clawsOutAnimationSpeed = kMinimumClawsOutAnimationSpeed * _gameSettings.EagleClawsOutAnimationSpeed;
+		_clawsOutAnimationSpeed = kMaximumClawsOutAnimationSpeed * _gameSettings.EagleClawsOutAnimationSpeed;
 		_clawsInDelay = kMaximumClawsInAnimationDelay * _gameSettings.EagleClawsInDelay;
 	}
 
@@ -106,8 +106,8 @@ public class EagleAnimationController : MonoBehaviour
 		{
 			_eagleAnimator.speed = 1f;
 		}
-		_eagleAnimator.SetFloat("SidewayGlide", Mathf.Lerp(_currentSlide, side, Time.deltaTime));
-		_currentSlide = side;
+		_currentSlide = Mathf.Lerp(_currentSlide, side, Time.deltaTime);
+		_eagleAnimator.SetFloat("SidewayGlide", _currentSlide);
 		_eagleAnimator.SetFloat("Height", up);
 	}
 
@@ -150,7 +150,6 @@ public class EagleAnimationController : MonoBehaviour
 
 	public void StartApproachAnimation()
 	{
-		StopCoroutine(StopApproachAnimationWithDelay());
 		if (!_eagleAnimator.GetBool("IsSwooping"))
 		{
 			_eagleAnimator.speed = _clawsOutAnimationSpeed;
@@ -273,7 +272,7 @@ public class EagleAnimationController : MonoBehaviour
 	{
 		_clawsInAnimationSpeed = kMaximumClawsInAnimationSpeed * _gameSettings.EagleClawsInAnimationSpeed;
 
-		_clawsOutAnimationSpeed = kMinimumClawsOutAnimationSpeed * _gameSettings.EagleClawsOutAnimationSpeed;
+		_clawsOutAnimationSpeed = kMaximumClawsOutAnimationSpeed * _gameSettings.EagleClawsOutAnimationSpeed;
 		_clawsOutAnimationSpeed = Mathf.Clamp(_clawsOutAnimationSpeed, kMinimumClawsOutAnimationSpeed, kMaximumClawsOutAnimationSpeed);
 
 		_clawsInDelay = kMaximumClawsInAnimationDelay * _gameSettings.EagleClawsInDelay;

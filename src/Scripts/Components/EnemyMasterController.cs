@@ -160,6 +160,8 @@ public class EnemyMasterController : MonoBehaviour
 
     public void RemoveEnemyController(EnemyController enemyController)
     {
+        enemyController.EnterDetectRange -= EnemyController_EnterDetectRange;
+        enemyController.ExitDetectRange -= EnemyController_ExitDetectRange;
         if (_enemiesList != null && _enemiesList.Contains(enemyController))
         {
             _enemiesList.Remove(enemyController);

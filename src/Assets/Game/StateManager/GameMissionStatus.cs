@@ -57,9 +57,10 @@ public class GameMissionStatus
         {
             _missionProgress = value;
             // if the progress is 1.0 (100%) then mark the mission as complete
-            if (_missionProgress >= 1f)
+            if (_missionProgress >= 1f && !_isComplete)
             {
                 _isComplete = true;
+                OnMissionComplete(new MissionCompleteEventArgs { Mission = _mission });
             }
         }
     }

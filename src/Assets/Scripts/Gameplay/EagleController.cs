@@ -70,6 +70,7 @@ public class EagleController : MonoBehaviour
     private static EagleController _sharedInstance;
 
     private GameObject _ragdollGameObject;
+    private GameObject _featherEffectObject;
     private GameSettingsData _gameSettings;
     private GameState _gameState;
     private AudioController _audioController;
@@ -80,6 +81,7 @@ public class EagleController : MonoBehaviour
     private IEnumerator _healthLossRoutine;
     private IEnumerator _collisionWithObstacleRoutine;
     private IEnumerator _deathAnimationRoutine;
+    private IEnumerator _stopApproachAnimationRoutine;
 
     //Game Prefabs
     private GameObject _eaglePrefabObject;
@@ -152,6 +154,8 @@ public class EagleController : MonoBehaviour
             {
                 StopCoroutine(_collisionWithObstacleRoutine);
             }
+            AnimationController.StopObstacleHitAnimation();
+            Destroy(_featherEffectObject);
             _isHandlingCollisionWithObstacle = false;
         }
 
@@ -255,12 +259,17 @@ public class EagleController : MonoBehaviour
 
     public void StartApproachAnimation()
     {	
+        if (_stopApproachAnimationRoutine != null)
+        {
+            StopCoroutine(_stopApproachAnimationRoutine);
+        }
         AnimationController.StartApproachAnimation();			
     }
 
     public void StopApproachAnimation()
     {
-        StartCoroutine(AnimationController.StopApproachAnimationWithDelay());    
+        _stopApproachAnimationRoutine = AnimationController.StopApproachAnimationWithDelay();
+        StartCoroutine(_stopApproachAnimationRoutine);    
     }
 
     public bool IsFlappingWings()
@@ -457,9 +466,9 @@ public class EagleController : MonoBehaviour
         StartCoroutine(ShowBlinkAnimation(animationDuration - 0.1f));
 
         // show feather effect
-        var featherEffectObject = Instantiate(FeatherPrefab) as GameObject;
-        featherEffectObject.transform.parent = transform;
-        featherEffectObject.transform.localPosition = Vector3.zero;
+        _featherEffectObject = Instantiate(FeatherPrefab) as GameObject;
+        _featherEffectObject.transform.parent = transform;
+        _featherEffectObject.transform.localPosition = Vector3.zero;
         
         AnimationController.StartObstacleHitAnimation();
 
@@ -467,7 +476,7 @@ public class EagleController : MonoBehaviour
 
         AnimationController.StopObstacleHitAnimation();
 
-        Destroy(featherEffectObject);
+        Destroy(_featherEffectObject);
 
         if (deathOnCollission)
         {

@@ -63,6 +63,10 @@ public class EagleHealthGainAnimationHelper : MonoBehaviour
     public void ShowHealthGainAnimation()
     {
         PickPreyAnimationSprite.transform.position = _animationObjectInitialPosition;
+        if (_playAnimationRoutine != null)
+        {
+            StopCoroutine(_playAnimationRoutine);
+        }
         _playAnimationRoutine = PlayAnimation();
         StartCoroutine(_playAnimationRoutine);
     }

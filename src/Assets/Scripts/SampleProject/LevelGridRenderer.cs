@@ -276,7 +276,7 @@ public class LevelGridRenderer : MonoBehaviour
 
 	private void UpdateGridTurn()
 	{
-		if (_currentTurnAngle > 90f)
+		if (_currentTurnAngle >= 90f)
 		{
 			_isTurningRight = false;
 			_isTurningLeft = false;
@@ -284,7 +284,7 @@ public class LevelGridRenderer : MonoBehaviour
 		}
 
 		int direction = _isTurningLeft ? 1 : -1;
-		float angle = kGridRotationRateDegsPerSec * Time.deltaTime;
+		float angle = Mathf.Min(kGridRotationRateDegsPerSec * Time.deltaTime, 90f - _currentTurnAngle);
 		_currentTurnAngle += angle;
 
 		LevelPatchGrid currentGrid = _currentRenderQueue[_playerCellGridIndex];
@@ -328,19 +328,21 @@ public class LevelGridRenderer : MonoBehaviour
 
 	public bool CanTurnLeft(Vector3 playerPosition)
 	{
-		return GetPlayerCell(playerPosition).CanTurnLeft;
+		LevelPatchCell playerCell = GetPlayerCell(playerPosition);
+		return playerCell != null && playerCell.CanTurnLeft;
 	}
 
 	public bool CanTurnRight(Vector3 playerPosition)
 	{
-		return GetPlayerCell(playerPosition).CanTurnRight;
+		LevelPatchCell playerCell = GetPlayerCell(playerPosition);
+		return playerCell != null && playerCell.CanTurnRight;
 	}
 
 	public LevelPatchCell GetPlayerCell(Vector3 playerPosition) {
 		if (_playerCellGridIndex < 0)
 			return null;
 
-		if (_currentRenderQueue == null || _currentRenderQueue.Count == 0)
+		if (_currentRenderQueue == null || _currentRenderQueue.Count <= _playerCellGridIndex)
 			return null;
 
 		LevelPatchGrid currentGrid = _currentRenderQueue[_playerCellGridIndex];
@@ -369,12 +371,12 @@ public class LevelGridRenderer : MonoBehaviour
 	}
 
 	public void GetPlayerGridPosition(out LevelPatchGrid grid, out int rowIndex) {
-		grid = _playerCellGridIndex < 0 ? null : _currentRenderQueue[_playerCellGridIndex];
+		grid = _playerCellGridIndex < 0 || _playerCellGridIndex >= _currentRenderQueue.Count ? null : _currentRenderQueue[_playerCellGridIndex];
 		rowIndex = _playerCellGridRowIndex;
 	}
 
 	public void GetPlayerBounds(out Vector2 horizontalBounds, out Vector2 verticalBounds, Vector3 playerPosition) {
-		LevelPatchGrid currentGrid = _playerCellGridIndex < 0 ? null : _currentRenderQueue[_playerCellGridIndex];
+		LevelPatchGrid currentGrid = _playerCellGridIndex < 0 || _playerCellGridIndex >= _currentRenderQueue.Count ? null : _currentRenderQueue[_playerCellGridIndex];
 		int row = _playerCellGridRowIndex;
 		int col = currentGrid != null ? currentGrid.NumCols / 2 : 0;
 		float height = 100.0f;

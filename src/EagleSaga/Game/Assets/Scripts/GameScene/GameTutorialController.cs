@@ -266,8 +266,8 @@ public class GameTutorialController : MonoBehaviour
 		Vector2 skipButtonScreenPosition = this.UICamera.WorldToScreenPoint(this.SkipTutorialButtonGameObject.transform.position);
 		float left = skipButtonScreenPosition.x - (skipTutorialButtonGameObject.width / 2f);
 		float right = skipButtonScreenPosition.x + (skipTutorialButtonGameObject.width / 2f);
-		float bottom = skipButtonScreenPosition.y - skipTutorialButtonGameObject.height;
-		float top = skipButtonScreenPosition.y + skipTutorialButtonGameObject.height;
+		float bottom = skipButtonScreenPosition.y - (skipTutorialButtonGameObject.height / 2f);
+		float top = skipButtonScreenPosition.y + (skipTutorialButtonGameObject.height / 2f);
 
 		if (inputPosition.x > left && inputPosition.x < right && inputPosition.y > bottom && inputPosition.y < top)
 		{
