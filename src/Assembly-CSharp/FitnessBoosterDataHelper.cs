@@ -6,7 +6,7 @@ public class FitnessBoosterDataHelper
 
 		FitnessBoosterData Item = new FitnessBoosterData {
 					Name = "Fitness Booster",
-					Description = "The Insane Eagles game belongs to the infinte runner genre of games. In the game, there are 5 types of eagles, each represented by different profiles that are mutually independent of each other. There are 20 difficulty levels spanning through 4 environments, with 5 difficulty levels in each environment. The game ends after the  20th level. The player takes on the role of an eagle and is given missions to achieve in the game.",
+					Description = "Get your eagle fit to fly again sooner. With the Fitness Booster your Energy Meter refills one energy every 10 minutes instead of every 30. \n\nEnergy Refill: 1 energy every 10 minutes",
 					Price = 10000,
 					EnergyRefillDuration = 10f,
 					UnlockLevel = 1

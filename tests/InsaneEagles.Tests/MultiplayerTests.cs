@@ -34,6 +34,32 @@ namespace InsaneEagles.Tests
             }
         }
 
+        // Hosting fails when another program holds the port: the alert says so and the wait screen gives way to the host screen.
+        [Fact]
+        public void FailedHostingLeavesTheWaitScreen()
+        {
+            using (GameSession game = new GameSession())
+            {
+                TcpListener other = new TcpListener(IPAddress.Loopback, game.Port);
+                other.Start();
+                try
+                {
+                    game.Tap("MainMenuController.MultiPlayerButtonSelected");
+                    game.Tap("MultiPlayerModeSelectionController.TimeTrialChallengeButtonSelected");
+                    game.Tap("EnvironmentSelectionController.PlayButtonSelected");
+                    game.Tap("HostGameController.HostGameButtonSelected");
+
+                    Assert.Contains("Error Hosting the game. Please try again.", game.Labels());
+                    Assert.False(game.Find<HostGameController>().WaitScreenGameObject.activeSelf);
+                    Assert.True(game.Find<HostGameController>().HostScreenGameObject.activeSelf);
+                }
+                finally
+                {
+                    other.Stop();
+                }
+            }
+        }
+
         // J19: the menu's search finds the rival's hosted game, shows the challenge; Accept loads the game with the host's mode and environment.
         [Fact]
         public void AcceptedChallengeLoadsTheGameWithTheHostsModeAndEnvironment()

@@ -168,8 +168,11 @@ public class PersistenceManager
         eagleProfile.TotalSinglePlayerScore = totalSinglePlayerScore;
         eagleProfile.BestSinglePlayerScoreInOneGame = iEEagleProfile.bestSinglePlayerScoreInOneGame;
         eagleProfile.EnergyLevel = iEEagleProfile.energyLevel;
-        System.DateTime savedEnergy = System.DateTime.Now;
-        System.DateTime.TryParse(iEEagleProfile.energyLevelLastUpdateTimestamp, out savedEnergy);
+        System.DateTime savedEnergy;
+        if (!System.DateTime.TryParse(iEEagleProfile.energyLevelLastUpdateTimestamp, out savedEnergy))
+        {
+            savedEnergy = System.DateTime.Now;
+        }
         eagleProfile.EnergyLevelLastUpdateTimestamp = savedEnergy;
         string activeAttachmentsString = iEEagleProfile.activeAttachments;
         if (!string.IsNullOrEmpty(activeAttachmentsString))
@@ -463,8 +466,11 @@ public class PersistenceManager
                     multiplayerGameResult[multiPlayerCoutner].Player2Name = iEMultiPlayerGameResult[multiPlayerCoutner].player2Name;
                     multiplayerGameResult[multiPlayerCoutner].Player2EagleType = iEMultiPlayerGameResult[multiPlayerCoutner].player2EagleType;
                     multiplayerGameResult[multiPlayerCoutner].Player2DifficultyLevel = iEMultiPlayerGameResult[multiPlayerCoutner].player2DifficultyLevel;
-                    System.DateTime savedMatchDate = System.DateTime.Now;
-                    System.DateTime.TryParse(iEMultiPlayerGameResult[multiPlayerCoutner].matchDate, out savedMatchDate);
+                    System.DateTime savedMatchDate;
+                    if (!System.DateTime.TryParse(iEMultiPlayerGameResult[multiPlayerCoutner].matchDate, out savedMatchDate))
+                    {
+                        savedMatchDate = System.DateTime.Now;
+                    }
                     multiplayerGameResult[multiPlayerCoutner].MatchDate = savedMatchDate;
                     multiplayerGameResult[multiPlayerCoutner].XPRewards = iEMultiPlayerGameResult[multiPlayerCoutner].xPRewards;
                     multiplayerGameResult[multiPlayerCoutner].CoinRewards = iEMultiPlayerGameResult[multiPlayerCoutner].coinRewards;

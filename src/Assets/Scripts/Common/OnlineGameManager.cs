@@ -389,7 +389,9 @@ public class OnlineGameManager : MonoBehaviour {
 				break;
 				
 				case Scene.GameScene:
-					SceneDismissed(this, EventArgs.Empty);
+					if(SceneDismissed != null) {
+						SceneDismissed(this, EventArgs.Empty);
+					}
 				break;
 				
 				default:
@@ -493,9 +495,8 @@ public class OnlineGameManager : MonoBehaviour {
 
 		IELeaderboardData[] leaderBoardJsonDataArray = JsonMapper.ToObject<IELeaderboardData[]>(leaderboardDataJsonString);
 		
-		LeaderboardData[] leaderboardDatas = new LeaderboardData[leaderBoardJsonDataArray.Length];
-		
 		if(leaderBoardJsonDataArray != null) {
+			LeaderboardData[] leaderboardDatas = new LeaderboardData[leaderBoardJsonDataArray.Length];
 			for(int counter = 0; counter < leaderBoardJsonDataArray.Length; counter++) {
 				
 				leaderboardDatas[counter] = new LeaderboardData();

@@ -549,7 +549,7 @@ public class EagleShopItemListController : MonoBehaviour {
 			int index = -1;        
 			
 			Dictionary<EagleAttachmentType, HelmetData> HelmetList = HelmetDataHelper.GetItemList ();
-			Grid.maxPerLine = HelmetList.Count / _gridColCount + 1;
+			Grid.maxPerLine = (HelmetList.Count + _gridColCount - 1) / _gridColCount;
 			
 			foreach (HelmetData helmetData in HelmetList.Values) {
 				
@@ -600,7 +600,7 @@ public class EagleShopItemListController : MonoBehaviour {
 			
 			
 			Dictionary<EagleAttachmentType, ArmorData> ArmorList = ArmorDataHelper.GetItemList();
-			Grid.maxPerLine = ArmorList.Count / _gridColCount + 1;
+			Grid.maxPerLine = (ArmorList.Count + _gridColCount - 1) / _gridColCount;
 			
 			foreach (ArmorData armorData in ArmorList.Values) {
 				
@@ -650,7 +650,7 @@ public class EagleShopItemListController : MonoBehaviour {
 			
 			
 			Dictionary<EagleAttachmentType, JetPackData> JetPackList = JetPackDataHelper.GetItemList();
-			Grid.maxPerLine = JetPackList.Count / _gridColCount + 1;
+			Grid.maxPerLine = (JetPackList.Count + _gridColCount - 1) / _gridColCount;
 			
 			foreach (JetPackData jetPackData in JetPackList.Values) {
 				
@@ -699,7 +699,7 @@ public class EagleShopItemListController : MonoBehaviour {
 			
 			
 			Dictionary<EagleAttachmentType, MissileLauncherData> missileLauncherList = MissileLauncherDataHelper.GetItemList();
-			Grid.maxPerLine = missileLauncherList.Count / _gridColCount + 1;
+			Grid.maxPerLine = (missileLauncherList.Count + _gridColCount - 1) / _gridColCount;
 			
 			foreach (MissileLauncherData missileLauncherData in missileLauncherList.Values) {
 				
@@ -772,7 +772,7 @@ public class EagleShopItemListController : MonoBehaviour {
 				if (lockedStatus) {
 					
 					exoWings.IsLocked = true;
-					exoWings.UnLockedBG.SetActive (true);
+					exoWings.UnLockedBG.SetActive (false);
 					exoWings.LockedDetails.SetActive (true);
 					exoWings.LockedItemName.text = exoWingsData.Name;
 					exoWings.LockedCoinValue.text = exoWingsData.Price.ToString ();
@@ -800,7 +800,7 @@ public class EagleShopItemListController : MonoBehaviour {
 			int coinPackIndex = -1;
 			
 			Dictionary<CoinPackType, CoinPackData> coinPackList = CoinPackDataHelper.GetItemList();
-			Grid.maxPerLine = coinPackList.Count / _gridColCount + 1;
+			Grid.maxPerLine = (coinPackList.Count + _gridColCount - 1) / _gridColCount;
 			
 			foreach (CoinPackData coinPackData in coinPackList.Values) {
 				

@@ -179,7 +179,7 @@ public class LeaderBoardController : MonoBehaviour
         {
             ScrollUPButton.isEnabled = true;
         }
-        if (_currentindex <= GlobalListGrid.GetChildList().Count - kMaximumNumberOfItemsVisible)
+        if (_currentindex < GlobalListGrid.GetChildList().Count - kMaximumNumberOfItemsVisible)
         {
             ScrollDownButton.isEnabled = true;
         }

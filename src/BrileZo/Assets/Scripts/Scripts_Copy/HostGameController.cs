@@ -100,6 +100,7 @@ public class HostGameController : MonoBehaviour
 	void OnDestroy()
 	{
 		UnSubscribeOnlineGameManagerEvents();
+		_messageDialogController.DialogDismissed -= MessageDialogController_DialogDismissed;
 		
 		_assetManager.UnLoadAssetsForScreen(UIScreen.MultiplayerChallenge, false);
 		
@@ -213,6 +214,8 @@ public class HostGameController : MonoBehaviour
 		
 		_isSearchingForMatch = false;
 		_messageDialogController.ShowAlertMessage("Error Hosting the game. Please try again.", MessageDialogType.Ok, MessageDialogContext.Info);
+		
+		DismissWaitScreen();
 	}
 	
 	private void OnlineGameManager_HostGameCancelled(object sender, EventArgs args)

@@ -88,6 +88,7 @@ public class JoinGameController : MonoBehaviour
 	void OnDestroy()
 	{
 		UnSubscribeOnlineGameManagerEvents();
+		_messageDialogController.DialogDismissed -= MessageDialogController_DialogDismissed;
 		
 		_assetManager.UnLoadAssetsForScreen(UIScreen.MultiplayerAccept, false);
 		
