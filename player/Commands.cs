@@ -49,7 +49,7 @@ namespace InsaneEaglesPlayer
                         Touch(words, output);
                         break;
                     case "hit":
-                        output.WriteLine("hit " + Hit(Arg(words, 1)).name);
+                        output.WriteLine("hit " + Hit(words.Length > 2 ? string.Join(" ", words, 1, words.Length - 1) : Arg(words, 1)).name);
                         break;
                     case "show":
                         Show(output);
@@ -312,7 +312,9 @@ namespace InsaneEaglesPlayer
             {
                 if (words[i] == "on")
                 {
-                    on = Arg(words, ++i);
+                    // the object's name is the rest of the line (it may hold spaces, as with tap)
+                    on = words.Length > i + 2 ? string.Join(" ", words, i + 1, words.Length - i - 1) : Arg(words, i + 1);
+                    break;
                 }
                 else if (!Enum.TryParse(words[i], true, out phase))
                 {

@@ -342,7 +342,8 @@ namespace InsaneEaglesPlayer
                 }
                 else
                 {
-                    list.Add(item);
+                    // an element of a value type that Make leaves out is its default, as in an array
+                    list.Add(item ?? (element.IsValueType ? Activator.CreateInstance(element) : null));
                 }
             }
             return list;

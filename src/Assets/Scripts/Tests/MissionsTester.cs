@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 public class MissionsTester : MonoBehaviour {
 
@@ -62,6 +63,9 @@ public class MissionsTester : MonoBehaviour {
 
 				if (countdown == _currentMissions.Count) {
 					GUILayout.FlexibleSpace ();
+					if (counter != 0) {
+						GUILayout.EndHorizontal ();
+					}
 				}
 			}
 			GUILayout.EndVertical ();
@@ -96,7 +100,9 @@ public class MissionsTester : MonoBehaviour {
 			if (!_collectiblesCollected.ContainsKey (currentCollecitble)) {
 				_collectiblesCollected [currentCollecitble] = 0;
 			}
-			_collectiblesCollected [currentCollecitble] = int.Parse( GUILayout.TextField (_collectiblesCollected [currentCollecitble].ToString (), GUILayout.Width (100)));
+			int collected;
+			int.TryParse( GUILayout.TextField (_collectiblesCollected [currentCollecitble].ToString (), GUILayout.Width (100)), out collected);
+			_collectiblesCollected [currentCollecitble] = collected;
 			if (GUILayout.Button ("Update", GUILayout.Width (100))) { 
 				missionController.UpdateCollectible ((CollectibleType)System.Enum.Parse (typeof(CollectibleType), currentCollecitble), _collectiblesCollected [currentCollecitble]);
 			}
@@ -108,8 +114,12 @@ public class MissionsTester : MonoBehaviour {
 		GUILayout.Space(20);
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Current Environment: ");
-		string[] currentEnvironmentValues = System.Enum.GetNames(typeof(GameEnvironment));
-		_currentEnvironment = (GameEnvironment)System.Enum.Parse(typeof(GameEnvironment),GUILayout.TextField(_currentEnvironment.ToString(), GUILayout.Width(100)));
+		// one name per environment: the enum's aliases (City is DownTown...) left out
+		string[] currentEnvironmentValues = System.Enum.GetValues(typeof(GameEnvironment)).Cast<GameEnvironment>().Distinct().Select(e => e.ToString()).ToArray();
+		GameEnvironment typedEnvironment;
+		if (System.Enum.TryParse(GUILayout.TextField(_currentEnvironment.ToString(), GUILayout.Width(100)), out typedEnvironment)) {
+			_currentEnvironment = typedEnvironment;
+		}
 		if (GUILayout.Button (">>")) { 
 			int index = -1;
 			for (int i=0; i<currentEnvironmentValues.Length; i++) {
@@ -132,7 +142,7 @@ public class MissionsTester : MonoBehaviour {
 
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Distance Covered: ");
-		_distanceCovered = float.Parse(GUILayout.TextField(_distanceCovered.ToString(), GUILayout.Width(100)));
+		float.TryParse(GUILayout.TextField(_distanceCovered.ToString(), GUILayout.Width(100)), out _distanceCovered);
 		if (GUILayout.Button ("Update", GUILayout.Width(100))) { 
 			missionController.UpdateDistance(_distanceCovered);
 		}
@@ -141,7 +151,7 @@ public class MissionsTester : MonoBehaviour {
 
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Rounds Complete: ");
-		_roundsComplete = int.Parse(GUILayout.TextField(_roundsComplete.ToString(), GUILayout.Width(100)));
+		int.TryParse(GUILayout.TextField(_roundsComplete.ToString(), GUILayout.Width(100)), out _roundsComplete);
 		if (GUILayout.Button ("Update", GUILayout.Width(100))) { 
 			missionController.UpdateRounds(_roundsComplete);
 		}
@@ -150,7 +160,7 @@ public class MissionsTester : MonoBehaviour {
 
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Time Spent: ");
-		_timeSpent = float.Parse(GUILayout.TextField(_timeSpent.ToString(), GUILayout.Width(100)));
+		float.TryParse(GUILayout.TextField(_timeSpent.ToString(), GUILayout.Width(100)), out _timeSpent);
 		if (GUILayout.Button ("Update", GUILayout.Width(100))) { 
 			missionController.UpdateTime(_timeSpent);
 		}
@@ -178,7 +188,9 @@ public class MissionsTester : MonoBehaviour {
 			if (!_preyCollected.ContainsKey (currentPrey)) {
 				_preyCollected [currentPrey] = 0;
 			}
-			_preyCollected [currentPrey] = int.Parse( GUILayout.TextField (_preyCollected [currentPrey].ToString (), GUILayout.Width (100)));
+			int caught;
+			int.TryParse( GUILayout.TextField (_preyCollected [currentPrey].ToString (), GUILayout.Width (100)), out caught);
+			_preyCollected [currentPrey] = caught;
 			if (GUILayout.Button ("Update", GUILayout.Width (100))) { 
 				missionController.UpdatePrey(currentPrey, _preyCollected [currentPrey]);
 			}
@@ -192,7 +204,7 @@ public class MissionsTester : MonoBehaviour {
 
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Coins Spent: ");
-			_coinsSpent = int.Parse(GUILayout.TextField(_coinsSpent.ToString(), GUILayout.Width(100)));
+			int.TryParse(GUILayout.TextField(_coinsSpent.ToString(), GUILayout.Width(100)), out _coinsSpent);
 			if (GUILayout.Button ("Update", GUILayout.Width(100))) { 
 				missionController.UpdateCoinsSpent(_coinsSpent);
 			}
@@ -203,7 +215,7 @@ public class MissionsTester : MonoBehaviour {
 
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Earned XP: ");
-		_xpEarned = int.Parse(GUILayout.TextField(_xpEarned.ToString(), GUILayout.Width(100)));
+		int.TryParse(GUILayout.TextField(_xpEarned.ToString(), GUILayout.Width(100)), out _xpEarned);
 		if (GUILayout.Button ("Update", GUILayout.Width(100))) { 
 			missionController.UpdateXPEarned(_xpEarned);
 		}
