@@ -49,7 +49,7 @@ namespace InsaneEaglesPlayer
                         Touch(words, output);
                         break;
                     case "hit":
-                        output.WriteLine("hit " + Hit(words.Length > 2 ? string.Join(" ", words, 1, words.Length - 1) : Arg(words, 1)).name);
+                        output.WriteLine("hit " + Hit(Rest(words, 1)).name);
                         break;
                     case "show":
                         Show(output);
@@ -312,8 +312,7 @@ namespace InsaneEaglesPlayer
             {
                 if (words[i] == "on")
                 {
-                    // the object's name is the rest of the line (it may hold spaces, as with tap)
-                    on = words.Length > i + 2 ? string.Join(" ", words, i + 1, words.Length - i - 1) : Arg(words, i + 1);
+                    on = Rest(words, i + 1);
                     break;
                 }
                 else if (!Enum.TryParse(words[i], true, out phase))
@@ -409,6 +408,13 @@ namespace InsaneEaglesPlayer
                 throw new ArgumentException("missing argument; commands: " + Help);
             }
             return words[index];
+        }
+
+        // The words from index to the end of the line: an object's name, which may hold spaces (as with tap).
+        private static string Rest(string[] words, int index)
+        {
+            Arg(words, index);
+            return string.Join(" ", words, index, words.Length - index);
         }
 
         private static float Number(string text)
