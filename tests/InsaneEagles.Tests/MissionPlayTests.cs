@@ -13,8 +13,8 @@ namespace InsaneEagles.Tests
             return PersistenceManager.GetMissionsForEagleProfile(EagleType.BaldEagle).Select(m => m.Mission.MissionId).ToArray();
         }
 
-        // 99 of mission 2's 100 coins from earlier runs: the run's first coin completes it (MissionComplete); the game-over screen pays its
-        // 500 coins and 1000 XP on top of the run's, and mission 4 takes its place, saved.
+        // 99 of mission 2's 100 coins from earlier runs: the run's first coin completes it (MissionComplete); the game-over
+        // screen pays its 500 coins and 1000 XP on top of the run's, and mission 4 takes its place, saved.
         [Fact]
         public void AMissionCompletedInARunIsPaidAtGameOverAndReplaced()
         {

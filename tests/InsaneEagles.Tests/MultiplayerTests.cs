@@ -44,10 +44,7 @@ namespace InsaneEagles.Tests
                 other.Start();
                 try
                 {
-                    game.Tap("MainMenuController.MultiPlayerButtonSelected");
-                    game.Tap("MultiPlayerModeSelectionController.TimeTrialChallengeButtonSelected");
-                    game.Tap("EnvironmentSelectionController.PlayButtonSelected");
-                    game.Tap("HostGameController.HostGameButtonSelected");
+                    Host(game, "TimeTrial");
 
                     Assert.Contains("Error Hosting the game. Please try again.", game.Labels());
                     Assert.False(game.Find<HostGameController>().WaitScreenGameObject.activeSelf);
@@ -218,13 +215,19 @@ namespace InsaneEagles.Tests
 
         #region Steps
 
-        // J18 up to the host seeing the opponent: the game hosts that challenge in the first environment, the rival joins and accepts.
-        private RelayPeer HostWithRival(GameSession game, string challenge)
+        // Multiplayer, that challenge, Play (the first environment), Host.
+        private static void Host(GameSession game, string challenge)
         {
             game.Tap("MainMenuController.MultiPlayerButtonSelected");
             game.Tap("MultiPlayerModeSelectionController." + challenge + "ChallengeButtonSelected");
             game.Tap("EnvironmentSelectionController.PlayButtonSelected");
             game.Tap("HostGameController.HostGameButtonSelected");
+        }
+
+        // J18 up to the host seeing the opponent: the game hosts that challenge in the first environment, the rival joins and accepts.
+        private RelayPeer HostWithRival(GameSession game, string challenge)
+        {
+            Host(game, challenge);
             RelayPeer rival = RelayPeer.Join(game.Port);
             Assert.True(rival.Receive<ReadyToInitiateMessage>(MessageTypes.ReadyToInitiate).IsHost);
             rival.Send(MessageTypes.ReadyToInitiate, new ReadyToInitiateMessage { PlayerId = RelayPeer.Id, IsHost = false });
