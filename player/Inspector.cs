@@ -321,8 +321,7 @@ namespace InsaneEaglesPlayer
             Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
             List<FieldInfo> elementFields = SerialisedFields(element);
             FieldInfo enumKey = elementFields.Count > 0 && elementFields[0].FieldType.IsEnum ? elementFields[0] : null;
-            // the enum's values without its aliases (GameEnvironment.City is DownTown...).
-            object[] keys = enumKey == null ? null : Enum.GetValues(enumKey.FieldType).Cast<object>().Distinct().ToArray();
+            object[] keys = enumKey == null ? null : Enum.GetValues(enumKey.FieldType).Cast<object>().ToArray();
             int length;
             if (!Lengths.TryGetValue(key, out length))
             {

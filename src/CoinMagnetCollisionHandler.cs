@@ -42,7 +42,7 @@ public class CoinMagnetCollisionHandler : MonoBehaviour
             CollectibleController collectibleController = other.gameObject.GetComponent<CollectibleController>();
 
             // Notify listeners if the collectible is of type coin
-            if ((collectibleController.CollectibleType == CollectibleType.COIN) &&
+            if ((collectibleController.CollectibleType == CollectibleType.Coin) &&
                 (CoinMagnetCollidedWithCoin != null))
             {
                 _eventArgs.CollidedGameObject = other.gameObject;

@@ -77,7 +77,7 @@ public class CollectibleController : MonoBehaviour
         {
             switch (_collectibleType)
             {
-                case CollectibleType.COIN:
+                case CollectibleType.Coin:
                     //Rotate the coin around at 50 degrees a second
                     transform.Rotate(Vector3.up, 50f * Time.deltaTime);
                     break;
@@ -110,7 +110,7 @@ public class CollectibleController : MonoBehaviour
         }
 
         // Slightly rotate coin to add visual variance
-        if (_collectibleType == CollectibleType.COIN)
+        if (_collectibleType == CollectibleType.Coin)
         {
             transform.Rotate(Vector3.up, UnityEngine.Random.Range(1f, 90f));
         }

@@ -59,7 +59,7 @@ namespace InsaneEagles.Tests
                     }
                     break;
                 case 2:
-                    controller.UpdateCollectible(CollectibleType.GameCoin, 100);
+                    controller.UpdateCollectible(CollectibleType.Coin, 100);
                     break;
                 case 3:
                     controller.UpdateDistance(1f);
@@ -105,18 +105,18 @@ namespace InsaneEagles.Tests
             Assert.Equal(new[] { 0f, 0f }, new[] { Mission(controller, 2).MissionProgress, Mission(controller, 3).MissionProgress });
         }
 
-        // GameController reports coins as CollectibleType.GameCoin (1 or 2 at a time); the mission data names them "Coin".
+        // GameController reports coins 1 or 2 at a time; the coin mission completes with the one that reaches 100.
         [Fact]
         public void CoinsAsGameControllerReportsThem_CompleteTheCoinMission()
         {
             GameMissionController controller = NewController(DifficultyLevel.Level01);
             for (int i = 0; i < 49; i++)
             {
-                controller.UpdateCollectible(CollectibleType.GameCoin, 2);
+                controller.UpdateCollectible(CollectibleType.Coin, 2);
             }
             Assert.False(Mission(controller, 2).IsComplete);
 
-            controller.UpdateCollectible(CollectibleType.GameCoin, 2);
+            controller.UpdateCollectible(CollectibleType.Coin, 2);
             Assert.True(Mission(controller, 2).IsComplete);
             Assert.Equal(1f, Mission(controller, 2).MissionProgress);
         }

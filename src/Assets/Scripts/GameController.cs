@@ -279,13 +279,13 @@ public class GameController : MonoBehaviour, IEagleInputDelegate
     {
         switch (args.CollectibleType)
         {
-        case CollectibleType.GameCoin:
+        case CollectibleType.Coin:
             if (_gameState.CurrentGameData.CoinMultiplierAvailable)
             {
                 _gameState.CurrentGameData.Coins += 2;
                 if (_gameState.GamePlayMode == GamePlayMode.SinglePlayer)
                 {
-                    _gameMissionController.UpdateCollectible(CollectibleType.GameCoin, 2);
+                    _gameMissionController.UpdateCollectible(CollectibleType.Coin, 2);
                 }
             }
             else
@@ -293,7 +293,7 @@ public class GameController : MonoBehaviour, IEagleInputDelegate
                 _gameState.CurrentGameData.Coins += 1;
                 if (_gameState.GamePlayMode == GamePlayMode.SinglePlayer)
                 {
-                    _gameMissionController.UpdateCollectible(CollectibleType.GameCoin, 1);
+                    _gameMissionController.UpdateCollectible(CollectibleType.Coin, 1);
                 }
             }
 

@@ -301,18 +301,12 @@ public enum DifficultyLevel
     Level20
 }
 
-// The names of the prey sound tables (PreyAudioHelper) are other names of the same environments;
-// they are declared after the primary names so that ToString() returns the primary name.
 public enum GameEnvironment
 {
     DownTown = 1,
     Beach,
     Park,
-    TrainStation,
-    City = DownTown,
-    Tropical = Beach,
-    Countryside = Park,
-    Remote = TrainStation
+    TrainStation
 }
 
 // Stored as int in the saved profiles: the values must not change.
@@ -387,16 +381,13 @@ public enum EagleAttachmentType
     MissileLauncherInsane
 }
 
-// The coin is named three ways in the code; the other names are declared after Coin so that ToString() returns "Coin".
 public enum CollectibleType
 {
     Coin,
     CoinMagnet,
     Diamond,
     JetpackFuel,
-    Missile,
-    GameCoin = Coin,
-    COIN = Coin
+    Missile
 }
 
 public enum GamePlayMode

@@ -49,7 +49,6 @@ public class LevelGridLoader
 				continue;
 			}
 
-			// The other names of an environment have no file of their own
 			TextAsset patchesAsset = Resources.Load<TextAsset>(kLevelPatchesFolderName + "/" + environmentName);
 			if (patchesAsset != null)
 			{

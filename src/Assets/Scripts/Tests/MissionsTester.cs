@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Linq;
 
 public class MissionsTester : MonoBehaviour {
 
@@ -114,8 +113,7 @@ public class MissionsTester : MonoBehaviour {
 		GUILayout.Space(20);
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Current Environment: ");
-		// one name per environment: the enum's aliases (City is DownTown...) left out
-		string[] currentEnvironmentValues = System.Enum.GetValues(typeof(GameEnvironment)).Cast<GameEnvironment>().Distinct().Select(e => e.ToString()).ToArray();
+		string[] currentEnvironmentValues = System.Enum.GetNames(typeof(GameEnvironment));
 		GameEnvironment typedEnvironment;
 		if (System.Enum.TryParse(GUILayout.TextField(_currentEnvironment.ToString(), GUILayout.Width(100)), out typedEnvironment)) {
 			_currentEnvironment = typedEnvironment;

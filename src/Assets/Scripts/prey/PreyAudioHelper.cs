@@ -9,7 +9,7 @@ public class PreyAudioHelper : MonoBehaviour {
 	public PreyAudioHelper()
 	{
 		_preyAudioDataMapping = new Dictionary<GameEnvironment, Dictionary<LevelObjectType, string>>{
-			{ GameEnvironment.City, new Dictionary<LevelObjectType, string>{
+			{ GameEnvironment.DownTown, new Dictionary<LevelObjectType, string>{
 					{ LevelObjectType.Rat, "Rat" },
 					{ LevelObjectType.Squirrel, "Squirrel" },
 					{ LevelObjectType.Rabbit, "Rabbit" },
@@ -31,7 +31,7 @@ public class PreyAudioHelper : MonoBehaviour {
 					{ LevelObjectType.LargeDog, "Dog" },
 				}
 			},
-			{ GameEnvironment.Tropical, new Dictionary<LevelObjectType, string>{
+			{ GameEnvironment.Beach, new Dictionary<LevelObjectType, string>{
 					{ LevelObjectType.Fish, "Fish" },
 					{ LevelObjectType.Crab, "Crab" },
 					{ LevelObjectType.PigeonCW, "Pigeon" },
@@ -57,7 +57,7 @@ public class PreyAudioHelper : MonoBehaviour {
 					{ LevelObjectType.Chimpa, "Chimpa" },
 				}
 			},
-			{ GameEnvironment.Countryside, new Dictionary<LevelObjectType, string>{
+			{ GameEnvironment.Park, new Dictionary<LevelObjectType, string>{
 					{ LevelObjectType.Duckling, "Duckling" },
 					{ LevelObjectType.Squirrel, "Squirrel" },
 					{ LevelObjectType.Fish, "Fish" },
@@ -81,7 +81,7 @@ public class PreyAudioHelper : MonoBehaviour {
 					{ LevelObjectType.Chimpa, "Chimpa" },
 				}
 			},
-			{ GameEnvironment.Remote, new Dictionary<LevelObjectType, string>{
+			{ GameEnvironment.TrainStation, new Dictionary<LevelObjectType, string>{
 					{ LevelObjectType.Bat, "Bat" },
 					{ LevelObjectType.Rat, "Rat" },
 					{ LevelObjectType.PigeonCW, "Pigeon" },
