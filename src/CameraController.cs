@@ -100,7 +100,7 @@ public class CameraController : MonoBehaviour
             }
             _killTransitionDuration += Time.deltaTime;
 
-            if (_killTransitionDuration >= kBaseKillDistanceFactor)
+            if (_killTransitionDuration >= 0.4f)
             {
                 _currentZOffset = _offset.z;
                 _isTransitioningToKillPosition = false;

@@ -80,7 +80,7 @@ public class GameController : MonoBehaviour, IEagleInputDelegate
                     else
                     {
                         float levelBoostFactor = (int)_gameState.CurrentEagleProfile.DifficultyLevel;
-                        _targetSpeed = (1 + boostFactor + kUnitDistanceInMilesRequiredToAddScore * (levelBoostFactor - 1)) * _cruisingSpeed;
+                        _targetSpeed = (1 + boostFactor + 0.01f * (levelBoostFactor - 1)) * _cruisingSpeed;
                     }
                     if (!EagleController.IsFlappingWings())
                     {
@@ -162,7 +162,7 @@ public class GameController : MonoBehaviour, IEagleInputDelegate
             }
 
             _cruisingSpeed = (1 + _gameTimeElapsed / kCruisingSpeedupDuration * kCruisingSpeedupFactor) * _startCruisingSpeed;
-            _cruisingSpeed = Mathf.Clamp(_cruisingSpeed, _startCruisingSpeed, _startCruisingSpeed * kPreyCaptureScoreMultiplicationDuration);
+            _cruisingSpeed = Mathf.Clamp(_cruisingSpeed, _startCruisingSpeed, _startCruisingSpeed * 2.5f);
         
             _currentSpeed = Mathf.Lerp(_currentSpeed, _targetSpeed, Time.deltaTime);
             
@@ -362,7 +362,7 @@ public class GameController : MonoBehaviour, IEagleInputDelegate
             }
             _gameState.CurrentGameData.XP += preyData.PointGain;
             _gameState.CurrentGameData.Score += (preyData.PointGain * scoreMultiplier);
-            _gameState.CurrentGameData.Health = Mathf.Clamp01(_gameState.CurrentGameData.Health + (preyData.HealthGain * kUnitDistanceInMilesRequiredToAddScore));
+            _gameState.CurrentGameData.Health = Mathf.Clamp01(_gameState.CurrentGameData.Health + (preyData.HealthGain * 0.01f));
             if (_gameState.GamePlayMode == GamePlayMode.SinglePlayer)
             {
                 LevelObjectType preyTypeForMission = GetPreyTypeForMission(args.PreyType);
@@ -388,7 +388,7 @@ public class GameController : MonoBehaviour, IEagleInputDelegate
         if (preyData != null)
         {
             _gameState.CurrentGameData.Score -= preyData.PointLoss;
-            _gameState.CurrentGameData.Health -= (preyData.HealthLoss * kUnitDistanceInMilesRequiredToAddScore);
+            _gameState.CurrentGameData.Health -= (preyData.HealthLoss * 0.01f);
             AudioClip soundForPreyAttack = PreyAudioHelper.GetAttackSound(preyData.Type);
             if (soundForPreyAttack != null)
             {
@@ -866,7 +866,7 @@ public class GameController : MonoBehaviour, IEagleInputDelegate
     public void UpdateGameConfigurations()
     {
         float levelBoostFactor = (int)_gameState.CurrentEagleProfile.DifficultyLevel;
-        _startCruisingSpeed = (1f + _gameSettings.EagleCruisingSpeed + kUnitDistanceInMilesRequiredToAddScore * (levelBoostFactor - 1)) * kBaseCruisingSpeed;
+        _startCruisingSpeed = (1f + _gameSettings.EagleCruisingSpeed + 0.01f * (levelBoostFactor - 1)) * kBaseCruisingSpeed;
         if (_gameSettings.VFXQuality == GameVFXQuality.High)
         {
             SceneLight.shadows = LightShadows.Soft;

@@ -136,10 +136,10 @@ public class LevelRendererPool : MonoBehaviour
         TextAsset mappingFileAsset = Resources.Load(EnvironmentAssetMappingFolderName + "/" + EnvironmentAssetMappingFileName) as TextAsset;
         if (mappingFileAsset != null)
         {
-            string levelPatchDataJsonString = mappingFileAsset.text;
-            if (!string.IsNullOrEmpty(levelPatchDataJsonString))
+            string mappingJsonString = mappingFileAsset.text;
+            if (!string.IsNullOrEmpty(mappingJsonString))
             {
-                Dictionary<string, Dictionary<string, string>> levelObjectTypeMapping = JsonMapper.ToObject<Dictionary<string, Dictionary<string, string>>>(levelPatchDataJsonString);
+                Dictionary<string, Dictionary<string, string>> levelObjectTypeMapping = JsonMapper.ToObject<Dictionary<string, Dictionary<string, string>>>(mappingJsonString);
                 if (levelObjectTypeMapping.ContainsKey(environment.ToString()))
                 {
                     string assetBundlePath = GetAssetBundlePath();
@@ -302,9 +302,7 @@ public class LevelRendererPool : MonoBehaviour
     {
         AndroidJavaObject androidJavaObject = new AndroidJavaObject("com.zalvavo.insaneeagles.AssetBundleHelper");
         string assetBundlePath = androidJavaObject.Call<string>("getAssetBundlePath");
-        string url = "file://" + assetBundlePath + "/";
-
-        return url;
+        return "file://" + assetBundlePath + "/";
     }
     #endregion
 

@@ -184,19 +184,19 @@ public class EnemyMasterController : MonoBehaviour
         if (_enemiesList != null)
         {
             for (int i =0; i<_enemiesList.Count; i++) {
-                EnemyController enemyController = _enemiesList[i] as EnemyController;
+                EnemyController enemyController = _enemiesList[i];
                 
 				enemyController.DetectDistance = _approachDistance;
             }
             for (int i = 0; i < _enemiesList.Count; i++)
             {
-                EnemyController enemyController = _enemiesList[i] as EnemyController;
+                EnemyController enemyController = _enemiesList[i];
 
 				enemyController.DetectHeight = _detectHeight;
             }
             for (int i = 0; i < _enemiesList.Count; i++)
             {
-                EnemyController enemyController = _enemiesList[i] as EnemyController;
+                EnemyController enemyController = _enemiesList[i];
 
 				enemyController.HorizontalTolerance = _horizontalToleranceLength;
             }

@@ -477,7 +477,7 @@ public class SinglePlayerGameOverController : MonoBehaviour {
 		EagleLevelData eagleLevelData = EagleLevelDataHelper.GetItemData (eagleProfile.EagleLevel);
 		
 		Animator animator = this._eagleCustomizationController.gameObject.GetComponentInChildren<Animator>();
-		animator.SetLayerWeight (1, eagleLevelData.ScaleFactor);
+		animator.SetLayerWeight (EagleCustomizationController.kMenuEagleAnimatorScaleLayerIndex, eagleLevelData.ScaleFactor);
 
 		EagleCurrentLevelLabel.text = ((int)eagleProfile.DifficultyLevel).ToString ();
 		

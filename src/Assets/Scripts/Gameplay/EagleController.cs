@@ -407,7 +407,7 @@ public class EagleController : MonoBehaviour
         AnimationController.EagleAnimator = _eagleCustomizationController.EagleAnimator;
 
         var currentEagleData = EagleLevelDataHelper.GetItemData(_gameState.CurrentEagleProfile.EagleLevel);
-        AnimationController.EagleAnimator.SetLayerWeight(2, currentEagleData.ScaleFactor);
+        AnimationController.EagleAnimator.SetLayerWeight(EagleCustomizationController.kGameEagleAnimatorScaleLayerIndex, currentEagleData.ScaleFactor);
     }
 
     private void OnPickedPrey(PreyEventArgs eventArgs)
@@ -456,7 +456,7 @@ public class EagleController : MonoBehaviour
         //*** request vibration from device
         Handheld.Vibrate();
 
-        var animationDuration = 1.0f;
+        var animationDuration = EagleAnimationController.kObstacleHitAnimationDuration;
 
         if (deathOnCollission)
         {
@@ -492,7 +492,7 @@ public class EagleController : MonoBehaviour
         _isHandlingHealthLoss = true;
         AnimationController.StartHealthLossAnimation();
 
-        yield return PausableWaitManager.GetSharedPausableWaitManager().NewPausableWait().WaitForSeconds(kDeathAnimationDuration);
+        yield return PausableWaitManager.GetSharedPausableWaitManager().NewPausableWait().WaitForSeconds(EagleAnimationController.kHealthLossAnimationDuration);
 
         AnimationController.StopHealthLossAnimation();
         _deathAnimationRoutine = PlayDeathAnimation();
@@ -582,7 +582,7 @@ public class EagleController : MonoBehaviour
                 preyEventArgs.PreyType = preyLevelObject.LevelObjectData.ObjectType;
                 OnEnemyAttacked(preyEventArgs);
                 AnimationController.StartReactionOnPreyAttack();
-                yield return PausableWaitManager.GetSharedPausableWaitManager().NewPausableWait().WaitForSeconds(1.0f);
+                yield return PausableWaitManager.GetSharedPausableWaitManager().NewPausableWait().WaitForSeconds(EagleAnimationController.kReactOnPreyAttackAnimationDuration);
                 AnimationController.StopReactionOnPreyAttack();
             }
             else
@@ -633,7 +633,7 @@ public class EagleController : MonoBehaviour
                 preyEventArgs.PreyType = preyLevelObject.LevelObjectData.ObjectType;
                 OnPickedPrey(preyEventArgs);
 
-                yield return PausableWaitManager.GetSharedPausableWaitManager().NewPausableWait().WaitForSeconds(1.3f);
+                yield return PausableWaitManager.GetSharedPausableWaitManager().NewPausableWait().WaitForSeconds(EagleAnimationController.kGrabPreyAnimationDuration);
 
                 AnimationController.StopPickPreyAnimation();
             }

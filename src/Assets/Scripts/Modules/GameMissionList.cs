@@ -36,8 +36,7 @@ public class GameMissionList
     /// <returns>The game missions.</returns>
     public List<GameMission> GetGameMissions()
     {
-        List<GameMission> missions = GameMissionLoader.LoadMissions();
-        return missions;
+        return GameMissionLoader.LoadMissions();
     }
 
     /// <summary>

@@ -99,8 +99,7 @@ public class EaglePowerupController : MonoBehaviour
             JetpackDeployed(this, EventArgs.Empty);
         }
 
-		PausableWait wait = PausableWaitManager.GetSharedPausableWaitManager ().NewPausableWait ();
-		yield return wait.WaitForSeconds (boostDuration);
+		yield return PausableWaitManager.GetSharedPausableWaitManager ().NewPausableWait ().WaitForSeconds (boostDuration);
 
         _isJetpackActive = false;
 
@@ -134,8 +133,7 @@ public class EaglePowerupController : MonoBehaviour
             CoinMagnetDeployed(this, EventArgs.Empty);
         }
 
-		PausableWait wait = PausableWaitManager.GetSharedPausableWaitManager ().NewPausableWait ();
-		yield return wait.WaitForSeconds (duration);
+		yield return PausableWaitManager.GetSharedPausableWaitManager ().NewPausableWait ().WaitForSeconds (duration);
 
         _isCoinMagnetActive = false;
 

@@ -256,18 +256,18 @@ public class GameTutorialController : MonoBehaviour
 
 	private bool IsInputOnSkipButton(Vector2 inputPosition)
 	{
-		UISprite skipTutorialButtonGameObject = this.SkipTutorialButtonGameObject.GetComponentInChildren<UISprite>();
+		UISprite skipTutorialButtonSprite = this.SkipTutorialButtonGameObject.GetComponentInChildren<UISprite>();
 		
-		if (skipTutorialButtonGameObject == null)
+		if (skipTutorialButtonSprite == null)
 		{
 			return false;
 		}
 
 		Vector2 skipButtonScreenPosition = this.UICamera.WorldToScreenPoint(this.SkipTutorialButtonGameObject.transform.position);
-		float left = skipButtonScreenPosition.x - (skipTutorialButtonGameObject.width / 2f);
-		float right = skipButtonScreenPosition.x + (skipTutorialButtonGameObject.width / 2f);
-		float bottom = skipButtonScreenPosition.y - (skipTutorialButtonGameObject.height / 2f);
-		float top = skipButtonScreenPosition.y + (skipTutorialButtonGameObject.height / 2f);
+		float left = skipButtonScreenPosition.x - (skipTutorialButtonSprite.width / 2f);
+		float right = skipButtonScreenPosition.x + (skipTutorialButtonSprite.width / 2f);
+		float bottom = skipButtonScreenPosition.y - (skipTutorialButtonSprite.height / 2f);
+		float top = skipButtonScreenPosition.y + (skipTutorialButtonSprite.height / 2f);
 
 		if (inputPosition.x > left && inputPosition.x < right && inputPosition.y > bottom && inputPosition.y < top)
 		{
