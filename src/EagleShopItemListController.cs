@@ -695,7 +695,7 @@ public class EagleShopItemListController : MonoBehaviour {
 			
 		case EagleShopCategory.MissileLaunchers:
 			
-			int missileLauercherIndex = -1;
+			int missileLauncherIndex = -1;
 			
 			
 			Dictionary<EagleAttachmentType, MissileLauncherData> missileLauncherList = MissileLauncherDataHelper.GetItemList();
@@ -703,8 +703,8 @@ public class EagleShopItemListController : MonoBehaviour {
 			
 			foreach (MissileLauncherData missileLauncherData in missileLauncherList.Values) {
 				
-				missileLauercherIndex ++;
-				EagleShopItem missileLauncher = CreateNewEagleItem (missileLauercherIndex);
+				missileLauncherIndex ++;
+				EagleShopItem missileLauncher = CreateNewEagleItem (missileLauncherIndex);
 				missileLauncher.ItemSprite.atlas = MissileLauncherAtlasRefference;
 				missileLauncher.name = missileLauncherData.Name;
 				missileLauncher.ItemSprite.spriteName = missileLauncherData.Type.ToString() ; 

@@ -97,7 +97,7 @@ public class MainMenuEagleEnergyMeterController : MonoBehaviour
     private void UpdateEnergyMeter()
     {
         // If total energy is present
-        if ( _gameState.CurrentEagleProfile.EnergyLevel >= 7)
+        if ( _gameState.CurrentEagleProfile.EnergyLevel >= EagleEnergyTracker.kMaximumEagleEngeryLevel)
         {
             EnergyProgressBar.value = 1;
             TimeProgressBar.value = 1;
@@ -105,13 +105,13 @@ public class MainMenuEagleEnergyMeterController : MonoBehaviour
         }
         else
         {
-            EnergyProgressBar.value = (float)_gameState.CurrentEagleProfile.EnergyLevel / 7f;
+            EnergyProgressBar.value = (float)_gameState.CurrentEagleProfile.EnergyLevel / EagleEnergyTracker.kMaximumEagleEngeryLevel;
 
             TimeSpan timeDifference = DateTime.Now.Subtract(_gameState.CurrentEagleProfile.EnergyLevelLastUpdateTimestamp);
 
-            double TimeLeftToUpdate = (30d - timeDifference.TotalMinutes);
+            double TimeLeftToUpdate = (EagleEnergyTracker.kTimeForEnergyRefillInMinutes - timeDifference.TotalMinutes);
 
-            TimeProgressBar.value = (float)(TimeLeftToUpdate / 30d);
+            TimeProgressBar.value = (float)(TimeLeftToUpdate / EagleEnergyTracker.kTimeForEnergyRefillInMinutes);
 
             if ( TimeLeftToUpdate > 1 )
             {

@@ -184,9 +184,7 @@ public class MainMenuEagleOrbitController : MonoBehaviour
     {
         if ( this.SwipeAnimationCompleted != null )
         {
-            EventArgs eventArgs = new EventArgs();
-
-            this.SwipeAnimationCompleted(this, eventArgs);
+            this.SwipeAnimationCompleted(this, new EventArgs());
         }
     }
 }

@@ -77,8 +77,7 @@ public class EnvironmentSelectionController : MonoBehaviour {
 	
 	private void UpdateEnivronmentLockStatus() {
 		bool unLocked = false;
-		GameEnvironment CurrentEnv = (GameEnvironment) _currentEnvironmentIndex;
-		int unlockLevel = GameEnvironmentDataHelper.GetItemData(CurrentEnv).UnlockLevel;
+		int unlockLevel = GameEnvironmentDataHelper.GetItemData((GameEnvironment) _currentEnvironmentIndex).UnlockLevel;
 		if((int)_gameState.CurrentEagleProfile.DifficultyLevel >= unlockLevel) {
 			unLocked = true;
 		}
@@ -184,8 +183,7 @@ public class EnvironmentSelectionController : MonoBehaviour {
 		if(_isActive) {
 			_isActive = false;
 			
-			GameEnvironment env = (GameEnvironment) _currentEnvironmentIndex; 
-			OnEnvironmentSelected(new EnvironmentSelectedEventArgs(){SelectedEnvironment = env});
+			OnEnvironmentSelected(new EnvironmentSelectedEventArgs(){SelectedEnvironment = (GameEnvironment) _currentEnvironmentIndex});
 		}
 	}
 	#endregion

@@ -145,19 +145,16 @@ public class HistoryController : MonoBehaviour {
 				//winner
 				Item.WinnerDetails.PlayerName.text = Records[i].Player1Name;
 				Item.WinnerDetails.DifficultyLevel.text =((int)Records[i].Player1DifficultyLevel).ToString();
-				int Eagle = (int)Records[i].Player1EagleType;
-				Item.WinnerDetails.EagleType[Eagle-1].SetActive(true);
+				Item.WinnerDetails.EagleType[(int)Records[i].Player1EagleType - 1].SetActive(true);
 
 				//loser
 				Item.LooserDetails.PlayerName.text = Records[i].Player2Name.ToString();
 				Item.LooserDetails.DifficultyLevel.text = ((int)Records[i].Player2DifficultyLevel).ToString();
-				int EagleLoser = (int)Records[i].Player2EagleType;
-				Item.LooserDetails.EagleType[EagleLoser - 1].SetActive(true);
+				Item.LooserDetails.EagleType[(int)Records[i].Player2EagleType - 1].SetActive(true);
 
 				//mode
 				Item.PlayedMode.text = Records[i].ChallengeType.ToString();
-				int e = (int)Records[i].Environment;
-				Item.Enviournment[e-1].SetActive(true);				
+				Item.Enviournment[(int)Records[i].Environment - 1].SetActive(true);				
 				//coins
 				Item.CoinRewards.text = Records[i].CoinRewards.ToString();
 				//xp
@@ -180,7 +177,7 @@ public class HistoryController : MonoBehaviour {
 			ScrollUP.isEnabled= true;			
 		}
 		
-		if(_selectedIndex <= (_count - 2)) {
+		if(_selectedIndex <= (_count - kMaximumNumberOfItemsVisible)) {
 			ScrollDown.isEnabled= true;	
 		}
 		SpringPanel.target = new Vector3(0, _selectedIndex*Grid.cellHeight, 0);

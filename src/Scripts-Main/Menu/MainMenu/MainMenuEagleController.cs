@@ -26,8 +26,7 @@ public class MainMenuEagleController : MonoBehaviour
     {
         if (SwipeAnimationCompleted != null)
         {
-            EventArgs args = new EventArgs();
-            SwipeAnimationCompleted(this, args);
+            SwipeAnimationCompleted(this, new EventArgs());
         }
     }
 
@@ -106,7 +105,7 @@ public class MainMenuEagleController : MonoBehaviour
 
 
         EagleLevelData eagleLevelData = EagleLevelDataHelper.GetItemData(eagleProfile.EagleLevel);
-        mainMenuEagleAnimationController.EagleAnimator.SetLayerWeight(1, eagleLevelData.ScaleFactor);
+        mainMenuEagleAnimationController.EagleAnimator.SetLayerWeight(EagleCustomizationController.kMenuEagleAnimatorScaleLayerIndex, eagleLevelData.ScaleFactor);
 
         _currentEagleCustomizationController.UnloadAllAttachments();
 

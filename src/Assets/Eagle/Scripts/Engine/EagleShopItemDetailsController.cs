@@ -368,9 +368,9 @@ public class EagleShopItemDetailsController : MonoBehaviour
 		
 		if(_eagleShopItemData.IsEnergyJuice)
 		{
-			if(_gameState.CurrentEagleProfile.EnergyLevel < 7)
+			if(_gameState.CurrentEagleProfile.EnergyLevel < EagleEnergyTracker.kMaximumEagleEngeryLevel)
 			{
-				_gameState.CurrentEagleProfile.EnergyLevel = 7;
+				_gameState.CurrentEagleProfile.EnergyLevel = EagleEnergyTracker.kMaximumEagleEngeryLevel;
 				_gameState.CurrentEagleProfile.Inventory.EnergyJuice--;
 				eagleShopDelegate.ProfileEagleUpdated();	
 			}

@@ -237,14 +237,14 @@ public class LevelUpScreenController : MonoBehaviour {
     /// </summary>
     void ClearGridItems()
     {
-        foreach (GameObject gridLogn in _preyGridItemList)
+        foreach (GameObject gridLineObject in _preyGridItemList)
         {
-            Destroy(gridLogn);
+            Destroy(gridLineObject);
         }
 
-        foreach (GameObject gridLogn in _powerupGridItemList)
+        foreach (GameObject gridLineObject in _powerupGridItemList)
         {
-            Destroy(gridLogn);
+            Destroy(gridLineObject);
         }
         _preyGridItemList.Clear();
         _powerupGridItemList.Clear();

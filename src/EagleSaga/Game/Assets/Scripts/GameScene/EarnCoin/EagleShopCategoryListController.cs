@@ -91,14 +91,12 @@ public class EagleShopCategoryListController : MonoBehaviour
 			difficultyLevelList.gameObject.SetActive(false);	
 		}
 		
-		long coins = _gameState.CurrentEagleProfile.Coins;
-		this.EagleCoinCount.text = coins.ToString();
+		this.EagleCoinCount.text = _gameState.CurrentEagleProfile.Coins.ToString();
 		
 		EagleType eagleType = _gameState.CurrentEagleProfile.EagleType;		
 		this.EagleNameList[(int)eagleType-1].SetActive(true);
 		this.DifficultyLevelList[(int)eagleType-1].gameObject.SetActive(true);
-		int difficultyLevel = (int) _gameState.CurrentEagleProfile.DifficultyLevel;
-		this.DifficultyLevelList[(int)eagleType-1].text = difficultyLevel.ToString();
+		this.DifficultyLevelList[(int)eagleType-1].text = ((int)_gameState.CurrentEagleProfile.DifficultyLevel).ToString();
 
 	}
 
