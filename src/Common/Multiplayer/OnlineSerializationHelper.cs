@@ -7,8 +7,7 @@ public class OnlineSerializationHelper {
 	}
 
 	public string Serialize(byte messageType, object message) {
-		string messageJson = JsonMapper.ToJson(new JsonMessagePayload{ MessageType = messageType, Payload = JsonMapper.ToJson(message)});
-		return messageJson;		
+		return JsonMapper.ToJson(new JsonMessagePayload{ MessageType = messageType, Payload = JsonMapper.ToJson(message)});
 	}
 	
 	public System.Object Deserialize(string payloadJson, out byte messageType) {

@@ -76,8 +76,8 @@ public class PersistenceManager
         GameState gameState = new GameState();
         IEGameState iEGameState =  new IEGameState();
         AndroidJavaObject gameStateDataAccessHelper = new AndroidJavaObject(kAndroidNameSpace + ".GameStateDataAccessHelper");
-        string gameStatedSONString = gameStateDataAccessHelper.Call<string>("getGameStateFromDb");
-        iEGameState = LitJson.JsonMapper.ToObject<IEGameState>(gameStatedSONString);
+        string gameStateJSONString = gameStateDataAccessHelper.Call<string>("getGameStateFromDb");
+        iEGameState = LitJson.JsonMapper.ToObject<IEGameState>(gameStateJSONString);
         if(iEGameState.isTutorialCompleted == 1)
         {
             gameState.IsTutorialCompleted = true;
@@ -168,12 +168,12 @@ public class PersistenceManager
         eagleProfile.TotalSinglePlayerScore = totalSinglePlayerScore;
         eagleProfile.BestSinglePlayerScoreInOneGame = iEEagleProfile.bestSinglePlayerScoreInOneGame;
         eagleProfile.EnergyLevel = iEEagleProfile.energyLevel;
-        System.DateTime savedEnergy;
-        if (!System.DateTime.TryParse(iEEagleProfile.energyLevelLastUpdateTimestamp, out savedEnergy))
+        System.DateTime savedEnergyTimestamp;
+        if (!System.DateTime.TryParse(iEEagleProfile.energyLevelLastUpdateTimestamp, out savedEnergyTimestamp))
         {
-            savedEnergy = System.DateTime.Now;
+            savedEnergyTimestamp = System.DateTime.Now;
         }
-        eagleProfile.EnergyLevelLastUpdateTimestamp = savedEnergy;
+        eagleProfile.EnergyLevelLastUpdateTimestamp = savedEnergyTimestamp;
         string activeAttachmentsString = iEEagleProfile.activeAttachments;
         if (!string.IsNullOrEmpty(activeAttachmentsString))
         {
@@ -692,8 +692,7 @@ public class PersistenceManager
         {
             completedMissionIds = LitJson.JsonMapper.ToObject<int[]>(missionDataAccessHelerCompletedMissionIdsString);
         }
-        List<int> completedMissionIdsList = new List<int>(completedMissionIds);
-        return completedMissionIdsList;
+        return new List<int>(completedMissionIds);
     }
 
     public static void AddCompletedMissionIds(List<int> completedMissionIds, EagleType eagleType)

@@ -49,7 +49,7 @@ public class EagleEnergyTracker : MonoBehaviour
 	{
 		_currentProfile = eagleProfile;
 		
-		var flag = false;
+		var energyRefilled = false;
 		
 		TimeSpan timeSpan = DateTime.Now.Subtract(_currentProfile.EnergyLevelLastUpdateTimestamp);
 		while (_currentProfile.EnergyLevel < kMaximumEagleEngeryLevel && timeSpan.TotalMinutes >= kTimeForEnergyRefillInMinutes)
@@ -57,10 +57,10 @@ public class EagleEnergyTracker : MonoBehaviour
 			_currentProfile.EnergyLevel++;
 			_currentProfile.EnergyLevelLastUpdateTimestamp = _currentProfile.EnergyLevelLastUpdateTimestamp.Add(TimeSpan.FromMinutes(kTimeForEnergyRefillInMinutes));
 			timeSpan = timeSpan.Subtract(TimeSpan.FromMinutes(kTimeForEnergyRefillInMinutes));
-			flag = true;
+			energyRefilled = true;
 		}
 		
-		if (flag)
+		if (energyRefilled)
 		{
 			PersistenceManager.SaveEagleProfile(_currentProfile);
 			OnEagleEnergyLevelChanged();

@@ -205,9 +205,9 @@ public class MultiplayerGameOverController : MonoBehaviour
 			}
 			else
 			{
-				var timeToAnimate 	= _coinAnimationTimeElapsed / kAnimationDuration;
+				var percentage 	= _coinAnimationTimeElapsed / kAnimationDuration;
 
-				GameCoinLabel.text 	= ((int)(_gameState.CurrentGameData.Coins * timeToAnimate)).ToString();			
+				GameCoinLabel.text 	= ((int)(_gameState.CurrentGameData.Coins * percentage)).ToString();			
 			}			
 		}
 		
@@ -229,9 +229,9 @@ public class MultiplayerGameOverController : MonoBehaviour
 			}
 			else
 			{
-				var timeToAnimate 	= _xpAnimationTimeElapsed / kAnimationDuration;
+				var percentage 	= _xpAnimationTimeElapsed / kAnimationDuration;
 
-				GameXPLabel.text 	= ((int)(_gameState.CurrentGameData.XP * timeToAnimate)).ToString();			
+				GameXPLabel.text 	= ((int)(_gameState.CurrentGameData.XP * percentage)).ToString();			
 			}			
 		}
 
@@ -252,9 +252,9 @@ public class MultiplayerGameOverController : MonoBehaviour
 			}
 			else
 			{
-				var timeToAnimate 	= _scoreAnimationTimeElapsed / kAnimationDuration;
+				var percentage 	= _scoreAnimationTimeElapsed / kAnimationDuration;
 
-				GameScoreLabel.text	 	= ((int)(_gameState.CurrentGameData.Score * timeToAnimate)).ToString() ;			
+				GameScoreLabel.text	 	= ((int)(_gameState.CurrentGameData.Score * percentage)).ToString() ;			
 			}			
 		}		
 		
@@ -313,7 +313,7 @@ public class MultiplayerGameOverController : MonoBehaviour
 	{	
 		if (_isActive)
 		{						
-			var energyCost = EagleLevelDataHelper.GetItemData(_gameState.CurrentEagleProfile.EagleLevel).MultiplayerEntryFee;
+			var entryFee = EagleLevelDataHelper.GetItemData(_gameState.CurrentEagleProfile.EagleLevel).MultiplayerEntryFee;
 			
 			if (_gameState.CurrentEagleProfile.EnergyLevel <= 0)
 			{				
@@ -323,7 +323,7 @@ public class MultiplayerGameOverController : MonoBehaviour
 					MessageDialogContext.Info);
 							
 			}
-			else if (_gameState.CurrentEagleProfile.Coins < energyCost)
+			else if (_gameState.CurrentEagleProfile.Coins < entryFee)
 			{				
 				MessageDialogController.GetSharedInstance().ShowAlertMessage(
 					"YOU DON'T HAVE ENOUGH COINS TO PLAY MULTIPLAYER GAME.",
