@@ -34,7 +34,7 @@ namespace InsaneEaglesPlayer
     /// - a GameObject field listed in References is the object of another script of the scene;
     /// - a script field listed in OnOwner gets its script on the owner's own object (the eagle's parts);
     /// - a GameObject field listed in OwnPanels is a panel of its own on the owner's object, beside its screen panel;
-    /// - a field listed in Templates holds a prefab (an asset the code instantiates), with the parts the code expects;
+    /// - a field listed in PrefabFields holds a prefab (an asset the code instantiates), with the parts the code expects;
     /// - objects listed in Tweens carry the tweens the code fetches by name (GetComponent("TweenScale") etc.);
     /// - objects listed in Parts carry what else the scene has on or under them (a UIButton, the shop's category buttons).
     /// </summary>
@@ -64,7 +64,7 @@ namespace InsaneEaglesPlayer
         };
 
         // Prefab fields (grep Instantiate in src) and what the code expects on the instances besides the field's own type.
-        private static readonly Dictionary<string, Action<GameObject>> Templates = new Dictionary<string, Action<GameObject>>
+        private static readonly Dictionary<string, Action<GameObject>> PrefabFields = new Dictionary<string, Action<GameObject>>
         {
             { "EagleController.MissilePrefab", go => go.AddComponent<MissileController>() },
             { "EagleController.ExplosionPrefab", null },
@@ -113,7 +113,7 @@ namespace InsaneEaglesPlayer
         // Objects whose tweens the code fetches by name (grep GetComponent *(" in src).
         private static readonly Dictionary<string, Type[]> Tweens = new Dictionary<string, Type[]>();
 
-        private static readonly HashSet<string> _registeredTemplates = new HashSet<string>();
+        private static readonly HashSet<string> _registeredPrefabFields = new HashSet<string>();
 
         private readonly Dictionary<Type, MonoBehaviour> _scripts = new Dictionary<Type, MonoBehaviour>();
         private readonly Queue<MonoBehaviour> _toFill = new Queue<MonoBehaviour>();
@@ -158,7 +158,7 @@ namespace InsaneEaglesPlayer
         /// <summary>Forgets the prefab fields registered so far (after EngineHost.Reset).</summary>
         public static void Reset()
         {
-            _registeredTemplates.Clear();
+            _registeredPrefabFields.Clear();
         }
 
         /// <summary>A new root object named after the script, holding it.</summary>
@@ -275,9 +275,9 @@ namespace InsaneEaglesPlayer
         // The value of a field (or element) of that type; name: the new object's name; key: owner class.field.
         private object Make(Type type, MonoBehaviour owner, string name, string key, bool panel)
         {
-            if (Templates.ContainsKey(key))
+            if (PrefabFields.ContainsKey(key))
             {
-                GameObject prefab = Template(key, type);
+                GameObject prefab = LoadPrefab(key, type);
                 return type == typeof(GameObject) ? (object)prefab : prefab.GetComponent(type);
             }
             if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
@@ -445,9 +445,9 @@ namespace InsaneEaglesPlayer
         }
 
         // A prefab field: registered as a prefab asset under "Class.field" and loaded as the scene file's reference would be.
-        private static GameObject Template(string key, Type type)
+        private static GameObject LoadPrefab(string key, Type type)
         {
-            if (_registeredTemplates.Add(key))
+            if (_registeredPrefabFields.Add(key))
             {
                 EngineHost.RegisterPrefab(key, () =>
                 {
@@ -456,9 +456,9 @@ namespace InsaneEaglesPlayer
                     {
                         root.AddComponent(type);
                     }
-                    if (Templates[key] != null)
+                    if (PrefabFields[key] != null)
                     {
-                        Templates[key](root);
+                        PrefabFields[key](root);
                     }
                     Inspector inspector = new Inspector(root);
                     foreach (MonoBehaviour b in root.GetComponentsInChildren<MonoBehaviour>(true))

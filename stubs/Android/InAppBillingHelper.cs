@@ -62,7 +62,7 @@ namespace com.zalvavo.insaneeagles
             }
             if (_transactionCallbackRegistered)
             {
-                EngineHost.SendMessage(kGameObject, "OnInAppTransactionComplete", AndroidData.ToJson(answer));
+                EngineHost.UnitySendMessage(kGameObject, "OnInAppTransactionComplete", AndroidData.ToJson(answer));
             }
         }
 
@@ -80,12 +80,12 @@ namespace com.zalvavo.insaneeagles
 
         public void canMakePayments()
         {
-            EngineHost.SendMessage(kGameObject, "OnCanMakePaymentsComplete", "true");
+            EngineHost.UnitySendMessage(kGameObject, "OnCanMakePaymentsComplete", "true");
         }
 
         public void getAllProducts()
         {
-            EngineHost.SendMessage(kGameObject, "OnLoadInAppProducts", AndroidData.ToJson(new JsonObject { ["IsSuccess"] = true, ["AvailableProducts"] = new JsonArray() }));
+            EngineHost.UnitySendMessage(kGameObject, "OnLoadInAppProducts", AndroidData.ToJson(new JsonObject { ["IsSuccess"] = true, ["AvailableProducts"] = new JsonArray() }));
         }
 
         public void RestorePurchases()
@@ -94,7 +94,7 @@ namespace com.zalvavo.insaneeagles
                 .Where(p => !(bool)p["Finished"])
                 .Select(p => (string)p["ProductIdentifier"]).Distinct()
                 .Select(p => (JsonNode)p).ToArray());
-            EngineHost.SendMessage(kGameObject, "OnRestoredPurchases", AndroidData.ToJson(new JsonObject { ["IsSuccess"] = true, ["RestoredProducts"] = owned }));
+            EngineHost.UnitySendMessage(kGameObject, "OnRestoredPurchases", AndroidData.ToJson(new JsonObject { ["IsSuccess"] = true, ["RestoredProducts"] = owned }));
         }
     }
 }

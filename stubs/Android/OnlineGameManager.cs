@@ -287,7 +287,7 @@ namespace com.zalvavo.insaneeagles
         {
             if (_callbacksRegistered)
             {
-                EngineHost.SendMessage(kGameObject, methodName, argument);
+                EngineHost.UnitySendMessage(kGameObject, methodName, argument);
             }
         }
 

@@ -36,7 +36,7 @@ namespace com.zalvavo.insaneeagles
             {
                 posted = false;
             }
-            EngineHost.SendMessage(kGameObject, callbackMethod, posted ? "true" : "false");
+            EngineHost.UnitySendMessage(kGameObject, callbackMethod, posted ? "true" : "false");
         }
     }
 }

@@ -181,7 +181,7 @@ namespace UnityEngine
         }
 
         /// <summary>Unity's UnitySendMessage: delivered at the start of a later frame to the scripts of the active object of that name.</summary>
-        public static void SendMessage(string gameObjectName, string methodName, string argument)
+        public static void UnitySendMessage(string gameObjectName, string methodName, string argument)
         {
             Later(() => Deliver(gameObjectName, methodName, argument));
         }
@@ -216,7 +216,7 @@ namespace UnityEngine
             }
         }
 
-        // SendMessage's delivery: the target is looked up now, not when the message was sent.
+        // UnitySendMessage's delivery: the target is looked up now, not when the message was sent.
         private static void Deliver(string target, string method, string argument)
         {
             GameObject go = Runtime.Objects.Find(o => !o._destroyed && o.name == target && o.activeInHierarchy);

@@ -220,8 +220,7 @@ namespace UnityEngine
             }
             else if (component != null)
             {
-                List<Component> one = new List<Component> { component };
-                Retire(one);
+                Retire(new List<Component> { component });
                 if (component.gameObject != null)
                 {
                     component.gameObject._components.Remove(component);

@@ -1,4 +1,4 @@
-// J15: energy (a game costs one, the clock refills one per 30 minutes up to 7, none: no game) and, from J14,
+// Energy (a game costs one, the clock refills one per 30 minutes up to 7, none: no game) and
 // the ad after every third single-player game over. Games are played as the player does: play, calibrate, crash.
 using System;
 using System.IO;
@@ -93,7 +93,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // J14: the game-over screen shows an ad after every third single-player game over (Play again keeps the count).
+        // The game-over screen shows an ad after every third single-player game over (Play again keeps the count).
         [Fact]
         public void AnAdIsShownAfterEveryThirdGameOver()
         {

@@ -1,4 +1,4 @@
-// J4: the single-player game-over screen (SinglePlayerGameOverController): the run's figures added to the profile and saved,
+// The single-player game-over screen (SinglePlayerGameOverController): the run's figures added to the profile and saved,
 // the best score, the leaderboard report, and the screen's buttons.
 using System.IO;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J2 (choose an environment and start) and J3 (play a run) as the player drives them: taps, the device's tilt and touches,
+// Choosing an environment and starting, and playing a run, as the player drives them: taps, the device's tilt and touches,
 // and the physics engine's trigger contacts, on the shipped level data (Resources/LevelPatches).
 using System;
 using System.Collections.Generic;
@@ -141,7 +141,7 @@ namespace InsaneEagles.Tests
 
     public class GameRunTests
     {
-        #region J2 choose an environment and start
+        #region Choose an environment and start
 
         // The Beach opens at difficulty 6: chosen with Next, it is saved and the game scene plays it (its level and music).
         [Fact]
@@ -199,7 +199,7 @@ namespace InsaneEagles.Tests
 
         #endregion
 
-        #region J3 play a run
+        #region Play a run
 
         // A whole run: the count down, flying (distance and score rise, health drains), steering, a coin, an obstacle that takes
         // the last health, the death and the game-over screen.

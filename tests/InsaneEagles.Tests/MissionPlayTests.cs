@@ -1,5 +1,5 @@
-// J6 (missions progress in play, complete, are paid at game over and replaced) and J7 (the missions screen at the game's
-// start: give a mission up for its coins), on the shipped missions: bucket 1 holds 1 = catch 5 rats, 2 = collect 100 coins,
+// Missions progress in play, complete, are paid at game over and replaced; the missions screen at the game's
+// start gives a mission up for its coins. On the shipped missions, bucket 1 holds 1 = catch 5 rats, 2 = collect 100 coins,
 // 3 = fly 1 mile, 4 = earn 2500 XP; bucket 6 holds 5 = 10 fish at the beach, 6 = 3 diamonds, 7 = fly 5 minutes.
 using System.Linq;
 using Xunit;

@@ -1,4 +1,4 @@
-// Tests of GameMissionController (the first commit's code) as AppController and GameController call it, on the shipped
+// Tests of GameMissionController as AppController and GameController call it, on the shipped
 // missions (Resources/Missions/Missions.txt) and the Android plug-in's stand-in. Bucket 1 (DifficultyLevel01-05) holds
 // 1 = catch 5 Rat, 2 = pick 100 Coin, 3 = fly 1 mile, 4 = earn 2500 XP; bucket 6 holds 5 = catch 10 Fish in Beach, 7 = fly 300 s.
 using System;

@@ -1,4 +1,4 @@
-// J18-J21: a multiplayer challenge against the test itself, which is the other player at the far end of the
+// A multiplayer challenge against the test itself, which is the other player at the far end of the
 // Play Games stand-in's relay (stubs/Android/OnlineGameManager.cs): host, join, play a match, game over, history.
 using System;
 using System.Collections.Concurrent;
@@ -16,7 +16,7 @@ namespace InsaneEagles.Tests
 {
     public class MultiplayerTests
     {
-        // J18: the game hosts a time trial, the rival joins; the host sees it, and Play sends LoadGame and loads the game.
+        // The game hosts a time trial, the rival joins; the host sees it, and Play sends LoadGame and loads the game.
         [Fact]
         public void HostedChallengeShowsTheOpponentAndPlayLoadsTheGame()
         {
@@ -57,7 +57,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // J19: the menu's search finds the rival's hosted game, shows the challenge; Accept loads the game with the host's mode and environment.
+        // The menu's search finds the rival's hosted game, shows the challenge; Accept loads the game with the host's mode and environment.
         [Fact]
         public void AcceptedChallengeLoadsTheGameWithTheHostsModeAndEnvironment()
         {
@@ -102,7 +102,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // J20 (and J21): both wait for each other's ready message; the time trial ends at its distance, the scores cross,
+        // Both wait for each other's ready message; the time trial ends at its distance, the scores cross,
         // the game-over screen shows both, the entry fee and rewards are saved; Main Menu tells the rival and leaves; the
         // history shows the match after a restart.
         [Fact]
@@ -147,8 +147,8 @@ namespace InsaneEagles.Tests
         }
 
         // Who wins (MultiplayerGameOverController): high score, the higher score (a tie is the local player's); time trial,
-        // of two who reach the distance the sooner (the slower rival: J20's test), else the one further on. The winner is
-        // shown first. A crash ends a run early.
+        // of two who reach the distance the sooner (the slower rival: MatchEndsWithTheScoresExchangedAndTheResultSaved),
+        // else the one further on. The winner is shown first. A crash ends a run early.
         [Theory]
         [InlineData("HighScore", true, 1f, 0f, true)]
         [InlineData("HighScore", true, 0f, 0f, false)]
@@ -224,7 +224,7 @@ namespace InsaneEagles.Tests
             game.Tap("HostGameController.HostGameButtonSelected");
         }
 
-        // J18 up to the host seeing the opponent: the game hosts that challenge in the first environment, the rival joins and accepts.
+        // Up to the host seeing the opponent: the game hosts that challenge in the first environment, the rival joins and accepts.
         private RelayPeer HostWithRival(GameSession game, string challenge)
         {
             Host(game, challenge);

@@ -1,4 +1,4 @@
-// J16 and J17: My Eagles from the main menu: switching the eagle profile, and the level-up that opening it brings
+// My Eagles from the main menu: switching the eagle profile, and the level-up that opening it brings
 // (MyEaglesController's XP thresholds, the level-up screen, back to My Eagles).
 using UnityEngine;
 using Xunit;
@@ -7,7 +7,7 @@ namespace InsaneEagles.Tests
 {
     public class MyEaglesTests
     {
-        // J16: the Harpy Eagle chosen in My Eagles is the saved current eagle, gets its missions and is the menu's eagle.
+        // The Harpy Eagle chosen in My Eagles is the saved current eagle, gets its missions and is the menu's eagle.
         [Fact]
         public void SwitchingTheEagleSavesItLoadsItsMissionsAndRedrawsTheMenuEagle()
         {
@@ -44,7 +44,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // J17: an eagle with 100000 XP opens My Eagles on the level-up screen; closing it shows My Eagles with the new level.
+        // An eagle with 100000 XP opens My Eagles on the level-up screen; closing it shows My Eagles with the new level.
         [Fact]
         public void LevelUpScreenShowsTheNewLevelThenMyEagles()
         {

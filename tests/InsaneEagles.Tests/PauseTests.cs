@@ -1,4 +1,4 @@
-// J5 (pause, resume, quit; settings and missions from the pause menu) and J25 (the tuning panel, DebugController).
+// Pause, resume, quit; settings and missions from the pause menu; the tuning panel (DebugController).
 using InsaneEaglesPlayer;
 using UnityEngine;
 using Xunit;
@@ -106,7 +106,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // J25: the tuning panel's sliders set the game's configuration, applied on close (the pause menu comes back): here the
+        // The tuning panel's sliders set the game's configuration, applied on close (the pause menu comes back): here the
         // cruising speed (0.4 to 0.8 of the base speed more) and the health depletion (slider x 0.04 a second): the eagle then
         // flies faster and soon runs out of health.
         [Fact]

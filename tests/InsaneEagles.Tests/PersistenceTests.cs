@@ -1,4 +1,4 @@
-// Tests of PersistenceManager (the first commit's code) on the Android plug-in's stand-in: what the game saves it reads back.
+// Tests of PersistenceManager on the Android plug-in's stand-in: what the game saves it reads back.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// J12, J13 and J14: coin packs and the coin multiplier bought with real money through InAppPurchaseHelper and the billing
+// Coin packs and the coin multiplier bought with real money through InAppPurchaseHelper and the billing
 // service (which answers unpaid unless the test approves), restoring purchases, and coins earned by watching an ad.
 using System;
 using System.Linq;
@@ -71,7 +71,7 @@ namespace InsaneEagles.Tests
 
                 string again = "{\"OrderIdentifier\":\"" + paid.OrderIdentifier + "\",\"ProductIdentifier\":\"" + kCoinPack1 +
                     "\",\"PurchaseTime\":\"" + paid.PurchaseTime + "\",\"PurchaseState\":0,\"StartId\":1,\"IsSuccess\":true}";
-                EngineHost.SendMessage("InAppPurchaseHelper", "OnInAppTransactionComplete", again);
+                EngineHost.UnitySendMessage("InAppPurchaseHelper", "OnInAppTransactionComplete", again);
                 game.Run(1f);
 
                 Assert.Equal(20000, PersistenceManager.GetEagleProfile(EagleType.BaldEagle).Coins);
@@ -79,7 +79,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // J13: the coin multiplier bought for the Bald Eagle is restored on the Harpy Eagle (kept per eagle), saved;
+        // The coin multiplier bought for the Bald Eagle is restored on the Harpy Eagle (kept per eagle), saved;
         // with nothing bought the restore gives nothing. Both end in the "completed" alert.
         [Theory]
         [InlineData(true)]
@@ -106,7 +106,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // J14: Coin Packs -> Earn Coins -> the ad plays to its end: +200 coins, saved; closing goes back to the coin packs.
+        // Coin Packs -> Earn Coins -> the ad plays to its end: +200 coins, saved; closing goes back to the coin packs.
         [Fact]
         public void WatchingAnAdEarns200Coins()
         {

@@ -1,4 +1,4 @@
-// J9: the settings screen of the main menu: changed, saved on close, read back on the next start.
+// The settings screen of the main menu: changed, saved on close, read back on the next start.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J10 and J11: the eagle shop with coins (categories, items, details, buy), using an attachment or an energy juice,
+// The eagle shop with coins (categories, items, details, buy), using an attachment or an energy juice,
 // and the rules they rest on: too few coins, an item locked by level.
 using System;
 using System.Linq;
@@ -97,7 +97,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // J11: Use puts the attachment on (the menu eagle wears it), Shelve takes it off; both saved.
+        // Use puts the attachment on (the menu eagle wears it), Shelve takes it off; both saved.
         [Fact]
         public void UseAndShelveAnAttachment()
         {

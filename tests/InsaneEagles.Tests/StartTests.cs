@@ -1,4 +1,4 @@
-// J1: the start (AppController, splash, MenuSceneController.Start) as the player runs it, and the rules it rests on.
+// The start (AppController, splash, MenuSceneController.Start) as the player runs it, and the rules it rests on.
 using System;
 using UnityEngine;
 using Xunit;

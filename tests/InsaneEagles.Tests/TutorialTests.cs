@@ -1,4 +1,4 @@
-// J8: the tutorial (GameTutorialSceneController, GameTutorialController) as the player runs it: forced on a first play or
+// The tutorial (GameTutorialSceneController, GameTutorialController) as the player runs it: forced on a first play or
 // started from Help, its steps, skip, and the saved completion; and the rules it rests on.
 using System;
 using InsaneEaglesPlayer;

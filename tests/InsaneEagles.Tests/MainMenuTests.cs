@@ -1,4 +1,4 @@
-// J21-J24 from the main menu: multiplayer history, the leaderboard (sign-in, score report, rank), sharing, and the
+// From the main menu: multiplayer history, the leaderboard (sign-in, score report, rank), sharing, and the
 // menu eagle's swipe with its first-time hint.
 using System;
 using System.Collections.Generic;
@@ -9,9 +9,9 @@ using Xunit;
 
 namespace InsaneEagles.Tests
 {
-    public class MenuJobTests
+    public class MainMenuTests
     {
-        // J21: two saved match results are listed in the multiplayer history, winner and loser, mode and rewards.
+        // Two saved match results are listed in the multiplayer history, winner and loser, mode and rewards.
         [Fact]
         public void HistoryListsTheSavedResults()
         {
@@ -61,7 +61,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // J22: signed in at the start, the higher score is reported (and saved as synced); the leaderboard lists it with its rank.
+        // Signed in at the start, the higher score is reported (and saved as synced); the leaderboard lists it with its rank.
         [Fact]
         public void LeaderboardListsTheReportedScoreWithItsRank()
         {
@@ -107,7 +107,7 @@ namespace InsaneEagles.Tests
             {
                 SeedLeaderboard(game, "[{\"playerId\":\"player.Zed\",\"score\":\"9000\"}]");
                 game.Start();
-                EngineHost.SendMessage("OnlineGameManager", "NotifyGameCenterAuthenticationCancelled", "");
+                EngineHost.UnitySendMessage("OnlineGameManager", "NotifyGameCenterAuthenticationCancelled", "");
                 game.Run(0.1f);
                 Assert.False(AppController.GetSharedInstance().UserAuthenticatedForOnlineGamePlay);
                 game.Tap("MainMenuController.LeaderBoardButtonSelected");
@@ -117,7 +117,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // J23: both posts are made; Twitter's answer brings the thank-you dialog (the menu has none for Facebook).
+        // Both posts are made; Twitter's answer brings the thank-you dialog (the menu has none for Facebook).
         [Fact]
         public void SharingPostsAndTwitterThanks()
         {
@@ -150,7 +150,7 @@ namespace InsaneEagles.Tests
             }
         }
 
-        // J24: a finger put on the eagle and moved turns it (by the swipe's speed, only past 5% of the screen's width);
+        // A finger put on the eagle and moved turns it (by the swipe's speed, only past 5% of the screen's width);
         // the first touch ends the hint, which is saved as shown.
         [Theory]
         [InlineData(300f, 210.9375f)]  // 300/1280 of the width: 1 frame (1/30 s) to Moved, 2 to Ended, each times EagleOrbitSpeed 20
