@@ -376,8 +376,9 @@ public class LevelGridRenderer : MonoBehaviour
 	}
 
 	public void GetPlayerBounds(out Vector2 horizontalBounds, out Vector2 verticalBounds, Vector3 playerPosition) {
-		LevelPatchGrid currentGrid = _playerCellGridIndex < 0 || _playerCellGridIndex >= _currentRenderQueue.Count ? null : _currentRenderQueue[_playerCellGridIndex];
-		int row = _playerCellGridRowIndex;
+		LevelPatchGrid currentGrid;
+		int row;
+		GetPlayerGridPosition(out currentGrid, out row);
 		int col = currentGrid != null ? currentGrid.NumCols / 2 : 0;
 		float height = 100.0f;
 
